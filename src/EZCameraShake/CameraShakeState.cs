@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace EZCameraShake
+{
+    public enum CameraShakeState
+    {
+        FadingIn,
+        FadingOut,
+        Sustained,
+        Inactive,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvriDor.Managers
+{
+    public enum ArrayDataType
+    {
+        Int,
+        Float,
+        String
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvriDor.Managers
+{
+    public enum FogType
+    {
+        Fog_Adjusted = 1
+    }
+}

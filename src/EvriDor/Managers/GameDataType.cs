@@ -1,0 +1,7 @@
+namespace EvriDor.Managers
+{
+    public enum GameDataType
+    {
+        Level, Obstacle, Prop, Text
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvriDor.Managers
+{
+    public enum GroundMatType
+    {
+        PlayerBallMat, NormalMat
+    }
+}

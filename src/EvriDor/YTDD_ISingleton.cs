@@ -1,0 +1,7 @@
+namespace EvriDor
+{
+    public interface YTDD_ISingleton
+    {
+        void OnSingletonInit();
+    }
+}

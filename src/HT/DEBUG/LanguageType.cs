@@ -1,0 +1,8 @@
+namespace HT.DEBUG
+{
+    public enum LanguageType
+    {
+        Chinese,
+        English
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public interface IConfigMgr
+{
+    Dictionary<string, string> AppSetting
+    {
+        get;
+    }
+
+    int GetAppSettingMaxNumber();
+}

@@ -1,0 +1,20 @@
+using StateMachine;
+using UnityEngine;
+
+public interface IEntity :
+    IInitializeAct,
+    IAct,
+    IExecuteAct,
+    IFixedExecuteAct,
+    ILateExecuteAct,
+    IUnInitializeAct
+{
+    #region Property
+
+    EntityMachine InternalEntityMachine
+    {
+        get;
+    }
+    #endregion
+
+}

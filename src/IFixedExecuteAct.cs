@@ -1,0 +1,8 @@
+public interface IFixedExecuteAct : IAct
+{
+    bool IsEnable
+    {
+        get; set;
+    }
+    void OnFixedUpdate();
+}

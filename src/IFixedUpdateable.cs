@@ -1,0 +1,4 @@
+public interface IFixedUpdateable
+{
+    void FixedUpdate();
+}

@@ -1,0 +1,11 @@
+public interface IInitializeAct : IAct
+{
+    #region Method
+
+    /// <summary>
+    /// Initialize function
+    /// </summary>
+    void Initialize(IEntity entity = null);
+
+    #endregion
+}

@@ -1,0 +1,6 @@
+public interface IInitializeable
+{
+    void Initialize();
+
+    void UnInitialize();
+}

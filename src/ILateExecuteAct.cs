@@ -1,0 +1,8 @@
+public interface ILateExecuteAct : IAct
+{
+    bool IsEnable
+    {
+        get; set;
+    }
+    void OnLateUpdate();
+}

@@ -1,0 +1,4 @@
+public interface ILateUpdateable
+{
+    void LateUpdate();
+}

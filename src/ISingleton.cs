@@ -1,0 +1,4 @@
+public interface ISingleton
+{
+    void OnSingletonInit();
+}

@@ -1,0 +1,6 @@
+using StateMachine;
+
+public interface ISystemEntity : IEntity
+{
+    void AddSystemStates();
+}

@@ -1,0 +1,4 @@
+public interface IUnInitializeAct : IAct
+{
+    void UnInitialize();
+}

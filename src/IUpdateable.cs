@@ -1,0 +1,4 @@
+public interface IUpdateable
+{
+    void Update();
+}

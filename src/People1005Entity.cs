@@ -1,0 +1,12 @@
+using UnityEngine;
+using DataBase;
+
+public class People1005Entity : FlockSheepActorEntity
+{
+    public override void OnCreateDataInitialize()
+    {
+        SheepType = SheepType.FlockSheep;
+        tag = "FlockSheep";
+        FlockResId = 1005;
+    }
+}

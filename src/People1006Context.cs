@@ -1,0 +1,21 @@
+using UnityEngine;
+using Entitas;
+using Umbrace.Unity.PurePool;
+
+public class People1006Context : Context<People1006Entity, DataBase.JALROZO_PlayerCharacterDefine, People1006Context>
+{
+    public int CharacterId = 1006;
+    public override void InitializeGoPool()
+    {
+        ObjectData = GameKernel.GetBinData().GetPlayerCharacterDefineById(CharacterId);
+
+        GameObjectPoolManager pool = GameObjectPoolManager.Instance;
+        GameObjectPoolSettings settings = new GameObjectPoolSettings();
+        settings.Source = GameKernel.GetResourceMgr().LoadResSyncMemory(ObjectData.ResID);
+        settings.InitialSize = 200;
+        settings.MaximumSize = 500;
+        settings.InitialiseOnStart = true;
+        settings.DontDestroyOnLoad = true;
+        GoPool = pool.CreatePool(settings, GameObjectPoolManager.Instance.gameObject, true, "People1006Pool");
+    }
+}

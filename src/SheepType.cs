@@ -1,0 +1,7 @@
+public enum SheepType
+{
+    None,
+    HeadSheep,
+    FlockSheep,
+    FreeSheep,
+}

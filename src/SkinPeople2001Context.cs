@@ -1,0 +1,24 @@
+using UnityEngine;
+using Entitas;
+using Umbrace.Unity.PurePool;
+
+public class SkinPeople2001Context : Context<SkinPeople2001Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2001Context>
+{
+    public int CharacterId = 2001;
+    
+    public override void InitializeGoPool()
+    {
+        ObjectData = GameKernel.GetBinData().GetPlayerCharacterDefineById(CharacterId);
+
+        GameObjectPoolManager pool = GameObjectPoolManager.Instance;
+        GameObjectPoolSettings settings = new GameObjectPoolSettings();
+        settings.Source = GameKernel.GetResourceMgr().LoadResSyncMemory(ObjectData.ResID);
+        settings.InitialSize = 1;
+        settings.MaximumSize = 2;
+        settings.InitialiseOnStart = true;
+        settings.DontDestroyOnLoad = true;
+        GoPool = pool.CreatePool(settings, GameObjectPoolManager.Instance.gameObject, true,"SKinPeople2001SheepPool");
+        
+        GameObjectPoolManager.Instance.gameObject.tag = "Destroy";
+    }
+}

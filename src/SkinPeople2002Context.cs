@@ -1,0 +1,23 @@
+using UnityEngine;
+using Entitas;
+using Umbrace.Unity.PurePool;
+
+
+public class SkinPeople2002Context : Context<SkinPeople2002Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2002Context>
+{
+    public int CharacterId = 2002;
+    
+    public override void InitializeGoPool()
+    {
+        ObjectData = GameKernel.GetBinData().GetPlayerCharacterDefineById(CharacterId);
+
+        GameObjectPoolManager pool = GameObjectPoolManager.Instance;
+        GameObjectPoolSettings settings = new GameObjectPoolSettings();
+        settings.Source = GameKernel.GetResourceMgr().LoadResSyncMemory(ObjectData.ResID);
+        settings.InitialSize = 1;
+        settings.MaximumSize = 2;
+        settings.InitialiseOnStart = true;
+        settings.DontDestroyOnLoad = true;
+        GoPool = pool.CreatePool(settings, GameObjectPoolManager.Instance.gameObject, true,"SKinPeople2002SheepPool");
+    }
+}

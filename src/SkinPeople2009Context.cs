@@ -1,0 +1,21 @@
+using UnityEngine;
+using DataBase;
+using Umbrace.Unity.PurePool;
+
+public class SkinPeople2009Context : Context<SkinPeople2009Entity, YJCS_PlayerCharacterDefine, SkinPeople2009Context>
+{
+    public int CharacterId = 2009;
+
+    public override void InitializeGoPool()
+    {
+        ObjectData = GameKernel.GetBinData().GetPlayerCharacterDefineById(CharacterId);
+        var settings = new GameObjectPoolSettings();
+        // 多个资源使用相同的bundle，资源唯一，释放的是同一份资源
+        settings.Source = GameKernel.GetResourceMgr().LoadResSyncMemory(ObjectData.ResID);
+        settings.InitialSize = 1;
+        settings.MaximumSize = 2;
+        settings.InitialiseOnStart = true;
+        settings.DontDestroyOnLoad = true;
+        GoPool = GameObjectPoolManager.Instance.CreatePool(settings, GameObjectPoolManager.Instance.gameObject, true, "SKinPeople2009SheepPool");
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * Empty component whose Start and Update do nothing.
+ */
+using UnityEngine;
+
+public class SkinTimerManager : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace TorroRio.Game
+{
+    public delegate void GameCallback();
+}

@@ -1,0 +1,11 @@
+namespace TorroRio.UI
+{
+    public enum UIPanelStatus
+    {
+        Create,
+        Open,
+        Close,
+        OpenAnim,
+        CloseAnim
+    }
+}

@@ -1,0 +1,6 @@
+public enum UIFormShowMode
+{
+    Normal,
+    ReverseChange,
+    HideOther,
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class YJCS_CommonConst
+{
+    public const string Mode_Id = "yjcc";
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum YJCS_HeroState
+{
+    Alive,
+    Dead
+}

@@ -1,0 +1,10 @@
+namespace tabtoy
+{
+    public class DataReader
+    {
+        public DataReader()
+        {
+
+        }
+    }
+}

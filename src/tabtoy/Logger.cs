@@ -1,0 +1,7 @@
+namespace tabtoy
+{
+    public class Logger
+	{
+		public static LogLevel MinLevel = LogLevel.Info;
+	}
+}
