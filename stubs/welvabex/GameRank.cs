@@ -1,0 +1,263 @@
+// Plain in-process stand-in for the welvabex SDK leaderboard: per board id, the player's own info,
+// best score and goods, kept as JSON in PlayerPrefs so they last between runs. No network, so
+// the rank list holds only the player's own entry once it has a score.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace welvabex
+{
+    public static class GameRank
+    {
+        private class BoardData
+        {
+            public UserInfo self;
+            public string best;
+            public Dictionary<int, int> goods = new Dictionary<int, int>();
+        }
+
+        private const string KeyPrefix = "welvabex.rank.";
+        private const string LocalUserId = "local";
+        private static readonly Dictionary<string, int> defaultGoods = new Dictionary<string, int>();
+
+        public static void setDefaultUserInfo(string board, UserInfo info)
+        {
+            BoardData data = Load(board);
+            if (data.self == null && info != null)
+            {
+                data.self = Copy(info);
+                Save(board, data);
+            }
+        }
+
+        public static void setDefaultGoodsNum(string board, int goodsId, int num)
+        {
+            defaultGoods[GoodsKey(board, goodsId)] = num;
+        }
+
+        public static UserInfo getSelfInfo(string board)
+        {
+            BoardData data = Load(board);
+            UserInfo info = data.self != null ? Copy(data.self) : Blank();
+            if (data.best != null)
+            {
+                info.score_all = data.best;
+                info.score_week = data.best;
+            }
+            return info;
+        }
+
+        public static int getSelfGoods(string board, int goodsId, int dflt = 0)
+        {
+            int num;
+            if (Load(board).goods.TryGetValue(goodsId, out num))
+            {
+                return num;
+            }
+            if (defaultGoods.TryGetValue(GoodsKey(board, goodsId), out num))
+            {
+                return num;
+            }
+            return dflt;
+        }
+
+        public static void setSelfGoods(string board, int goodsId, int num)
+        {
+            BoardData data = Load(board);
+            data.goods[goodsId] = num;
+            Save(board, data);
+        }
+
+        public static void addSelfGoods(string board, int goodsId, int num, int extra = 0)
+        {
+            setSelfGoods(board, goodsId, getSelfGoods(board, goodsId) + num);
+        }
+
+        public static bool useSelfGoods(string board, int goodsId, int num, int extra)
+        {
+            int have = getSelfGoods(board, goodsId);
+            if (have < num)
+            {
+                return false;
+            }
+            setSelfGoods(board, goodsId, have - num);
+            return true;
+        }
+
+        public static void submitRankScore(string board, string score, RetCodeCallback callback)
+        {
+            long value;
+            if (score == null || !long.TryParse(score.Trim(), out value))
+            {
+                Debug.LogWarning("[welvabex] submitRankScore: not a number: " + score);
+                Answer(callback, 1);
+                return;
+            }
+            BoardData data = Load(board);
+            long best;
+            if (data.best == null || !long.TryParse(data.best, out best) || value > best)
+            {
+                data.best = value.ToString();
+            }
+            data.self = Stamp(data.self != null ? data.self : Blank(), data.best);
+            Save(board, data);
+            Answer(callback, 0);
+        }
+
+        public static void submitUserInfo(string board, UserInfo info, RetCodeCallback callback)
+        {
+            if (info == null)
+            {
+                Answer(callback, 1);
+                return;
+            }
+            BoardData data = Load(board);
+            UserInfo self = data.self != null ? data.self : Blank();
+            self.userName = info.userName;
+            self.sex = info.sex;
+            self.headImgUrl = info.headImgUrl;
+            data.self = Stamp(self, data.best);
+            Save(board, data);
+            Answer(callback, 0);
+        }
+
+        public static void updateRankInfo(string board, string kind, RetCodeCallback callback)
+        {
+            Answer(callback, 0);
+        }
+
+        public static List<RankItem> getRankInfo(string board, string kind)
+        {
+            List<RankItem> list = BuildRank(Load(board));
+            return list.Count > 0 ? list : null;
+        }
+
+        public static int getSelfRankId(string board, string kind)
+        {
+            BoardData data = Load(board);
+            string selfId = data.self != null ? data.self.userId : null;
+            foreach (RankItem item in BuildRank(data))
+            {
+                if (item.userId == selfId)
+                {
+                    return item.rankId;
+                }
+            }
+            return -1;
+        }
+
+        public static string getSelfRankScore(string board, string kind)
+        {
+            return Load(board).best;
+        }
+
+        private static List<RankItem> BuildRank(BoardData data)
+        {
+            List<RankItem> list = new List<RankItem>();
+            if (data.self != null && data.best != null)
+            {
+                RankItem item = new RankItem();
+                item.userId = data.self.userId;
+                item.userName = data.self.userName;
+                item.sex = data.self.sex;
+                item.headImgUrl = data.self.headImgUrl;
+                item.score = data.best;
+                list.Add(item);
+            }
+            list.Sort((a, b) => ParseScore(b.score).CompareTo(ParseScore(a.score)));
+            for (int i = 0; i < list.Count; i++)
+            {
+                list[i].rankId = i + 1;
+            }
+            return list;
+        }
+
+        private static long ParseScore(string score)
+        {
+            long value;
+            return long.TryParse(score, out value) ? value : 0;
+        }
+
+        private static UserInfo Stamp(UserInfo info, string best)
+        {
+            if (string.IsNullOrEmpty(info.userId))
+            {
+                info.userId = LocalUserId;
+            }
+            if (best != null)
+            {
+                info.score_all = best;
+                info.score_week = best;
+            }
+            return info;
+        }
+
+        private static UserInfo Blank()
+        {
+            UserInfo info = new UserInfo();
+            info.userId = "";
+            info.userName = "";
+            info.headImgUrl = "";
+            info.score_week = "";
+            info.score_all = "";
+            return info;
+        }
+
+        private static UserInfo Copy(UserInfo info)
+        {
+            UserInfo copy = new UserInfo();
+            copy.userId = info.userId;
+            copy.userName = info.userName;
+            copy.sex = info.sex;
+            copy.headImgUrl = info.headImgUrl;
+            copy.score_week = info.score_week;
+            copy.score_all = info.score_all;
+            return copy;
+        }
+
+        private static void Answer(RetCodeCallback callback, int retcode)
+        {
+            if (callback != null)
+            {
+                callback(retcode);
+            }
+        }
+
+        private static string GoodsKey(string board, int goodsId)
+        {
+            return board + "/" + goodsId;
+        }
+
+        private static BoardData Load(string board)
+        {
+            string json = PlayerPrefs.GetString(KeyPrefix + board, "");
+            if (!string.IsNullOrEmpty(json))
+            {
+                try
+                {
+                    BoardData data = JsonConvert.DeserializeObject<BoardData>(json);
+                    if (data != null)
+                    {
+                        if (data.goods == null)
+                        {
+                            data.goods = new Dictionary<int, int>();
+                        }
+                        return data;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning("[welvabex] bad rank data for board " + board + ": " + e.Message);
+                }
+            }
+            return new BoardData();
+        }
+
+        private static void Save(string board, BoardData data)
+        {
+            PlayerPrefs.SetString(KeyPrefix + board, JsonConvert.SerializeObject(data));
+            PlayerPrefs.Save();
+        }
+    }
+}
