@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1004Context : Context<People1004Entity, DataBase.JALROZO_PlayerCharacterDefine, People1004Context>
+public class People1004Context : Context<People1004Entity, DataBase.YJCS_PlayerCharacterDefine, People1004Context>
 {
     public int CharacterId = 1004;
     public override void InitializeGoPool()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1005Context : Context<People1005Entity, DataBase.JALROZO_PlayerCharacterDefine, People1005Context>
+public class People1005Context : Context<People1005Entity, DataBase.YJCS_PlayerCharacterDefine, People1005Context>
 {
     public int CharacterId = 1005;
     public override void InitializeGoPool()

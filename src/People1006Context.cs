@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1006Context : Context<People1006Entity, DataBase.JALROZO_PlayerCharacterDefine, People1006Context>
+public class People1006Context : Context<People1006Entity, DataBase.YJCS_PlayerCharacterDefine, People1006Context>
 {
     public int CharacterId = 1006;
     public override void InitializeGoPool()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1007Context : Context<People1007Entity, DataBase.JALROZO_PlayerCharacterDefine, People1007Context>
+public class People1007Context : Context<People1007Entity, DataBase.YJCS_PlayerCharacterDefine, People1007Context>
 {
     public int CharacterId = 1007;
     public override void InitializeGoPool()

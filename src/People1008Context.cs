@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1008Context : Context<People1008Entity, DataBase.JALROZO_PlayerCharacterDefine, People1008Context>
+public class People1008Context : Context<People1008Entity, DataBase.YJCS_PlayerCharacterDefine, People1008Context>
 {
     public int CharacterId = 1008;
     public override void InitializeGoPool()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1009Context : Context<People1009Entity, DataBase.JALROZO_PlayerCharacterDefine, People1009Context>
+public class People1009Context : Context<People1009Entity, DataBase.YJCS_PlayerCharacterDefine, People1009Context>
 {
     public int CharacterId = 1009;
     public override void InitializeGoPool()

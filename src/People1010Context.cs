@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1010Context : Context<People1010Entity, DataBase.JALROZO_PlayerCharacterDefine, People1010Context>
+public class People1010Context : Context<People1010Entity, DataBase.YJCS_PlayerCharacterDefine, People1010Context>
 {
     public int CharacterId = 1010;
     public override void InitializeGoPool()

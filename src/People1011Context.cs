@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1011Context : Context<People1011Entity, DataBase.JALROZO_PlayerCharacterDefine, People1011Context>
+public class People1011Context : Context<People1011Entity, DataBase.YJCS_PlayerCharacterDefine, People1011Context>
 {
     public int CharacterId = 1011;
     public override void InitializeGoPool()

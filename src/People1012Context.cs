@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class People1012Context : Context<People1012Entity, DataBase.JALROZO_PlayerCharacterDefine, People1012Context>
+public class People1012Context : Context<People1012Entity, DataBase.YJCS_PlayerCharacterDefine, People1012Context>
 {
     public int CharacterId = 1012;
     public override void InitializeGoPool()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2001Context : Context<SkinPeople2001Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2001Context>
+public class SkinPeople2001Context : Context<SkinPeople2001Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2001Context>
 {
     public int CharacterId = 2001;
     

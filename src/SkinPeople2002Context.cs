@@ -3,7 +3,7 @@ using Entitas;
 using Umbrace.Unity.PurePool;
 
 
-public class SkinPeople2002Context : Context<SkinPeople2002Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2002Context>
+public class SkinPeople2002Context : Context<SkinPeople2002Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2002Context>
 {
     public int CharacterId = 2002;
     

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2003Context : Context<SkinPeople2003Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2003Context>
+public class SkinPeople2003Context : Context<SkinPeople2003Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2003Context>
 {
     public int CharacterId = 2003;
     

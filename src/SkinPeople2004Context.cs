@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2004Context : Context<SkinPeople2004Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2004Context>
+public class SkinPeople2004Context : Context<SkinPeople2004Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2004Context>
 {
     public int CharacterId = 2004;
     

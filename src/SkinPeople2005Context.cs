@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2005Context : Context<SkinPeople2005Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2005Context>
+public class SkinPeople2005Context : Context<SkinPeople2005Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2005Context>
 {
     public int CharacterId = 2005;
     

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2006Context : Context<SkinPeople2006Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2006Context>
+public class SkinPeople2006Context : Context<SkinPeople2006Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2006Context>
 {
     public int CharacterId = 2006;
     

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2007Context : Context<SkinPeople2007Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2007Context>
+public class SkinPeople2007Context : Context<SkinPeople2007Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2007Context>
 {
     public int CharacterId = 2007;
     

@@ -2,7 +2,7 @@ using UnityEngine;
 using Entitas;
 using Umbrace.Unity.PurePool;
 
-public class SkinPeople2008Context : Context<SkinPeople2008Entity, DataBase.JALROZO_PlayerCharacterDefine, SkinPeople2008Context>
+public class SkinPeople2008Context : Context<SkinPeople2008Entity, DataBase.YJCS_PlayerCharacterDefine, SkinPeople2008Context>
 {
     public int CharacterId = 2008;
     

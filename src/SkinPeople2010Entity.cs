@@ -16,7 +16,7 @@ public class SkinPeople2010Entity : HeadSheepActorEntity
 
     public override FlockSheepActorEntity CreateFlockSheepActorEntity(TrInfo trInfo)
     {
-        var clone = Context<People1010Entity, JALROZO_PlayerCharacterDefine,
+        var clone = Context<People1010Entity, YJCS_PlayerCharacterDefine,
             People1010Context>.Instance.CreateEntity(trInfo.Pos, trInfo.Rotate);
         clone.HeadSheepActorEntity = this;
         TrInfoObjPool.Push(trInfo);
@@ -39,7 +39,7 @@ public class SkinPeople2010Entity : HeadSheepActorEntity
     public override void StopHeadSheepActorEntity()
     {
         InternalEntityMachine.ChangeState<NoneState>();
-        var entities = Context<People1010Entity, JALROZO_PlayerCharacterDefine, People1010Context>.Instance.GetEntities();
+        var entities = Context<People1010Entity, YJCS_PlayerCharacterDefine, People1010Context>.Instance.GetEntities();
         foreach (var sheepActorEntity in entities)
         {
             sheepActorEntity.IsEnable = false;
@@ -49,7 +49,7 @@ public class SkinPeople2010Entity : HeadSheepActorEntity
     // 删除所有玩家扮演的羊
     public override void DestoryAllSheepActorEntity()
     {
-        Context<People1010Entity,JALROZO_PlayerCharacterDefine, People1010Context>.Instance.DestroyAllEntities();
+        Context<People1010Entity,YJCS_PlayerCharacterDefine, People1010Context>.Instance.DestroyAllEntities();
         InternalEntityMachine.ChangeState<NoneState>();
         // 初始化
         IsUse = false;

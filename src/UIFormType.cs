@@ -11,5 +11,16 @@ public enum UIFormType
     /// <summary>
     /// 弹窗
     /// </summary>
-    PopUP
+    PopUP,
+    /// <summary>
+    /// 窗体ID (UIPath表)
+    /// </summary>
+    Main = 1002,
+    YjSetting = 1003,
+    YjRank = 1004,
+    YjHelp = 1005,
+    YjSkin = 1006,
+    YjGameStart = 1007,
+    Game = 1010,
+    Loading = 1012,
 }

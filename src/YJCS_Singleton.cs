@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// Monobehavour单例基类，自动创建gameobject挂载自己
 /// </summary>
-public abstract class JALROZO_MonoSingleton<T> : MonoBehaviour,ISingleton where T : JALROZO_MonoSingleton<T>
+public abstract class YJCS_MonoSingleton<T> : MonoBehaviour,ISingleton where T : YJCS_MonoSingleton<T>
 {
     protected static T mInstance;
     public static T Instance
@@ -53,11 +53,11 @@ public abstract class JALROZO_MonoSingleton<T> : MonoBehaviour,ISingleton where 
 /// 普通单例类
 /// 注意：继承此类后，要保证能进入OnSingletonInit
 /// </summary>
-public abstract class JALROZO_Singleton<T>: ISingleton where T : JALROZO_Singleton<T>, new()
+public abstract class YJCS_Singleton<T>: ISingleton where T : YJCS_Singleton<T>, new()
 {
     protected static T mInstance;
 
-    protected JALROZO_Singleton()
+    protected YJCS_Singleton()
     {
     }
     public static T Instance

@@ -1,0 +1,20 @@
+// Namespaces that the usings of the game files name and that hold nothing the files use.
+global using HuHaiRaft;
+global using SybeVan.Client;
+global using Rect = UnityEngine.Rect;
+
+namespace TorroRio.Data { internal static class NamespaceMarker { } }
+namespace ixletix { internal static class NamespaceMarker { } }
+namespace Scrtipt { internal static class NamespaceMarker { } }
+namespace GamePlay.NPC { internal static class NamespaceMarker { } }
+namespace Entitas { internal static class NamespaceMarker { } }
+
+namespace JALROZO_DataModule
+{
+    /// <summary>
+    /// The music settings under their old name; the game keeps them in YJCS_MusicData.
+    /// </summary>
+    public class JALROZO_MusicData
+    {
+    }
+}

@@ -1,7 +1,0 @@
-public enum SheepType
-{
-    None,
-    HeadSheep,
-    FlockSheep,
-    FreeSheep,
-}

@@ -1,8 +1,0 @@
-/// <summary>
-/// Camera zoom settings: a flock-size condition and a zoom scale.
-/// </summary>
-public class YJCS_CameraData
-{
-    public          int         ZoomCondition_FlockNum;
-    public          float       ZoomScale;
-}                   

@@ -1,0 +1,21 @@
+// Stand-in for Unity's Animator and Animation: they record the state or clip they were told to play and animate nothing.
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        internal string state;
+
+        public void Play(string stateName) { state = stateName; }
+    }
+
+    public class Animation : Behaviour
+    {
+        internal string playing;
+
+        public bool Play(string animation)
+        {
+            playing = animation;
+            return true;
+        }
+    }
+}
