@@ -193,15 +193,10 @@ namespace welvabex
             return info;
         }
 
+        // No user set yet: nothing is known of the player.
         private static UserInfo Blank()
         {
-            UserInfo info = new UserInfo();
-            info.userId = "";
-            info.userName = "";
-            info.headImgUrl = "";
-            info.score_week = "";
-            info.score_all = "";
-            return info;
+            return new UserInfo();
         }
 
         private static UserInfo Copy(UserInfo info)

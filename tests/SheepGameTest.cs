@@ -1,0 +1,84 @@
+// Boots the sheep game as Unity would: GameSceneMachine on a new object in the first scene, and, when
+// MainScene loads, the spawn points that the engine scene would hold (engine scenes are not written).
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public abstract class SheepGameTest : EngineTest
+{
+    protected SheepGameTest() : base("YJCS_AppStart")
+    {
+        ResetStatics();
+        SceneManager.sceneLoaded += BuildMainScene;
+    }
+
+    public override void Dispose()
+    {
+        SceneManager.sceneLoaded -= BuildMainScene;
+        base.Dispose();
+    }
+
+    // The statics of one run of the game, left by an earlier test in this process.
+    static void ResetStatics()
+    {
+        const BindingFlags all = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        ((IDictionary)typeof(GameKernel).GetField("_modules", all).GetValue(null)).Clear();
+        foreach (string name in new[] { "_listeners", "_pendingChanges", "_delayed" })
+            ((IEnumerable)typeof(MessageDispatcher).GetField(name, all).GetValue(null)).GetType().GetMethod("Clear")
+                .Invoke(typeof(MessageDispatcher).GetField(name, all).GetValue(null), null);
+        typeof(YJCS_Singleton<RuntimeData>).GetField("mInstance", all).SetValue(null, null);
+    }
+
+    static void BuildMainScene(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name != "MainScene") return;
+        new GameObject("BirthPoint").tag = "BirthPoint";
+        var ai = new GameObject("AiPoint") { tag = "AiPoint" };
+        PointPath path = ai.AddComponent<PointPath>();
+        var heads = new GameObject("AiHeadSheepPoints");
+        for (int i = 0; i < 9; i++)
+        {
+            var p = new GameObject("Point" + i);
+            p.transform.SetParent(ai.transform);
+            p.transform.position = new Vector3(10 * (i % 3) - 10, 0, 10 * (i / 3) - 10);
+            path.PointList.Add(p.transform);
+            new GameObject("HeadPoint" + i).transform.SetParent(heads.transform);
+        }
+        var rig = new GameObject("CameraRig");
+        rig.AddComponent<YJCS_CameraCtrl>();
+        Camera.main.transform.SetParent(rig.transform);
+    }
+
+    protected void Boot(int frames = 10)
+    {
+        new GameObject("GameSceneMachine").AddComponent<GameSceneMachine>();
+        Engine.Step(frames);
+    }
+
+    protected static GameObject Find(string path)
+    {
+        foreach (GameObject root in Engine.Roots())
+        {
+            Transform t = root.transform.Find(path);
+            if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+        }
+        return null;
+    }
+
+    // A click on the active node of that name under an open form, then a frame.
+    protected static void Click(string form, string node)
+    {
+        Transform formNode = Form(form).transform;
+        Transform target = UnityHelper.FindTheChildNode(formNode.gameObject, node);
+        Engine.Click(target.gameObject);
+        Engine.Step();
+    }
+
+    protected static BaseUIForm Form(string type)
+    {
+        return UnityEngine.Object.FindObjectsOfType<BaseUIForm>().FirstOrDefault(f => f.GetType().Name == type);
+    }
+}
