@@ -30,6 +30,7 @@ public abstract class SheepGameTest : EngineTest
             ((IEnumerable)typeof(MessageDispatcher).GetField(name, all).GetValue(null)).GetType().GetMethod("Clear")
                 .Invoke(typeof(MessageDispatcher).GetField(name, all).GetValue(null), null);
         typeof(YJCS_Singleton<RuntimeData>).GetField("mInstance", all).SetValue(null, null);
+        typeof(YJCS_UIManager).GetField("_instance", all).SetValue(null, null);
     }
 
     static void BuildMainScene(Scene scene, LoadSceneMode mode)
@@ -79,6 +80,6 @@ public abstract class SheepGameTest : EngineTest
 
     protected static BaseUIForm Form(string type)
     {
-        return UnityEngine.Object.FindObjectsOfType<BaseUIForm>().FirstOrDefault(f => f.GetType().Name == type);
+        return Engine.Roots().SelectMany(r => r.GetComponentsInChildren<BaseUIForm>(true)).FirstOrDefault(f => f.GetType().Name == type);
     }
 }
