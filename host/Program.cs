@@ -4,7 +4,6 @@
 // At the end of input it runs 120 more frames, saves PlayerPrefs and exits.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,30 +58,10 @@ static class Program
 
     static void Click(string path)
     {
-        GameObject target = Engine.Roots().Select(r => path.Contains("/") ? Find(r.transform, path) : FindByName(r.transform, path))
-            .FirstOrDefault(t => t != null)?.gameObject;
+        GameObject target = GameObject.Find(path);
         if (target == null) Console.WriteLine("no active object at " + path);
         else Engine.Click(target);
         Engine.Step();
-    }
-
-    static Transform Find(Transform root, string path)
-    {
-        string rest = path.StartsWith(root.name + "/") ? path.Substring(root.name.Length + 1) : null;
-        Transform t = rest == null ? null : root.Find(rest);
-        return t != null && t.gameObject.activeInHierarchy ? t : null;
-    }
-
-    static Transform FindByName(Transform t, string name)
-    {
-        if (!t.gameObject.activeInHierarchy) return null;
-        if (t.name == name) return t;
-        foreach (Transform child in t)
-        {
-            Transform found = FindByName(child, name);
-            if (found != null) return found;
-        }
-        return null;
     }
 
     static void Show(Transform t, string indent)

@@ -18,7 +18,7 @@ public static class MessageDispatcher
     }
 
     private static readonly Dictionary<string, List<MessageHandler>> _listeners = new Dictionary<string, List<MessageHandler>>();
-    private static readonly List<KeyValuePair<bool, KeyValuePair<string, MessageHandler>>> _pendingChanges = new List<KeyValuePair<bool, KeyValuePair<string, MessageHandler>>>();
+    private static readonly List<(bool add, string type, MessageHandler handler)> _pendingChanges = new List<(bool add, string type, MessageHandler handler)>();
     private static readonly List<Message> _delayed = new List<Message>();
 
     public static MessageDispatcherStub sStub;
@@ -45,7 +45,7 @@ public static class MessageDispatcher
         }
         else
         {
-            _pendingChanges.Add(new KeyValuePair<bool, KeyValuePair<string, MessageHandler>>(true, new KeyValuePair<string, MessageHandler>(type, handler)));
+            _pendingChanges.Add((true, type, handler));
         }
     }
 
@@ -66,7 +66,7 @@ public static class MessageDispatcher
         }
         else
         {
-            _pendingChanges.Add(new KeyValuePair<bool, KeyValuePair<string, MessageHandler>>(false, new KeyValuePair<string, MessageHandler>(type, handler)));
+            _pendingChanges.Add((false, type, handler));
         }
     }
 
@@ -121,16 +121,17 @@ public static class MessageDispatcher
     /// </summary>
     public static void Update()
     {
-        foreach (var change in _pendingChanges.ToArray())
+        var changes = _pendingChanges.ToArray();
+        _pendingChanges.Clear();
+        foreach (var change in changes)
         {
-            _pendingChanges.Remove(change);
-            if (change.Key)
+            if (change.add)
             {
-                AddListener(change.Value.Key, change.Value.Value, true);
+                AddListener(change.type, change.handler, true);
             }
             else
             {
-                RemoveListener(change.Value.Key, change.Value.Value, true);
+                RemoveListener(change.type, change.handler, true);
             }
         }
         foreach (Message message in _delayed.ToArray())

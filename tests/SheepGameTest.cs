@@ -59,16 +59,6 @@ public abstract class SheepGameTest : EngineTest
         Engine.Step(frames);
     }
 
-    protected static GameObject Find(string path)
-    {
-        foreach (GameObject root in Engine.Roots())
-        {
-            Transform t = root.transform.Find(path);
-            if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-        }
-        return null;
-    }
-
     // A click on the active node of that name under an open form, then a frame.
     protected static void Click(string form, string node)
     {

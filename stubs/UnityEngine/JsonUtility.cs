@@ -22,9 +22,7 @@ namespace UnityEngine
         {
             protected override System.Collections.Generic.List<MemberInfo> GetSerializableMembers(Type objectType)
             {
-                return objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(f => !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
-                    .Cast<MemberInfo>().ToList();
+                return Serialization.Fields(objectType).Cast<MemberInfo>().ToList();
             }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

@@ -130,13 +130,14 @@ namespace UnityEngine
         {
             Collider[] colliders = Active().ToArray();
             var bounds = colliders.Select(c => c.bounds).ToArray();
+            var bodies = colliders.Select(c => c.attachedRigidbody != null).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    if (!bodies[i] && !bodies[j]) continue;
                     if (bounds[i].Intersects(bounds[j])) now.Add((a, b));
                 }
             foreach (var pair in now)

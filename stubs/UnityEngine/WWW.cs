@@ -11,11 +11,7 @@ namespace UnityEngine
         {
             this.url = url;
             string path = url != null && url.StartsWith("file://") ? url.Substring(7) : url;
-            try
-            {
-                if (!string.IsNullOrEmpty(path) && File.Exists(path)) bytes = File.ReadAllBytes(path);
-            }
-            catch (Exception) { }
+            if (!string.IsNullOrEmpty(path) && File.Exists(path)) bytes = File.ReadAllBytes(path);
             if (bytes == null) error = "Cannot connect to destination host";
         }
 

@@ -1,7 +1,6 @@
 // Plain in-process stand-in for the welvabex SDK leaderboard: per board id, the player's own info,
 // best score and goods, kept as JSON in PlayerPrefs so they last between runs. No network, so
 // the rank list holds only the player's own entry once it has a score.
-using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -38,14 +37,9 @@ namespace welvabex
 
         public static UserInfo getSelfInfo(string board)
         {
+            // The stored info carries the best score: every submit stamps it.
             BoardData data = Load(board);
-            UserInfo info = data.self != null ? Copy(data.self) : Blank();
-            if (data.best != null)
-            {
-                info.score_all = data.best;
-                info.score_week = data.best;
-            }
-            return info;
+            return data.self != null ? Copy(data.self) : Blank();
         }
 
         public static int getSelfGoods(string board, int goodsId, int dflt = 0)
@@ -163,20 +157,10 @@ namespace welvabex
                 item.sex = data.self.sex;
                 item.headImgUrl = data.self.headImgUrl;
                 item.score = data.best;
+                item.rankId = 1;
                 list.Add(item);
             }
-            list.Sort((a, b) => ParseScore(b.score).CompareTo(ParseScore(a.score)));
-            for (int i = 0; i < list.Count; i++)
-            {
-                list[i].rankId = i + 1;
-            }
             return list;
-        }
-
-        private static long ParseScore(string score)
-        {
-            long value;
-            return long.TryParse(score, out value) ? value : 0;
         }
 
         private static UserInfo Stamp(UserInfo info, string best)
@@ -227,32 +211,12 @@ namespace welvabex
         private static BoardData Load(string board)
         {
             string json = PlayerPrefs.GetString(KeyPrefix + board, "");
-            if (!string.IsNullOrEmpty(json))
-            {
-                try
-                {
-                    BoardData data = JsonConvert.DeserializeObject<BoardData>(json);
-                    if (data != null)
-                    {
-                        if (data.goods == null)
-                        {
-                            data.goods = new Dictionary<int, int>();
-                        }
-                        return data;
-                    }
-                }
-                catch (Exception e)
-                {
-                    Debug.LogWarning("[welvabex] bad rank data for board " + board + ": " + e.Message);
-                }
-            }
-            return new BoardData();
+            return json == "" ? new BoardData() : JsonConvert.DeserializeObject<BoardData>(json);
         }
 
         private static void Save(string board, BoardData data)
         {
             PlayerPrefs.SetString(KeyPrefix + board, JsonConvert.SerializeObject(data));
-            PlayerPrefs.Save();
         }
     }
 }

@@ -19,7 +19,6 @@ namespace welvabex
         public static void resetSignNum(string board)
         {
             PlayerPrefs.SetInt(NumKey(board), 0);
-            PlayerPrefs.Save();
         }
 
         public static int getLastAndCurrentIntervalSignDay(string board)
@@ -62,7 +61,6 @@ namespace welvabex
             int num = interval == 1 ? getSignNum(board) + 1 : 1;
             PlayerPrefs.SetInt(NumKey(board), num);
             PlayerPrefs.SetString(DateKey(board), getCurrentDate());
-            PlayerPrefs.Save();
             if (callback != null)
             {
                 callback(0);

@@ -1,7 +1,7 @@
 // Plain in-process stand-in for the welvabex SDK analytics: each event is written to the log.
 // No network.
 using System.Collections.Generic;
-using System.Text;
+using System.Linq;
 using UnityEngine;
 
 namespace welvabex
@@ -40,19 +40,7 @@ namespace welvabex
 
         private static string Format(Dictionary<string, string> map)
         {
-            StringBuilder sb = new StringBuilder("{");
-            if (map != null)
-            {
-                foreach (KeyValuePair<string, string> pair in map)
-                {
-                    if (sb.Length > 1)
-                    {
-                        sb.Append(", ");
-                    }
-                    sb.Append(pair.Key).Append('=').Append(pair.Value);
-                }
-            }
-            return sb.Append('}').ToString();
+            return "{" + string.Join(", ", map.Select(pair => pair.Key + "=" + pair.Value)) + "}";
         }
     }
 }
