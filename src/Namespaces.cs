@@ -18,3 +18,10 @@ namespace JALROZO_DataModule
     {
     }
 }
+
+namespace DATA { internal static class NamespaceMarker { } }
+namespace EvriDor.Net { internal static class NamespaceMarker { } }
+namespace EvriDor.DB { internal static class NamespaceMarker { } }
+namespace EvriDor.Utils { internal static class NamespaceMarker { } }
+namespace EvriDor.Sources { internal static class NamespaceMarker { } }
+namespace Tweens { internal static class NamespaceMarker { } }

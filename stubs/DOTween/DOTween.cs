@@ -44,6 +44,8 @@ namespace DG.Tweening
                 tween.Step(Time.deltaTime);
             }
         }
+
+        internal static void KillTweensOf(object target) { foreach (Tween tween in running.ToArray()) if (tween.target == target) tween.Stop(); }
     }
 }
 

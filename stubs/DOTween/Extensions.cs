@@ -64,5 +64,22 @@ namespace DG.Tweening
             return DOTween.Add(new Tweener(target, duration, () => start = target.localScale,
                 t => target.localScale = start + (endValue - start) * t));
         }
+
+        public static Tweener DOScale(this Transform target, float endValue, float duration) { return target.DOScale(new Vector3(endValue, endValue, endValue), duration); }
+
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = Vector3.zero;
+            return DOTween.Add(new Tweener(target, duration, () => start = target.position, t => target.position = start + (endValue - start) * t));
+        }
+
+        // The Euler angles turn by the whole difference, past 360 degrees too (FastBeyond360).
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
+        {
+            Vector3 start = Vector3.zero;
+            return DOTween.Add(new Tweener(target, duration, () => start = target.eulerAngles, t => target.rotation = Quaternion.Euler(start + (endValue - start) * t)));
+        }
+
+        public static void DOKill(this Component target) { DOTween.KillTweensOf(target); }
     }
 }

@@ -86,3 +86,8 @@ namespace DG.Tweening
         internal override void Apply(float eased) { apply(eased); }
     }
 }
+
+namespace DG.Tweening
+{
+    public enum RotateMode { FastBeyond360 }
+}

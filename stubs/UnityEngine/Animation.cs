@@ -17,5 +17,10 @@ namespace UnityEngine
             playing = animation;
             return true;
         }
+
+        [SerializeField] AnimationClip m_Clip;
+        public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
+        public bool Play() { return Play(m_Clip != null ? m_Clip.name : ""); }
+        public void Stop() { playing = null; }
     }
 }

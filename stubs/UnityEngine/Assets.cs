@@ -47,5 +47,9 @@ namespace UnityEngine
         public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
+
+        readonly System.Collections.Generic.Dictionary<string, Color> colors = new System.Collections.Generic.Dictionary<string, Color>();
+        public void SetColor(string name, Color value) { colors[name] = value; }
+        public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.clear; }
     }
 }

@@ -27,5 +27,8 @@ namespace UnityEngine
         public void Stop() { playing = false; }
 
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
+
+        [SerializeField] float m_Pitch = 1f;
+        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
     }
 }

@@ -85,6 +85,8 @@ namespace UnityEngine
             for (int i = 0; i < found.Count; i++) typed.SetValue(found[i], i);
             return (Object[])typed;
         }
+
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
     }
 
     [Flags]

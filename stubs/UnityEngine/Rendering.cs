@@ -24,6 +24,8 @@ namespace UnityEngine
                 ownMaterial = true;
             }
         }
+
+        public bool enabled { get; set; } = true;
     }
 
     public class MeshRenderer : Renderer { }

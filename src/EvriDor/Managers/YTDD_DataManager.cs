@@ -7,6 +7,7 @@ using EvriDor.Tools;
 using LitJson;
 using welvabex;
 using DG.Tweening;
+using EvriDor.UI;
 
 namespace EvriDor.Managers
 {

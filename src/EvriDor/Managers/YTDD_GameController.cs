@@ -21,6 +21,7 @@ namespace EvriDor.Managers
             Level,
             Infinite,
             Story,
+            Normal = Level, Classic = Level, Classical = Level,
         }
 
         /// <summary>
