@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvents with runtime listeners.
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvents with runtime listeners, and the persistent
+// calls that the inspector wires (in a prefab: "onClick": { "persistentCalls": [ { "target": "@path", "method": "M" } ] }).
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,6 +11,15 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         public abstract void RemoveAllListeners();
+
+        [SerializeField] internal List<PersistentCall> persistentCalls = new List<PersistentCall>();
+        internal void InvokePersistent(object arg) { foreach (PersistentCall call in persistentCalls.ToArray()) call.Invoke(arg); }
+        internal UnityEventBase CloneCalls(System.Func<Object, Object> remap)
+        {
+            var copy = (UnityEventBase)System.Activator.CreateInstance(GetType());
+            foreach (PersistentCall call in persistentCalls) copy.persistentCalls.Add(new PersistentCall { target = remap(call.target), method = call.method, argument = call.argument });
+            return copy;
+        }
     }
 
     [System.Serializable]
@@ -19,7 +29,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+        public void Invoke() { InvokePersistent(null); foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 
     [System.Serializable]
@@ -29,6 +39,34 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
+    }
+
+    // A persistent call: the public method of that name on the target GameObject, or else on the first of its
+    // components that has it, with the fixed argument when one is set, or else the event's own argument.
+    [System.Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string method;
+        [System.NonSerialized] public object argument;
+
+        internal void Invoke(object eventArg)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go == null) return;
+            var receivers = new List<object> { target };
+            receivers.AddRange(go.GetComponents<Component>());
+            foreach (object receiver in receivers)
+            {
+                System.Reflection.MethodInfo m = receiver.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+                if (m == null || m.GetParameters().Length > 1) continue;
+                var ps = m.GetParameters();
+                object arg = argument ?? eventArg;
+                m.Invoke(receiver, ps.Length == 0 ? null : new[] { System.Convert.ChangeType(arg, ps[0].ParameterType) });
+                return;
+            }
+            Debug.LogError("Persistent call " + method + ": no such method on " + go.name);
+        }
     }
 }
