@@ -49,11 +49,18 @@ public abstract class TowerGameTest : EngineTest
         foreach (string prefab in prefabs) pool.prefabs[prefab] = Resources.Load<GameObject>(folder + prefab).transform;
     }
 
+    // What the boot class's Start logged: the signature toast.
+    protected string StartLog;
+
     // The boot class's Start shows the signature toast; the test then runs what the check guards.
     protected YTDD_GameLoader Boot(int frames = 10)
     {
         var loader = new GameObject("YTDD_GameLoader").AddComponent<YTDD_GameLoader>();
-        Engine.Step();
+        var log = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try { Engine.Step(); } finally { Console.SetOut(console); }
+        StartLog = log.ToString();
         typeof(YTDD_GameLoader).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(loader, null);
         Engine.Step(frames);
         return loader;

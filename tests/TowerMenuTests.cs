@@ -1,20 +1,109 @@
-// The tower game from its boot class to the main menu and the menu's panels.
+// The tower game from its boot class to the main menu: start, the menu's buttons, help and the back button.
 using System;
 using System.Linq;
 using EvriDor.Managers;
+using EvriDor.UI;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class TowerMenuTests : TowerGameTest
 {
     [Fact]
-    public void BootBehindTheCheckCreatesTheManagersRestoresVolumesAndShowsTheMainMenu()
+    public void StartBehindTheCheckCreatesEachManagerOnceRestoresVolumesAndShowsTheMainMenu()
     {
         PlayerPrefs.SetFloat("SET_MUSIC", 0.3f);
         PlayerPrefs.SetFloat("SET_SOUND", 0.6f);
-        Boot();
-        Assert.Empty(Engine.Errors);
+        Boot(120);
+        Assert.Contains("[Toast] 签名无效", StartLog);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<YTDD_GlobalManager>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<YTDD_GameController>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<YTDD_DataManager>());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<MainUI>());
+        Assert.Same(Global, Global.gameCtrl.GetType().GetField("glbMgr", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Global.gameCtrl));
+        AudioSource[] sources = Global.soundMgr.GetComponentsInChildren<AudioSource>();
+        Assert.Equal(5, sources.Length);
+        Assert.Equal(0.3f, sources.Single(s => s.name == "BgMusic").volume, 3);
+        Assert.All(sources.Where(s => s.name != "BgMusic"), s => Assert.Equal(0.6f, s.volume));
+        Assert.Equal("BgMusicMenu", sources.Single(s => s.name == "BgMusic").clip.name);
         Assert.True(UI("MainUI").activeInHierarchy);
+        Assert.False(UI("LevelUI").activeSelf);
+        Assert.Equal("50", UI<Text>("MainUI/diamondNum").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("LotteryFrequency"));
+        Assert.Equal(YTDD_GameController.GameMode.Level, Global.gameCtrl.CurrentGameMode);
+        Assert.True(Global.camMgr.mainCamGo.transform.Find("Main Camera") != null);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LotteryFrequencyComesFromTheSavedDate()
+    {
+        DateTime today = DateTime.Now;
+        PlayerPrefs.SetInt("Year", today.Year);
+        PlayerPrefs.SetInt("Month", today.Month);
+        PlayerPrefs.SetInt("Day", today.Day);
+        Boot();
+        Assert.Equal(0, PlayerPrefs.GetInt("LotteryFrequency"));
+
+        Engine.Reset("YTDD_Start");
+        DateTime yesterday = today.AddDays(-1);
+        PlayerPrefs.SetInt("Year", yesterday.Year);
+        PlayerPrefs.SetInt("Month", yesterday.Month);
+        PlayerPrefs.SetInt("Day", yesterday.Day);
+        Boot();
+        Assert.Equal(1, PlayerPrefs.GetInt("LotteryFrequency"));
+    }
+
+    [Fact]
+    public void ModeButtonsSetTheModeAndOpenTheVideoStartPanel()
+    {
+        Boot();
+        foreach (var pair in new[] { ("classicalBtn", YTDD_GameController.GameMode.Level), ("infinBtn", YTDD_GameController.GameMode.Infinite),
+                                     ("storyBtn", YTDD_GameController.GameMode.Story) })
+        {
+            Click("MainUI/" + pair.Item1);
+            Assert.Equal(pair.Item2, Global.gameCtrl.CurrentGameMode);
+            Assert.True(UI("MainUI/VideoStartUI").activeInHierarchy, pair.Item1);
+            Click("MainUI/VideoStartUI/closeBtn");
+            Assert.False(UI("MainUI/VideoStartUI").activeSelf);
+        }
+        Assert.True(Global.IsClassical == false);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void VideoButtonGrantsTenDiamondsAfterTheRewardedAd()
+    {
+        Boot(120);
+        Click("MainUI/btnVideo");
+        Assert.Equal(60, Diamonds);
+        Assert.Equal("60", UI<Text>("MainUI/diamondNum").text);
+        Engine.Step(120);
+        AudioSource bg = Global.soundMgr.GetComponentsInChildren<AudioSource>().Single(s => s.name == "BgMusic");
+        Assert.True(bg.isPlaying);
+        Assert.Equal("BgMusicMenu", bg.clip.name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void HelpOpensAndClosesAndTheBackButtonReturnsToTheHub()
+    {
+        Boot();
+        Click("MainUI/tipsBtn");
+        Assert.True(UI("MainUI/HelpUI").activeInHierarchy);
+        Click("MainUI/HelpUI/closeBtn");
+        Assert.False(UI("MainUI/HelpUI").activeSelf);
+        Click("MainUI/ReturnBtn");
+        Assert.Equal("GameStart", SceneManager.GetActiveScene().name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheBackButtonIsHiddenWithoutAHub()
+    {
+        TorroRio.Game.GameManager.data = "0";
+        Boot();
+        Assert.False(UI("MainUI/ReturnBtn").activeSelf);
     }
 }
