@@ -21,6 +21,14 @@ public abstract class TowerGameTest : EngineTest
         BuildScene();
     }
 
+    // A fresh start of the program in the same test (PlayerPrefs keep only what was saved).
+    protected static void Restart()
+    {
+        Engine.Reset("YTDD_Start");
+        ResetStatics();
+        BuildScene();
+    }
+
     // The statics of one run of the game, left by an earlier test in this process.
     static void ResetStatics()
     {

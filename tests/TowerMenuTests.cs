@@ -46,13 +46,14 @@ public class TowerMenuTests : TowerGameTest
         Boot();
         Assert.Equal(0, PlayerPrefs.GetInt("LotteryFrequency"));
 
-        Engine.Reset("YTDD_Start");
+        Restart();
         DateTime yesterday = today.AddDays(-1);
         PlayerPrefs.SetInt("Year", yesterday.Year);
         PlayerPrefs.SetInt("Month", yesterday.Month);
         PlayerPrefs.SetInt("Day", yesterday.Day);
         Boot();
         Assert.Equal(1, PlayerPrefs.GetInt("LotteryFrequency"));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
