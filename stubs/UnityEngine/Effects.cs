@@ -20,7 +20,8 @@ namespace UnityEngine
         public MainModule main { get { return new MainModule { system = this }; } }
         public bool isPlaying { get { return IsAlive(); } }
 
-        void Awake()
+        // Play On Awake plays each time the object becomes active, as a pooled effect does when spawned again.
+        void OnEnable()
         {
             if (m_PlayOnAwake) Play();
         }
