@@ -3,12 +3,10 @@
 // particle cameras and the SpawnPools with their registered prefabs) are built here (engine scenes are not written).
 using System;
 using System.Collections;
-using System.Linq;
 using System.Reflection;
 using EvriDor.Managers;
 using PathologicalGames;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public abstract class TowerGameTest : EngineTest
