@@ -4,7 +4,8 @@ using System;
 namespace DG.Tweening
 {
     public enum Ease { Unset, Linear, InSine, OutQuad, InOutCirc }
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum RotateMode { Fast }
     public delegate void TweenCallback();
 
     public abstract class Tween
@@ -20,9 +21,12 @@ namespace DG.Tweening
         internal abstract void Startup();
         internal abstract void Apply(float eased);
 
-        // Advances the clock: each loop runs from 0 to 1 (Yoyo loops alternate back from 1 to 0).
+        // Advances the clock after the delay: each loop runs from 0 to 1 (Yoyo loops alternate back from 1 to 0;
+        // Incremental loops go on from where the last one ended).
         internal void Step(float dt)
         {
+            if (delay > 0f && (delay -= dt) > 0f) return;
+            if (delay < 0f) { dt = -delay; delay = 0f; }
             if (!started) { started = true; Startup(); }
             elapsed += dt;
             if (loops >= 0 && (duration <= 0f || elapsed >= duration * loops - 1e-5f))
@@ -34,7 +38,7 @@ namespace DG.Tweening
             int cycle = (int)(elapsed / duration);
             float local = (elapsed - cycle * duration) / duration;
             if (loopType == LoopType.Yoyo && cycle % 2 == 1) local = 1f - local;
-            Apply(Evaluate(ease, local));
+            Apply((loopType == LoopType.Incremental ? cycle : 0) + Evaluate(ease, local));
         }
 
         // The last value (the start again after an even number of Yoyo loops), then OnComplete and, with autoKill, the end.
@@ -42,7 +46,7 @@ namespace DG.Tweening
         {
             if (!started) { started = true; Startup(); }
             bool back = loopType == LoopType.Yoyo && loops > 0 && loops % 2 == 0;
-            Apply(back ? 0f : 1f);
+            Apply(loopType == LoopType.Incremental ? loops : back ? 0f : 1f);
             complete = true;
             playing = false;
             onComplete?.Invoke();
@@ -67,6 +71,10 @@ namespace DG.Tweening
                 default: return t * (2f - t); // OutQuad, DOTween's default
             }
         }
+
+        // Seconds to wait before the start; relative: the end value is added to the start value.
+        internal float delay;
+        internal bool relative;
     }
 
     public class Tweener : Tween

@@ -46,8 +46,8 @@ namespace UnityEngine
             NewSceneContents();
         }
 
-        // Runs frames: time, a pending scene load, FixedUpdate, triggers, Update, coroutines, Invoke,
-        // LateUpdate, tweens, timers, destroys.
+        // Runs frames: time, a pending scene load, FixedUpdate (not while time stands still), triggers, Update,
+        // coroutines, Invoke, LateUpdate, tweens, timers, destroys.
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Frame();
@@ -58,7 +58,7 @@ namespace UnityEngine
             Time.Advance();
             if (pendingScene != null) LoadPendingScene();
             RunStarts();
-            Broadcast("FixedUpdate");
+            if (Time.deltaTime > 0f) Broadcast("FixedUpdate");
             Physics.Step();
             RunStarts();
             Broadcast("Update");

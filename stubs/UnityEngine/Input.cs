@@ -28,7 +28,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
         public static bool GetMouseButtonUp(int button) { return buttonsUp[button]; }
 
-        // What the host and the tests set: a key pressed this frame, a mouse button, the touches.
+        // What the host and the tests set: a key pressed this frame, a mouse button, the touches (the first one moves the mouse).
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
         public static void SetMouseButton(int button, bool pressed)
         {
@@ -40,6 +40,7 @@ namespace UnityEngine
         {
             touches.Clear();
             touches.AddRange(current);
+            if (current.Length > 0) mousePosition = current[0].position;
         }
 
         internal static void EndFrame()

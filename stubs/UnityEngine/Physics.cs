@@ -81,6 +81,13 @@ namespace UnityEngine
         }
         public void WakeUp() { sleeping = false; }
         public bool IsSleeping() { return sleeping; }
+        // A force away from the explosion, falling off to none at its radius.
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
+        {
+            Vector3 away = transform.position - explosionPosition;
+            if (away.magnitude > explosionRadius) return;
+            AddForce(away.normalized * explosionForce * (1f - away.magnitude / explosionRadius));
+        }
     }
 
     public struct ContactPoint
