@@ -144,7 +144,8 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        public Camera worldCamera { get; set; }
+        [SerializeField] Camera m_Camera;
+        public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
         public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
     }
