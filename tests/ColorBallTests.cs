@@ -172,6 +172,15 @@ public class ColorBallTests : ColorBallGameTest
         Engine.Step(30);
     }
 
+    // Back in the lobby: no run, the camera at its start.
+    static void AssertInLobby()
+    {
+        Assert.False(CB_GameCol.Instance.isPlaying);
+        Assert.True(Find("Canvas/MainPanel").activeSelf);
+        Assert.False(Find("Canvas/GamePanel").activeSelf);
+        Assert.Equal(new Vector3(0, 6, -45), Camera.main.transform.position);
+    }
+
     static void HitObstacle()
     {
         Collider danger = Obstacle(null).GetComponent<Collider>();
@@ -226,14 +235,11 @@ public class ColorBallTests : ColorBallGameTest
         HitObstacle();
         Engine.Step(100);
         Click("Canvas/RevivePanel/NoReviveBtn");
-        Assert.True(Find("Canvas/MainPanel").activeSelf);
-        Assert.False(Find("Canvas/GamePanel").activeSelf);
-        Assert.False(CB_GameCol.Instance.isPlaying);
+        AssertInLobby();
         Assert.Equal(new Vector3(0, 0.5f, -38.5f), Ball().position);
         Assert.True(Ball().gameObject.activeSelf);
         Assert.False(Ball().GetChild(1).gameObject.activeSelf);
         Assert.Equal(0, Ball().GetComponentInChildren<TrailRenderer>(true).positionCount);
-        Assert.Equal(new Vector3(0, 6, -45), Camera.main.transform.position);
         Assert.Equal(chunks, Chunks().Select(c => c.name));
         Engine.Step(92);
         Assert.True(Ball().GetChild(1).gameObject.activeSelf);
@@ -241,10 +247,19 @@ public class ColorBallTests : ColorBallGameTest
         Start();
         HitObstacle();
         Engine.Step(100 + 620);
-        Assert.True(Find("Canvas/MainPanel").activeSelf);
+        AssertInLobby();
         Assert.False(Find("Canvas/RevivePanel").activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Engine.Errors);
+    }
+
+    // A death after which GameOver finds no revive video ready: the fail panel instead of the revive panel.
+    static void DieWithoutVideo()
+    {
+        HitObstacle();
+        Engine.Step(100);
+        Find("Canvas/RevivePanel").SetActive(false);
+        ColorBall_PlayerCol.instance.CB_FailPanel.SetActive(true);
     }
 
     [Fact]
@@ -253,23 +268,21 @@ public class ColorBallTests : ColorBallGameTest
         Boot();
         Start();
         string[] chunks = Chunks().Select(c => c.name).ToArray();
-        HitObstacle();
-        // As GameOver does when no revive video is ready.
-        ColorBall_PlayerCol.instance.CB_FailPanel.SetActive(true);
+        DieWithoutVideo();
         Click("Canvas/FailPanel/ReStartBtn");
         Assert.True(CB_GameCol.Instance.isPlaying);
+        Assert.Equal(1f, Time.timeScale);
         Assert.True(Find("Canvas/GamePanel").activeSelf);
         Assert.False(Find("Canvas/FailPanel").activeSelf);
         Assert.True(Ball().gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 0.5f, -38.5f), Ball().position);
         Assert.Equal(chunks, Chunks().Select(c => c.name));
         Engine.Step(100);
         Assert.True(Camera.main.transform.position.z > -45);
-        ColorBall_PlayerCol.instance.CB_FailPanel.SetActive(true);
+        DieWithoutVideo();
         Click("Canvas/FailPanel/MainBtn");
-        Assert.False(CB_GameCol.Instance.isPlaying);
-        Assert.True(Find("Canvas/MainPanel").activeSelf);
-        Assert.False(Find("Canvas/GamePanel").activeSelf);
-        Assert.Equal(new Vector3(0, 6, -45), Camera.main.transform.position);
+        AssertInLobby();
+        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Engine.Errors);
     }
 
@@ -294,8 +307,7 @@ public class ColorBallTests : ColorBallGameTest
         Ball().position = new Vector3(0, 0.5f, 78.5f);
         Engine.Step();
         Click("Canvas/PassLVPanel/MainBtn");
-        Assert.False(CB_GameCol.Instance.isPlaying);
-        Assert.True(Find("Canvas/MainPanel").activeSelf);
+        AssertInLobby();
         Assert.Equal("第3关", TextOf("Canvas/MainPanel/TxtCurrentLV"));
         Assert.Equal("3", GameRank.getSelfRankScore("cb", "all"));
         Assert.Empty(Engine.Errors);
@@ -329,10 +341,7 @@ public class ColorBallTests : ColorBallGameTest
         Click("Canvas/GamePanel/PauseBtn");
         Click("Canvas/PausePanel/BackMainBtn");
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(CB_GameCol.Instance.isPlaying);
-        Assert.True(Find("Canvas/MainPanel").activeSelf);
-        Assert.False(Find("Canvas/GamePanel").activeSelf);
-        Assert.Equal(new Vector3(0, 6, -45), Camera.main.transform.position);
+        AssertInLobby();
         Assert.Empty(Engine.Errors);
     }
 

@@ -106,7 +106,7 @@ namespace DG.Tweening
             return d == -180f && to > from ? 180f : d;
         }
 
-        // Shakes round the start position: a new random offset within strength (fading to none with fadeOut)
+        // Shakes round the start position: a new offset within strength, in any direction (fading to none with fadeOut)
         // vibrato times a second, and back at the start at the end.
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato, float randomness, bool snapping, bool fadeOut)
         {
