@@ -1,6 +1,5 @@
 // ColorBall from its loader through the lobby, a run, death and revive, the finish, pause, rank and settings.
 using System.Linq;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -16,7 +15,7 @@ public class ColorBallTests : ColorBallGameTest
     static Transform Obstacle(MoveType? kind)
     {
         return Chunks().SelectMany(c => c.GetComponentsInChildren<Transform>(true)).First(t => t.CompareTag("Danger")
-            && (kind == null ? t.GetComponent<ColorBall_CubeMoveCol>() == null : t.GetComponent<ColorBall_CubeMoveCol>() != null && t.GetComponent<ColorBall_CubeMoveCol>().moveType == kind));
+            && (t.GetComponent<ColorBall_CubeMoveCol>() == null ? kind == null : t.GetComponent<ColorBall_CubeMoveCol>().moveType == kind));
     }
 
     // Chunks 1 (standing, rotate, touMing) and 2 (transform, fall, changeColor) first: every obstacle kind is on the course.
@@ -166,7 +165,7 @@ public class ColorBallTests : ColorBallGameTest
         Assert.Empty(Engine.Errors);
     }
 
-    static void Start()
+    static void StartRun()
     {
         Click("Canvas/MainPanel/StartBtn");
         Engine.Step(30);
@@ -183,7 +182,7 @@ public class ColorBallTests : ColorBallGameTest
 
     static void HitObstacle()
     {
-        Collider danger = Obstacle(null).GetComponent<Collider>();
+        Collider danger = Chunks()[0].GetComponentsInChildren<Collider>().First(c => c.CompareTag("Danger"));
         Ball().gameObject.SendMessage("OnCollisionEnter", new Collision { collider = danger });
     }
 
@@ -192,7 +191,7 @@ public class ColorBallTests : ColorBallGameTest
     {
         AllKindsFirst();
         Boot();
-        Start();
+        StartRun();
         Transform block = Obstacle(null);
         Ball().position = block.position + new Vector3(1, 0, -1);
         Engine.Step();
@@ -230,7 +229,7 @@ public class ColorBallTests : ColorBallGameTest
     public void WithoutARevivePlayerAndCameraGoBackToTheStartInTheLobby()
     {
         Boot();
-        Start();
+        StartRun();
         string[] chunks = Chunks().Select(c => c.name).ToArray();
         HitObstacle();
         Engine.Step(100);
@@ -244,7 +243,7 @@ public class ColorBallTests : ColorBallGameTest
         Engine.Step(92);
         Assert.True(Ball().GetChild(1).gameObject.activeSelf);
         // The countdown runs out in real time with the same result.
-        Start();
+        StartRun();
         HitObstacle();
         Engine.Step(100 + 620);
         AssertInLobby();
@@ -266,7 +265,7 @@ public class ColorBallTests : ColorBallGameTest
     public void TheFailPanelRestartsOnTheSameChunksOrGoesBackToTheLobby()
     {
         Boot();
-        Start();
+        StartRun();
         string[] chunks = Chunks().Select(c => c.name).ToArray();
         DieWithoutVideo();
         Click("Canvas/FailPanel/ReStartBtn");
@@ -290,7 +289,7 @@ public class ColorBallTests : ColorBallGameTest
     public void TheEndPointPassesTheLevelSubmitsItAndLaysOutNewChunks()
     {
         Boot();
-        Start();
+        StartRun();
         Ball().position = new Vector3(0, 0.5f, 78.5f);
         Engine.Step();
         Assert.False(CB_GameCol.Instance.isPlaying);
@@ -317,7 +316,7 @@ public class ColorBallTests : ColorBallGameTest
     public void PauseFreezesTheRunAndTheCountdownResumesItInRealTime()
     {
         Boot();
-        Start();
+        StartRun();
         Click("Canvas/GamePanel/PauseBtn");
         Assert.True(Find("Canvas/PausePanel").activeSelf);
         Assert.Equal(0f, Time.timeScale);
