@@ -1,5 +1,8 @@
 // Stand-in for Unity's ParticleSystem, TrailRenderer, CanvasRenderer, AnimationClip and Resolution: a particle system is
-// alive from Play for its main module's duration (game time, or always when looping); nothing is emitted or drawn.
+// alive from Play for its main module's duration (game time, or always when looping); a trail keeps the points its
+// object has passed through (one a frame when it moved) until Clear. Nothing is emitted or drawn.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -32,6 +35,11 @@ namespace UnityEngine
             startedAt = Time.time;
         }
 
+        public void Play(bool withChildren)
+        {
+            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) p.Play();
+        }
+
         public void Stop() { playing = false; }
 
         public bool IsAlive() { return playing && (m_Loop || Time.time - startedAt < m_Duration); }
@@ -39,7 +47,16 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public void Clear() { }
+        readonly List<Vector3> points = new List<Vector3>();
+
+        public int positionCount { get { return points.Count; } }
+
+        public void Clear() { points.Clear(); }
+
+        void LateUpdate()
+        {
+            if (points.Count == 0 || points[points.Count - 1] != transform.position) points.Add(transform.position);
+        }
     }
 
     public class CanvasRenderer : Component { }
