@@ -22,7 +22,7 @@ public class BuilderBase {
         // 读取资源配置表
         string assetPath = BuilderHelper.GetAssetPath(this.GetResId(actorConfigId));
         // 预载入
-        GameObject prefabObject = Singleton<ResManager>.Instance.LoadObject<GameObject>(assetPath);
+        GameObject prefabObject = GameKernel.GetResourceMgr().LoadNormalObjSync<GameObject>(assetPath);
         if (prefabObject != null)
         {
             // 实例化

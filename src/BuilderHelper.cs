@@ -7,6 +7,6 @@ public class BuilderHelper
     // 根据角色 资源配置表ID 获取资源路径
     public static string GetAssetPath(int resConfigId)
     {
-        return Singleton<BinDataReader>.Instance.GetResConfigData(resConfigId).Path;
+        return GameKernel.GetBinData().GetResConfigById(resConfigId).Path;
     }
 }

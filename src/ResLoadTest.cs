@@ -46,7 +46,7 @@ public class ResLoadTest : MonoBehaviour
 
                 // Each snake draws its name id from 1000 to 1998 on its own, so two snakes may
                 // share a name, unlike OwnUtility.GetAutoNames.
-                _AISnake.SnakeData.PlayerName = Singleton<BinDataReader>.Instance.GetPlayerAutoNameData(UnityEngine.Random.Range(1000, 1999)).Name;
+                _AISnake.SnakeData.PlayerName = GameKernel.GetBinData().GetPlayerAutoNameById(UnityEngine.Random.Range(1000, 1999)).Name;
 
                 _AISnake.StartAiAction();
             }
