@@ -1,21 +1,11 @@
 /*
- * An AI snake: its SnakeData, the move component and the AI component, which stays idle until
- * StartAiAction.
+ * An AI snake: a snake with the AI component as well, which stays idle until StartAiAction.
  */
-public class AiSnakeActor : ActorBase
+public class AiSnakeActor : SnakeActor
 {
-    public SnakeData SnakeData;
-
-    public override void InitializeActorData(int actorConfigId)
-    {
-        SnakeData = new SnakeData();
-        SnakeData.Initialize(actorConfigId, this);
-        ActorData = SnakeData;
-    }
-
     public override void InitializeComponents()
     {
-        AddNewComponent<SnakeMoveComponent>(ComponentType.Move);
+        base.InitializeComponents();
         AddNewComponent<SnakeAiComponent>(ComponentType.Ai);
     }
 

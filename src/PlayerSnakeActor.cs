@@ -1,19 +1,6 @@
 /*
- * The player's snake: its SnakeData and the move component.
+ * The player's snake.
  */
-public class PlayerSnakeActor : ActorBase
+public class PlayerSnakeActor : SnakeActor
 {
-    public SnakeData SnakeData;
-
-    public override void InitializeActorData(int actorConfigId)
-    {
-        SnakeData = new SnakeData();
-        SnakeData.Initialize(actorConfigId, this);
-        ActorData = SnakeData;
-    }
-
-    public override void InitializeComponents()
-    {
-        AddNewComponent<SnakeMoveComponent>(ComponentType.Move);
-    }
 }
