@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class JsonCtr : Singleton<JsonCtr>
 {
-    public const string PlayerInfoFile = "PlayerInfo.json";
+    private const string PlayerInfoFile = "PlayerInfo.json";
 
     public void CreatePlayerInfoJosn(string userName, int skinId, int coin, int level, int skinCount, bool music, bool isFirstLode)
     {

@@ -19,7 +19,7 @@ public class SnakeTests : SnakeGameTest
 
         Assert.True(MonoSingleton<MusicMgr>.Instance.GetComponent<AudioSource>().isPlaying);
         Assert.Equal("PlayerLeaderStatus", GameStatusMachine.Instance.CurrentStateName);
-        string file = Path.Combine(Application.persistentDataPath, JsonCtr.PlayerInfoFile);
+        string file = Path.Combine(Application.persistentDataPath, "PlayerInfo.json");
         JsonData info = Singleton<JsonCtr>.Instance.ReadData(file);
         Assert.Equal("Snaky", (string)info["userName"]);
         Assert.Equal(1000, (int)info["skinId"]);
