@@ -27,11 +27,6 @@ static class Program
         }
         string[] game = Games[args[0]];
         Type boot = Assembly.Load("Game").GetType(game[0]);
-        if (boot == null)
-        {
-            Console.WriteLine("The game '" + args[0] + "' is not in the build yet (no boot class " + game[0] + ").");
-            return 0;
-        }
         Engine.Reset(game[1]);
         new GameObject(boot.Name).AddComponent(boot);
         Engine.Step();

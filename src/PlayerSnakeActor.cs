@@ -1,0 +1,6 @@
+/*
+ * The player's snake.
+ */
+public class PlayerSnakeActor : SnakeActor
+{
+}
