@@ -40,13 +40,17 @@ public abstract class SheepGameTest : EngineTest
         var ai = new GameObject("AiPoint") { tag = "AiPoint" };
         PointPath path = ai.AddComponent<PointPath>();
         var heads = new GameObject("AiHeadSheepPoints");
+        // The AI heads start and wander on a ring of radius 60, far from the player and the free-sheep generators.
         for (int i = 0; i < 9; i++)
         {
+            var ring = Quaternion.Euler(0, 40 * i, 0) * new Vector3(0, 0, 60);
             var p = new GameObject("Point" + i);
             p.transform.SetParent(ai.transform);
-            p.transform.position = new Vector3(10 * (i % 3) - 10, 0, 10 * (i / 3) - 10);
+            p.transform.position = ring;
             path.PointList.Add(p.transform);
-            new GameObject("HeadPoint" + i).transform.SetParent(heads.transform);
+            var wander = new GameObject("HeadPoint" + i);
+            wander.transform.SetParent(heads.transform);
+            wander.transform.position = ring;
         }
         var rig = new GameObject("CameraRig");
         rig.AddComponent<YJCS_CameraCtrl>();

@@ -1,0 +1,119 @@
+// The sheep game's brawl round: its start, the contacts between sheep, the HUD, pause, and the end screens.
+using System.Linq;
+using DataBase;
+using UnityEngine;
+using UnityEngine.UI;
+using welvabex;
+using Xunit;
+
+public class SheepRoundTests : SheepGameTest
+{
+    static RuntimeData Round { get { return YJCS_Singleton<RuntimeData>.Instance; } }
+
+    // From the main menu through the start screen into a round, then a frame for the round's state to enter.
+    void StartRound()
+    {
+        Random.InitState(4);
+        Boot();
+        Click("YJCS_MainPanel", "btnPlayGame");
+        Click("YJCS_GameStartPanel", "btnPlay");
+        Engine.Step();
+    }
+
+    static string Text(string form, string node)
+    {
+        return UnityHelper.FindTheChildNode(Form(form).gameObject, node).GetComponent<Text>().text;
+    }
+
+    static bool Shown(string form)
+    {
+        return Form(form) != null && Form(form).gameObject.activeInHierarchy;
+    }
+
+    // Moves a sheep onto a point; the triggers meet in the next frame.
+    static void Touch(Component sheep, Component target)
+    {
+        sheep.transform.position = target.transform.position;
+        Engine.Step(2);
+    }
+
+    static People1000Entity[] FreeSheep { get { return People1000Context.Instance.GetEntities(); } }
+
+    [Fact]
+    public void ARoundShowsTheHudSpawnsFreeSheepAndMovesThePlayerAndNineNamedAiHeads()
+    {
+        StartRound();
+        Assert.True(Shown("PlayingPanel"));
+        Assert.Equal("03:00", Text("PlayingPanel", "imgTimeBg/txtTime"));
+        Assert.Equal(4 * 40, FreeSheep.Length);
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        Assert.Same(player, Object.FindObjectsOfType<SkinPeople2001Entity>().Single());
+        Assert.True(player.InternalEntityMachine.IsCurrentState<AutoMoveAndTurnByJoyState>());
+        Assert.Equal(GameKernel.GetDataCenter().PlayerData.userName, player.SheepName);
+        var names = GameKernel.GetDataCenter().GetResBinData();
+        Assert.Equal(9, Round.OtherHeadSheepActorEntities.Count);
+        Vector3[] starts = Round.OtherHeadSheepActorEntities.Select(h => h.transform.position).ToArray();
+        var spawns = GameObject.FindGameObjectWithTag("AiPoint").GetComponent<PointPath>().PointList;
+        for (int i = 0; i < 9; i++) Assert.True(Vector3.Distance(spawns[i].position, starts[i]) < 0.5f);
+        foreach (HeadSheepActorEntity ai in Round.OtherHeadSheepActorEntities)
+        {
+            Assert.True(ai.InternalEntityMachine.IsCurrentState<AiMoveState>());
+            Assert.Contains(ai.SheepName, Enumerable.Range(1000, 999).Select(id => names.GetPlayerAutoNameById(id).Name));
+        }
+
+        // The joystick turns the player's head toward the stick while it runs on.
+        ETCJoystick stick = ETCInput.GetControlJoystick("PlayerJoyStick");
+        for (int i = 0; i < 60; i++)
+        {
+            stick.onMove.Invoke(new Vector2(1, 0));
+            Engine.Step();
+        }
+        Assert.True(player.transform.position.x > 1f, player.transform.position.ToString());
+        Assert.True(player.transform.forward.x > 0.9f);
+        for (int i = 0; i < 9; i++) Assert.NotEqual(starts[i], Round.OtherHeadSheepActorEntities[i].transform.position);
+        Assert.Equal("02:59", Text("PlayingPanel", "imgTimeBg/txtTime"));
+
+        // The standings are sorted again each second.
+        Round.OtherHeadSheepActorEntities[4].FlockNum = 7;
+        Engine.Step(60);
+        Assert.Equal(Round.OtherHeadSheepActorEntities[4].SheepName, Round.SortedRankInfoList[0].PlayerName);
+        Assert.Equal(Round.OtherHeadSheepActorEntities[4].SheepName, Text("PlayingPanel", "imgAllPlayerInfo/row0/txtName"));
+        Assert.Equal("x7", Text("PlayingPanel", "imgAllPlayerInfo/row0/txtFlockNum"));
+        Assert.Equal(player.SheepName, Text("PlayingPanel", "imgMyInfo/txtMyName"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AFreeSheepThatTouchesAFlockJoinsItAndIsReleasedToItsPoolForTheNextSpawn()
+    {
+        StartRound();
+        float started = Time.time;
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        People1000Entity free = FreeSheep[0];
+        Touch(free, player);
+        Assert.Equal(1, player.FlockNum);
+        People1001Entity member = People1001Context.Instance.GetEntities().Single();
+        Assert.Same(player, member.HeadSheepActorEntity);
+        Assert.True(member.InternalEntityMachine.IsCurrentState<FollowHeadSheepNavMeshState>());
+        Assert.False(free.gameObject.activeSelf);
+        Assert.DoesNotContain(free, FreeSheep);
+
+        // A second free sheep touching a member of the flock joins the flock too.
+        Touch(FreeSheep[0], member);
+        Assert.Equal(2, player.FlockNum);
+        Assert.Equal(2, People1001Context.Instance.Count);
+
+        // The generators' next spawn, five seconds after the round's start, takes the released sheep out of the
+        // pool again, at a generator, wandering.
+        for (int i = 0; i < 400 && !FreeSheep.Contains(free); i++) Engine.Step();
+        Assert.Contains(free, FreeSheep);
+        Assert.InRange(Time.time - started, 4.8f, 5f);
+        Engine.Step();
+        Assert.True(free.gameObject.activeSelf);
+        Assert.False(free.IsRecycling);
+        Assert.True(free.InternalEntityMachine.IsCurrentState<FindTargetPointAndMoveState>());
+        var generators = Object.FindObjectsOfType<GeneratorFreeSheep>().Select(g => g.transform.position);
+        Assert.Contains(generators, g => Vector3.Distance(g, free.transform.position) < 0.1f);
+        Assert.Empty(Engine.Errors);
+    }
+}
