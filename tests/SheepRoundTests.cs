@@ -116,4 +116,109 @@ public class SheepRoundTests : SheepGameTest
         Assert.Contains(generators, g => Vector3.Distance(g, free.transform.position) < 0.1f);
         Assert.Empty(Engine.Errors);
     }
+
+    // An AI head whose name no other head has (the names are drawn at random, and the standings know players by name).
+    static HeadSheepActorEntity UniqueAi(int skip = 0)
+    {
+        return Round.OtherHeadSheepActorEntities.Where(h => Round.OtherHeadSheepActorEntities.Count(o => o.SheepName == h.SheepName) == 1).Skip(skip).First();
+    }
+
+    static FlockSheepActorEntity[] Flock(HeadSheepActorEntity head)
+    {
+        return Object.FindObjectsOfType<FlockSheepActorEntity>().Where(s => s.HeadSheepActorEntity == head && !s.IsRecycling).ToArray();
+    }
+
+    static GameObject[] ActiveEffects()
+    {
+        return GameObject.Find("EffectPool").transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
+    }
+
+    [Fact]
+    public void AFlockSheepGoesOverToALargerFlockAndAHeadLeftAloneIsKilledByItWithTheKillBooked()
+    {
+        StartRound();
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        HeadSheepActorEntity rival = UniqueAi();
+        Touch(FreeSheep[0], player);
+        Touch(FreeSheep[0], player);
+        Touch(FreeSheep[0], rival);
+        Assert.Equal(1, rival.FlockNum);
+        // Sheep and heads look at contacts again two seconds after they last met something.
+        Engine.Step(150);
+
+        // Of the two sheep that meet, the smaller flock's goes over and the larger flock's stays.
+        FlockSheepActorEntity deserter = Flock(rival).Single();
+        Touch(deserter, Flock(player)[0]);
+        Assert.Equal(0, rival.FlockNum);
+        Assert.Equal(3, player.FlockNum);
+        Assert.Equal(3, Flock(player).Length);
+        Assert.Empty(Flock(rival));
+        Assert.False(deserter.gameObject.activeSelf);
+
+        // The head left without a flock dies on touching the larger flock: its killer gains a sheep and the kill.
+        GameObject[] effects = ActiveEffects();
+        Touch(rival, Flock(player)[0]);
+        Assert.True(rival.IsDie);
+        Assert.True(rival.InternalEntityMachine.IsCurrentState<NoneState>());
+        Assert.Equal(new Vector3(1000, 1000, 1000), rival.transform.position);
+        Assert.Equal(4, player.FlockNum);
+        Assert.Equal(1, Round.LocalPlayerKillCount);
+        InGameRankInfo victim = Round.SortedRankInfoList.Single(r => r.PlayerName == rival.SheepName);
+        Assert.Equal(1, victim.DeathOrder);
+        Assert.Same(Round.PlayerInGameRankInfo, victim.KillerRankInfo);
+        Assert.Equal("1", Text("PlayingPanel", "imgKillBg/txtKillNum"));
+        Assert.True(((PlayingPanel)Form("PlayingPanel")).killInfo.activeSelf);
+        Assert.Equal(player.SheepName, Text("PlayingPanel", "killInfo/txtKillerName"));
+        Assert.Equal(rival.SheepName, Text("PlayingPanel", "killInfo/txtVictimName"));
+
+        // The fusion effect of the kill is released a second later, and the banner hides after three.
+        GameObject effect = ActiveEffects().Except(effects).Single();
+        Engine.Step(61);
+        Assert.False(effect.activeSelf);
+        Engine.Step(120);
+        Assert.False(((PlayingPanel)Form("PlayingPanel")).killInfo.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PauseStopsTimeAndTheCountdownContinueResumesAndReplayStartsANewRoundThroughTheLoadingPanel()
+    {
+        StartRound();
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        Touch(FreeSheep[0], player);
+        Engine.Step(60);
+        Assert.Equal("02:59", Text("PlayingPanel", "imgTimeBg/txtTime"));
+        Click("PlayingPanel", "btnPause");
+        Assert.True(Shown("PausePanel"));
+        Assert.Equal(0f, Time.timeScale);
+        Vector3 at = player.transform.position;
+        Engine.Step(180);
+        Assert.Equal("02:59", Text("PlayingPanel", "imgTimeBg/txtTime"));
+        Assert.Equal(at, player.transform.position);
+
+        Click("PausePanel", "imgBg/btnContinue");
+        Assert.False(Shown("PausePanel"));
+        Assert.Equal(1f, Time.timeScale);
+        Engine.Step(60);
+        Assert.Equal("02:58", Text("PlayingPanel", "imgTimeBg/txtTime"));
+        Assert.NotEqual(at, player.transform.position);
+
+        Click("PlayingPanel", "btnPause");
+        Click("PausePanel", "imgBg/btnReplay");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Shown("LoadingPanel"));
+        Assert.False(Shown("PlayingPanel"));
+        Assert.Equal(0, player.FlockNum);
+        Assert.Equal(0, People1001Context.Instance.Count);
+        Assert.Equal(0, People1000Context.Instance.Count);
+        Engine.Step(200);
+        Assert.False(Shown("LoadingPanel"));
+        Assert.False(Shown("YJCS_MainPanel"));
+        Assert.True(Shown("PlayingPanel"));
+        Assert.Equal("03:00", Text("PlayingPanel", "imgTimeBg/txtTime"));
+        Assert.Equal(4 * 40, FreeSheep.Length);
+        Assert.True(player.InternalEntityMachine.IsCurrentState<AutoMoveAndTurnByJoyState>());
+        Assert.Equal(9, Round.OtherHeadSheepActorEntities.Count(h => h.InternalEntityMachine.IsCurrentState<AiMoveState>()));
+        Assert.Empty(Engine.Errors);
+    }
 }
