@@ -74,11 +74,12 @@ public class SheepRoundTests : SheepGameTest
         Assert.Equal("02:59", Text("PlayingPanel", "imgTimeBg/txtTime"));
 
         // The standings are sorted again each second.
-        Round.OtherHeadSheepActorEntities[4].FlockNum = 7;
+        HeadSheepActorEntity leader = Round.OtherHeadSheepActorEntities[4];
+        for (int i = 0; i < 3; i++) Touch(FreeSheep[0], leader);
         Engine.Step(60);
-        Assert.Equal(Round.OtherHeadSheepActorEntities[4].SheepName, Round.SortedRankInfoList[0].PlayerName);
-        Assert.Equal(Round.OtherHeadSheepActorEntities[4].SheepName, Text("PlayingPanel", "imgAllPlayerInfo/row0/txtName"));
-        Assert.Equal("x7", Text("PlayingPanel", "imgAllPlayerInfo/row0/txtFlockNum"));
+        Assert.Equal(leader.SheepName, Round.SortedRankInfoList[0].PlayerName);
+        Assert.Equal(leader.SheepName, Text("PlayingPanel", "imgAllPlayerInfo/row0/txtName"));
+        Assert.Equal("x3", Text("PlayingPanel", "imgAllPlayerInfo/row0/txtFlockNum"));
         Assert.Equal(player.SheepName, Text("PlayingPanel", "imgMyInfo/txtMyName"));
         Assert.Empty(Engine.Errors);
     }
@@ -219,6 +220,117 @@ public class SheepRoundTests : SheepGameTest
         Assert.Equal(4 * 40, FreeSheep.Length);
         Assert.True(player.InternalEntityMachine.IsCurrentState<AutoMoveAndTurnByJoyState>());
         Assert.Equal(9, Round.OtherHeadSheepActorEntities.Count(h => h.InternalEntityMachine.IsCurrentState<AiMoveState>()));
+
+        // Back to the main menu from the pause screen ends the round, paused as it is.
+        Click("PlayingPanel", "btnPause");
+        Click("PausePanel", "imgBg/btnBackMainPage");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Shown("YJCS_MainPanel"));
+        Assert.False(Shown("PlayingPanel"));
+        Assert.False(Shown("PausePanel"));
+        Assert.Empty(Object.FindObjectsOfType<People1000Entity>());
+        Assert.True(player.InternalEntityMachine.IsCurrentState<NoneState>());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // A rival with a flock of one runs into the player's head, which has no flock: the round ends.
+    static HeadSheepActorEntity KillThePlayer()
+    {
+        HeadSheepActorEntity rival = UniqueAi();
+        Touch(FreeSheep[0], rival);
+        Engine.Step(150);
+        Touch(rival, Round.PlayerHeadSheepActorEntity);
+        Engine.Step();
+        return rival;
+    }
+
+    [Fact]
+    public void TheCountdownsEndShowsTheStandingsAndSubmitsScorePlusBonusAndThePlayersDeathShowsTheKiller()
+    {
+        GameRank.submitRankScore("yjcc", "100", code => { });
+        StartRound();
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        for (int i = 0; i < 20; i++) Touch(FreeSheep[0], player);
+        // Half a second a frame, to run the three minutes.
+        Time.timeScale = 30;
+        for (int i = 0; i < 400 && !Shown("GameOverPanel"); i++) Engine.Step();
+        Time.timeScale = 1;
+        Assert.True(Shown("GameOverPanel"));
+        Assert.False(Shown("PlayingPanel"));
+        Assert.Equal("00:00", Text("PlayingPanel", "imgTimeBg/txtTime"));
+        InGameRankInfo me = Round.PlayerInGameRankInfo;
+        Assert.Equal(Mathf.Max(0, Round.RankScoreBonusRule[me.RankNum - 1]), me.RankBonusScore);
+        Assert.Equal((100 + me.RankBonusScore).ToString(), GameRank.getSelfRankScore("yjcc", "all"));
+        Assert.Equal(Enumerable.Range(1, 10), Round.SortedRankInfoList.Select(r => r.RankNum));
+        Transform rows = UnityHelper.FindTheChildNode(Form("GameOverPanel").gameObject, "imgBg").GetChild(0);
+        Assert.Equal(10, rows.childCount);
+        Transform mine = rows.GetChild(me.RankNum - 1);
+        Assert.Equal("gameOverMe(Clone)", mine.name);
+        Assert.Equal(me.RankNum.ToString(), mine.GetChild(0).GetChild(1).GetComponent<Text>().text);
+        Assert.Equal("x" + player.FlockNum, mine.GetChild(3).GetComponent<Text>().text);
+        // Flocks and spawning have stopped.
+        Assert.True(player.InternalEntityMachine.IsCurrentState<NoneState>());
+        Assert.All(Round.OtherHeadSheepActorEntities, h => Assert.True(h.InternalEntityMachine.IsCurrentState<NoneState>()));
+        var left = FreeSheep.ToHashSet();
+        Engine.Step(310);
+        Assert.Subset(left, FreeSheep.ToHashSet());
+
+        // Replay, through the loading panel, into a round where a rival with a flock runs into the player's lone head.
+        Click("PingLunPanel", "imgBg/btnClose");
+        Click("GameOverPanel", "imgBg/btnGrid/btnAgain");
+        Assert.True(Shown("LoadingPanel"));
+        Engine.Step(181);
+        Assert.True(Shown("PlayingPanel"));
+        Assert.Equal(0, player.FlockNum);
+        HeadSheepActorEntity rival = KillThePlayer();
+        Assert.True(player.IsDie);
+        Assert.True(Round.IsPlayerDead);
+        Assert.True(Shown("KillGameOverPanel"));
+        Assert.False(Shown("GameOverPanel"));
+        Assert.False(Shown("PlayingPanel"));
+        var panel = (KillGameOverPanel)Form("KillGameOverPanel");
+        Assert.Equal(rival.SheepName, panel.txtEnemyName.text);
+        Assert.Equal("x2", panel.txtPersonNum.text);
+        Assert.Equal("10", Text("KillGameOverPanel", "imgBg/me/rank/txtRank"));
+        Assert.Equal("0", Text("KillGameOverPanel", "imgBg/me/txtScore"));
+        Assert.Equal((100 + me.RankBonusScore).ToString(), GameRank.getSelfRankScore("yjcc", "all"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheCommentPromptGrantsItsFiftyPointsOnceAndBackToTheMenuLeavesNoSheepOfTheRound()
+    {
+        GameRank.submitRankScore("yjcc", "100", code => { });
+        StartRound();
+        KillThePlayer();
+        Assert.True(Shown("PingLunPanel"));
+        Click("PingLunPanel", "imgBg/btnPingLun");
+        Assert.False(Shown("PingLunPanel"));
+        Assert.Equal("150", GameRank.getSelfRankScore("yjcc", "all"));
+
+        Click("KillGameOverPanel", "imgBg/btnBack");
+        Assert.True(Shown("YJCS_MainPanel"));
+        Assert.False(Shown("KillGameOverPanel"));
+        Assert.Empty(Object.FindObjectsOfType<People1000Entity>());
+        Assert.Empty(Object.FindObjectsOfType<FlockSheepActorEntity>());
+        Assert.Empty(Round.OtherHeadSheepActorEntities);
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        Assert.All(Object.FindObjectsOfType<HeadSheepActorEntity>().Where(h => h != player),
+            h => Assert.Equal(new Vector3(1000, 1000, 1000), h.transform.position));
+        Assert.Equal(GameObject.FindGameObjectWithTag("BirthPoint").transform.position, player.transform.position);
+        Assert.False(player.IsDie);
+        Assert.Equal(0, player.FlockNum);
+        Engine.Step(310);
+        Assert.Empty(Object.FindObjectsOfType<People1000Entity>());
+
+        // The next round's end does not ask again.
+        Click("YJCS_MainPanel", "btnPlayGame");
+        Click("YJCS_GameStartPanel", "btnPlay");
+        Engine.Step();
+        KillThePlayer();
+        Assert.True(Shown("KillGameOverPanel"));
+        Assert.False(Shown("PingLunPanel"));
+        Assert.Equal("150", GameRank.getSelfRankScore("yjcc", "all"));
         Assert.Empty(Engine.Errors);
     }
 }
