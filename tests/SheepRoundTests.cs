@@ -81,6 +81,17 @@ public class SheepRoundTests : SheepGameTest
         Assert.Equal(leader.SheepName, Text("PlayingPanel", "imgAllPlayerInfo/row0/txtName"));
         Assert.Equal("x3", Text("PlayingPanel", "imgAllPlayerInfo/row0/txtFlockNum"));
         Assert.Equal(player.SheepName, Text("PlayingPanel", "imgMyInfo/txtMyName"));
+
+        // Each player's icon and name tag follow it; the camera follows the player, whose icon stays above the centre.
+        GameObject hud = Form("PlayingPanel").gameObject;
+        int me = Round.SortedRankInfoList.IndexOf(Round.PlayerInGameRankInfo);
+        var icon = (RectTransform)UnityHelper.FindTheChildNode(hud, "PlayerIcons").GetChild(me);
+        Assert.Equal(540f, icon.anchoredPosition.x, 0.01f);
+        Assert.Equal(1460f, icon.anchoredPosition.y, 0.01f);
+        Transform leaderIcon = UnityHelper.FindTheChildNode(hud, "PlayerIcons").GetChild(0);
+        Assert.Equal("3", leaderIcon.GetChild(2).GetComponent<Text>().text);
+        Transform tag = UnityHelper.FindTheChildNode(hud, "txtPlayerNames").GetChild(0);
+        Assert.Equal("<color=#" + leader.ObjectData.IndicatorColor + ">" + leader.SheepName + "</color>", tag.GetComponent<Text>().text);
         Assert.Empty(Engine.Errors);
     }
 
