@@ -1,6 +1,5 @@
 // The sheep game's brawl round: its start, the contacts between sheep, the HUD, pause, and the end screens.
 using System.Linq;
-using DataBase;
 using UnityEngine;
 using UnityEngine.UI;
 using welvabex;
@@ -10,7 +9,8 @@ public class SheepRoundTests : SheepGameTest
 {
     static RuntimeData Round { get { return YJCS_Singleton<RuntimeData>.Instance; } }
 
-    // From the main menu through the start screen into a round, then a frame for the round's state to enter.
+    // From the main menu through the start screen into a round, then a frame for the round's state to enter. The
+    // engine's random draws (the wandering) are seeded; the AI names are drawn apart from them.
     void StartRound()
     {
         Random.InitState(4);
@@ -30,7 +30,7 @@ public class SheepRoundTests : SheepGameTest
         return Form(form) != null && Form(form).gameObject.activeInHierarchy;
     }
 
-    // Moves a sheep onto a point; the triggers meet in the next frame.
+    // Moves a sheep onto another: their triggers meet in the next frame, and what the contact starts ends in the one after.
     static void Touch(Component sheep, Component target)
     {
         sheep.transform.position = target.transform.position;
@@ -124,15 +124,17 @@ public class SheepRoundTests : SheepGameTest
         Assert.True(free.gameObject.activeSelf);
         Assert.False(free.IsRecycling);
         Assert.True(free.InternalEntityMachine.IsCurrentState<FindTargetPointAndMoveState>());
+        // Meanwhile the flock has kept up with its running head.
+        Assert.True(Vector3.Distance(member.transform.position, player.transform.position) < 5f);
         var generators = Object.FindObjectsOfType<GeneratorFreeSheep>().Select(g => g.transform.position);
         Assert.Contains(generators, g => Vector3.Distance(g, free.transform.position) < 0.1f);
         Assert.Empty(Engine.Errors);
     }
 
     // An AI head whose name no other head has (the names are drawn at random, and the standings know players by name).
-    static HeadSheepActorEntity UniqueAi(int skip = 0)
+    static HeadSheepActorEntity UniqueAi()
     {
-        return Round.OtherHeadSheepActorEntities.Where(h => Round.OtherHeadSheepActorEntities.Count(o => o.SheepName == h.SheepName) == 1).Skip(skip).First();
+        return Round.OtherHeadSheepActorEntities.First(h => Round.OtherHeadSheepActorEntities.Count(o => o.SheepName == h.SheepName) == 1);
     }
 
     static FlockSheepActorEntity[] Flock(HeadSheepActorEntity head)
