@@ -19,6 +19,11 @@ public abstract class SnakeGameTest : EngineTest
         GameKernel.Create();
     }
 
+    protected static object CurrentState()
+    {
+        return typeof(GameStatusMachine).GetField("_currentState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameStatusMachine.Instance);
+    }
+
     // ResLoadTest as its scene holds it: the inspector's values are in place before Awake.
     protected static ResLoadTest PlaceResLoadTest(int skinId, bool aiTest)
     {

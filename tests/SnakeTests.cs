@@ -18,7 +18,7 @@ public class SnakeTests : SnakeGameTest
         Engine.Step();
 
         Assert.True(MonoSingleton<MusicMgr>.Instance.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal("PlayerLeaderStatus", GameStatusMachine.Instance.CurrentStateName);
+        Assert.IsType<PlayerLeaderStatus>(CurrentState());
         string file = Path.Combine(Application.persistentDataPath, "PlayerInfo.json");
         JsonData info = Singleton<JsonCtr>.Instance.ReadData(file);
         Assert.Equal("Snaky", (string)info["userName"]);
@@ -27,7 +27,7 @@ public class SnakeTests : SnakeGameTest
         File.Delete(file);
         new GameObject("TCS_Scence").AddComponent<TCS_Scence>();
         Engine.Step();
-        Assert.Equal("MainPageStatus", GameStatusMachine.Instance.CurrentStateName);
+        Assert.IsType<MainPageStatus>(CurrentState());
         Assert.False(File.Exists(file));
     }
 

@@ -26,11 +26,6 @@ namespace TorroRio.StateMachine
         private readonly Dictionary<Type, GameStatusBase> _states = new Dictionary<Type, GameStatusBase>();
         private GameStatusBase _currentState;
 
-        public string CurrentStateName
-        {
-            get { return _currentState == null ? null : _currentState.GetType().Name; }
-        }
-
         private GameStatusMachine()
         {
             AddState(new PlayerLeaderStatus());
