@@ -1,0 +1,147 @@
+// A run of the tower game: the level built from its table, the ball and its floors and items, the end screens.
+// The stand-in engine does not simulate collisions: a bounce is the OnCollisionEnter pair that Unity would send,
+// built here; triggers come from the engine once the ball is put where it overlaps them.
+using System;
+using System.Linq;
+using EvriDor.Managers;
+using EvriDor.PlayerBall;
+using EvriDor.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TowerRunTests : TowerGameTest
+{
+    const int Second = 60;
+
+    static YTDD_PlayerBall Ball { get { return Global.playerScript; } }
+    static YTDD_GameController.GameState State { get { return Global.gameCtrl.CurGameState; } }
+    static Transform Platform { get { return GameObject.Find("Platform").transform; } }
+    static Transform Floor(int number) { return Platform.Find("Floor " + number); }
+    static string Text(string path) { return UI<Text>(path).text; }
+
+    // From the main menu's mode button through the panel that offers the sprint start.
+    void StartRun(string modeButton)
+    {
+        Boot();
+        Click("MainUI/" + modeButton);
+        Click("MainUI/VideoStartUI/startDirectlyBtn");
+        Engine.Step();
+    }
+
+    // The ball where it overlaps that object, for a frame of the engine's triggers.
+    static void MoveBallTo(Vector3 position)
+    {
+        Ball.transform.position = position;
+        Engine.Step();
+    }
+
+    // Through the floor's gap into its break trigger.
+    static void PassFloor(int number)
+    {
+        MoveBallTo(Floor(number).position + new Vector3(0, -8, 17.5f));
+    }
+
+    // The ball lands on a ground's model: both sides get OnCollisionEnter, as Unity sends them (no frame is run).
+    static void Land(Transform ground)
+    {
+        Collider model = ground.Find("model").GetComponent<Collider>();
+        Collider ball = Ball.GetComponent<Collider>();
+        ContactPoint[] contact = { new ContactPoint { point = Ball.transform.position } };
+        model.SendMessage("OnCollisionEnter", new Collision { collider = ball, contacts = contact }, SendMessageOptions.DontRequireReceiver);
+        Ball.SendMessage("OnCollisionEnter", new Collision { collider = model, contacts = contact });
+    }
+
+    [Fact]
+    public void ClassicLevelIsBuiltFromTheLevelTableAndThePlatformTurnsWithADrag()
+    {
+        StartRun("classicalBtn");
+        Assert.Empty(Engine.Errors);
+        Assert.Equal("第1关", Text("LevelUI/LevelItems/levelTitleBg/levelTxt"));
+        // Level 1: ten floors 35 apart; floor 2 is "6;3" turned "0;225" with prop 1 (a diamond) on its first ground.
+        Assert.Equal(10, Platform.childCount);
+        Assert.Equal(-315f, Floor(10).position.y, 3);
+        Transform floor2 = Floor(2);
+        Assert.Equal(new[] { "ground_180", "ground_90" }, new[] { floor2.GetChild(0).name, floor2.GetChild(1).name });
+        Assert.Equal(225f, floor2.GetChild(1).localEulerAngles.y, 3);
+        Assert.Equal("slot_", floor2.GetChild(0).GetComponentInChildren<Diamond>().transform.parent.name.Substring(0, 5));
+        Assert.NotNull(Floor(4).GetComponentInChildren<Thorn>());
+        Transform ground = Floor(7).GetChild(0);
+        Assert.Equal(new[] { "Obstacle_Carpet_30" }, Enumerable.Range(0, ground.childCount - 1).SelectMany(i => Enumerable.Range(0, ground.GetChild(i).childCount)
+            .Select(j => ground.GetChild(i).GetChild(j).name)));
+        // The last floor ends the level and breaks no more.
+        Assert.Equal("ground_End_Normal", Floor(10).GetChild(0).name);
+        Assert.Null(Floor(10).GetComponent<FloorCtrl>());
+        Assert.Equal("Untagged", Floor(10).gameObject.tag);
+        // Fog under floors 3, 6 and 9, and the last floor repeats 9's; the column runs down to the last floor.
+        Transform fogs = GameObject.Find("FogHolder").transform;
+        Assert.Equal(new[] { -87.5f, -192.5f, -297.5f, -332.5f }, Enumerable.Range(0, fogs.childCount).Select(i => fogs.GetChild(i).position.y));
+        Transform column = GameObject.Find("column_01").transform;
+        Assert.Equal(-315f, column.position.y, 3);
+        Assert.Equal(365f, column.localScale.y, 3);
+
+        Input.mousePosition = new Vector3(500, 900, 0);
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Input.mousePosition = new Vector3(600, 900, 0);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        Assert.Equal(320f, Platform.eulerAngles.y, 2);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BallBouncesBreaksFloorsWithCombosTurnsInvincibleAndBreaksTheNextFloorInItsColour()
+    {
+        StartRun("classicalBtn");
+        Transform ground1 = Floor(1).GetChild(0);
+        Land(ground1);
+        Assert.Equal(100f, Ball.GetComponent<Rigidbody>().velocity.y, 3);
+        Assert.Equal(1, ground1.Find("model/VfxHolder").childCount);
+        Assert.Equal(1, GameObject.Find("parPoint").transform.childCount);
+
+        // One floor scores the level number, the next ones the level times the combo, until the combo makes it invincible.
+        for (int floor = 1; floor <= 3; floor++)
+        {
+            PassFloor(floor);
+            Assert.False(Floor(floor));
+        }
+        Assert.False(ground1.gameObject.activeSelf);
+        Assert.Equal(1 + 2 + 3, Global.PlayerScore);
+        Assert.True(Global.IsPlayerInvincible);
+        Assert.Equal("+3", UI("LevelUI/LevelItems/contain/ScorePoint").GetComponentsInChildren<Text>().Last().text);
+
+        Transform floor4 = Floor(4);
+        AnimResetter debris = floor4.GetComponentInChildren<AnimResetter>(true);
+        Land(floor4.GetChild(0));
+        Engine.Step();
+        Assert.False(floor4.gameObject.activeSelf);
+        Assert.Same(YTDD_DataManager.Instance.PlayerBallMat, debris.GetComponentInChildren<MeshRenderer>().material);
+        Assert.False(Global.IsPlayerInvincible);
+        Assert.Equal(4, YTDD_DataManager.Instance.CurrentBlockCount);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DiamondAddsToTheLeaderboardAndTheCapsuleMakesTheBallInvincibleForAWhile()
+    {
+        PlayerPrefs.SetInt("HighestLevel", 2);
+        StartRun("classicalBtn");
+        Diamond diamond = Floor(3).GetComponentInChildren<Diamond>();
+        MoveBallTo(diamond.transform.position);
+        Assert.Equal(51, Diamonds);
+        Assert.Equal("51", Text("LevelUI/LevelItems/diamondNum"));
+        Engine.Step(Second);
+        Assert.False(diamond.gameObject.activeSelf);
+
+        InvincibleCapsule capsule = Floor(6).GetComponentInChildren<InvincibleCapsule>();
+        MoveBallTo(capsule.transform.position);
+        Assert.True(Global.IsPlayerInvincible);
+        Assert.True(Ball.GetComponent<Collider>().isTrigger);
+        Assert.False(capsule.capsuleRenderer.enabled);
+        Engine.Step(4 * Second);
+        Assert.False(capsule.gameObject.activeSelf);
+        Assert.False(Ball.GetComponent<Collider>().isTrigger);
+        Assert.Empty(Engine.Errors);
+    }
+}
