@@ -42,6 +42,13 @@ public class TowerRunTests : TowerGameTest
         MoveBallTo(Floor(number).position + new Vector3(0, -8, 17.5f));
     }
 
+    // The ball on the first lethal obstacle of that floor (or of the tower).
+    static void Die(int floor) { Die(Floor(floor)); }
+    static void Die(Transform where)
+    {
+        MoveBallTo(where.GetComponentsInChildren<Collider>().First(c => c.gameObject.tag == "Obstacle_Death").transform.position);
+    }
+
     // The ball lands on a ground's model: both sides get OnCollisionEnter, as Unity sends them (no frame is run).
     static void Land(Transform ground)
     {
@@ -142,6 +149,143 @@ public class TowerRunTests : TowerGameTest
         Engine.Step(4 * Second);
         Assert.False(capsule.gameObject.activeSelf);
         Assert.False(Ball.GetComponent<Collider>().isTrigger);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DeathOffersARevivePanelForDiamondsThenItsCountdownEndsOnTheFailScreenWithScoreAndBest()
+    {
+        StartRun("classicalBtn");
+        PassFloor(1);
+        Die(4);
+        Assert.True(UI("LevelUI/revivePanel").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Pause, State);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(UI("LevelUI/revivePanel/ConfirmButton").activeSelf);
+        float y = Ball.transform.position.y;
+
+        Click("LevelUI/revivePanel/ConfirmButton");
+        Assert.Equal(0, Diamonds);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.Equal(y + 16.4f, Ball.transform.position.y, 3);
+        Assert.True(Global.IsPlayerInvincible);
+
+        // The next hit breaks a floor and ends the invincibility; the second death costs 100 diamonds, so only the video is offered.
+        Land(Floor(5).GetChild(0));
+        Engine.Step();
+        Die(8);
+        Assert.False(UI("LevelUI/revivePanel/ConfirmButton").activeSelf);
+        Assert.True(UI("LevelUI/revivePanel/videoResButton").activeSelf);
+        Engine.Step(9 * Second);
+        Assert.True(UI("LevelUI/revivePanel").activeSelf);
+        Engine.Step(2 * Second);
+        Assert.False(UI("LevelUI/revivePanel").activeSelf);
+        Assert.True(UI("FailUI").activeSelf);
+        Assert.True(UI("FailUI/classicEnd").activeSelf);
+        Assert.Equal("1", Text("FailUI/score"));
+        Assert.Equal("历史最高分 1", Text("FailUI/highScoreTxt"));
+        Assert.Equal(YTDD_GameController.GameState.End, State);
+
+        Click("FailUI/BtnLayout/replayBtn");
+        Assert.False(UI("FailUI").activeSelf);
+        Assert.True(UI("LevelUI/LevelItems").activeInHierarchy);
+        Assert.Equal(10, Platform.childCount);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.Equal(0, Global.PlayerScore);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void VideoReviveIsFreeAndAfterTheLastReviveDeathGoesStraightToTheFailScreenAndBackToTheMenu()
+    {
+        StartRun("classicalBtn");
+        for (int death = 0; death < 2; death++)
+        {
+            Die(4 + 4 * death);
+            Click("LevelUI/revivePanel/videoResButton");
+            Assert.False(UI("LevelUI/revivePanel").activeSelf);
+            Assert.Equal(YTDD_GameController.GameState.Playing, State);
+            Land(Floor(5 + 4 * death).GetChild(0));
+            Engine.Step();
+        }
+        Assert.Equal(50, Diamonds);
+        Die(7);
+        Assert.False(UI("LevelUI/revivePanel").activeSelf);
+        Assert.True(UI("FailUI").activeSelf);
+
+        Click("FailUI/BtnLayout/closeBtn");
+        Assert.True(UI("MainUI").activeSelf);
+        Assert.False(UI("LevelUI").activeSelf);
+        Assert.False(GameObject.Find("PlayerBall"));
+        Assert.False(GameObject.Find("Platform"));
+        Assert.Equal(YTDD_GameController.GameState.Normal, State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FinishShowsTheWinScreenThenTheRatingPromptAndItsSkinThenTheNextLevel()
+    {
+        StartRun("classicalBtn");
+        Land(Floor(10).GetChild(0));
+        Engine.Step();
+        Assert.True(UI("WinUI").activeSelf);
+        Assert.True(UI("WinUI/winImage").activeSelf);
+        Assert.False(UI("LevelUI/LevelItems").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.End, State);
+
+        // Before level 2 the player is asked for a rating; accepting it unlocks the Minions skin.
+        Engine.Step(4 * Second);
+        Assert.True(UI("WinUI/commentTip").activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("HighestLevel"));
+        Engine.Click(UI("WinUI/commentTip/acceptButton"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SkinUnlockShow_Minions"));
+        Assert.True(UI("LevelUI/LevelItems/skinUnlockBg").activeSelf);
+        Engine.Step(2);
+        Assert.Equal(2, PlayerPrefs.GetInt("HighestLevel"));
+        Assert.False(UI("WinUI").activeSelf);
+        Assert.Equal("第2关", Text("LevelUI/LevelItems/levelTitleBg/levelTxt"));
+        Assert.Equal("ground_270", Floor(2).GetChild(0).name);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+
+        // From level 2 on the win is followed by the level_win ad, without the prompt.
+        Land(Floor(10).GetChild(0));
+        Engine.Step(4 * Second);
+        Assert.False(UI("WinUI/commentTip").activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt("HighestLevel"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EndlessModeAppendsSessionsAsTheBallGoesDownAndItsFailScreenSubmitsTheScoreAndShowsTheTopThree()
+    {
+        UnityEngine.Random.InitState(7);
+        StartRun("infinBtn");
+        Assert.Equal("一跳到底", Text("LevelUI/LevelItems/levelTitleBg/levelTxt"));
+        int session = Platform.childCount;
+        Assert.InRange(session, 6, 8);
+        Assert.Equal(-35f * (session - 1), Floor(session).position.y, 3);
+
+        // The next session is laid below once all but five floors of the tower are broken.
+        for (int floor = 1; floor < session - 5; floor++) PassFloor(floor);
+        Assert.Null(Floor(session + 1));
+        PassFloor(session - 5);
+        Assert.Equal(-35f * session, Floor(session + 1).position.y, 3);
+        Assert.True(Global.PlayerIniScore > 0);
+        string score = Global.PlayerIniScore.ToString();
+
+        Die(Platform);
+        Click("LevelUI/revivePanel/cancelButton");
+        Assert.True(UI("FailUI/infinEnd").activeSelf);
+        Assert.Equal(score, Text("FailUI/score"));
+        Assert.Equal(score, welvabex.GameRank.getRankInfo(Mode, "week").Single().score);
+        Assert.Equal(0, UI("FailUI/infinEnd/iconList").transform.childCount);
+
+        // The next endless fail screen lists the weekly rank: so far the player's own entry.
+        Click("FailUI/infinEnd/BtnLayout/replayBtn");
+        Engine.Step();
+        Die(Platform);
+        Click("LevelUI/revivePanel/cancelButton");
+        Assert.Equal(score, UI("FailUI/infinEnd/iconList").GetComponentInChildren<EndIconUI>().score.text);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -137,7 +137,20 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool enabled) { Messages.Send(b, enabled ? "OnEnable" : "OnDisable", null); }
 
+        // Objects enabled in the activation under way: one that a parent's OnEnable activated itself is not enabled twice.
+        static readonly HashSet<GameObject> activating = new HashSet<GameObject>();
+        static int activationDepth;
+
         internal static void ActiveChanged(GameObject go, bool active)
+        {
+            if (!active) activating.Remove(go);
+            else if (!activating.Add(go)) return;
+            activationDepth++;
+            try { Activate(go, active); }
+            finally { if (--activationDepth == 0) activating.Clear(); }
+        }
+
+        static void Activate(GameObject go, bool active)
         {
             foreach (Component c in go.components.ToArray())
             {
