@@ -3,12 +3,10 @@
 // particle cameras and the SpawnPools with their registered prefabs) are built here (engine scenes are not written).
 using System;
 using System.Collections;
-using System.Linq;
 using System.Reflection;
 using EvriDor.Managers;
 using PathologicalGames;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public abstract class TowerGameTest : EngineTest
@@ -17,6 +15,14 @@ public abstract class TowerGameTest : EngineTest
 
     protected TowerGameTest() : base("YTDD_Start")
     {
+        ResetStatics();
+        BuildScene();
+    }
+
+    // A fresh start of the program in the same test (PlayerPrefs keep only what was saved).
+    protected static void Restart()
+    {
+        Engine.Reset("YTDD_Start");
         ResetStatics();
         BuildScene();
     }
@@ -49,11 +55,18 @@ public abstract class TowerGameTest : EngineTest
         foreach (string prefab in prefabs) pool.prefabs[prefab] = Resources.Load<GameObject>(folder + prefab).transform;
     }
 
+    // What the boot class's Start logged: the signature toast.
+    protected string StartLog;
+
     // The boot class's Start shows the signature toast; the test then runs what the check guards.
     protected YTDD_GameLoader Boot(int frames = 10)
     {
         var loader = new GameObject("YTDD_GameLoader").AddComponent<YTDD_GameLoader>();
-        Engine.Step();
+        var log = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try { Engine.Step(); } finally { Console.SetOut(console); }
+        StartLog = log.ToString();
         typeof(YTDD_GameLoader).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(loader, null);
         Engine.Step(frames);
         return loader;
