@@ -288,4 +288,60 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(score, UI("FailUI/infinEnd/iconList").GetComponentInChildren<EndIconUI>().score.text);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void StoryModeOpensWithItsCutSceneCountsDownCombinesWithTheGirlBallAndEndsWithItsDiamonds()
+    {
+        StartRun("storyBtn");
+        Assert.Equal("一往情深", Text("LevelUI/LevelItems/levelTitleBg/levelTxt"));
+        Assert.Equal("ground_End_Story", Floor(10).GetChild(0).name);
+        Assert.Equal(YTDD_GameController.GameState.CutScene, State);
+        Assert.True(UI("LevelUI/CutScene/opening1").activeSelf);
+        Assert.True(Ball.GetComponent<Rigidbody>().isKinematic);
+
+        Engine.Step(8 * Second);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.False(UI("LevelUI/CutScene/opening3").activeSelf);
+        Assert.False(Ball.GetComponent<Rigidbody>().isKinematic);
+        Engine.Step(10 * Second);
+        Assert.InRange(Global.PlayerRemainTime, 49f, 50f);
+        Assert.Equal("0 : 49", Text("LevelUI/LevelItems/remainTime"));
+
+        // The girl ball: a short effect, the combine cut scene, then the combined ball, invincible and adored.
+        MoveBallTo(Platform.GetComponentInChildren<GirlBall>().transform.position);
+        Assert.True(Ball.GetComponent<Rigidbody>().isKinematic);
+        Engine.Step(Second);
+        Assert.True(UI("LevelUI/CutScene/combineCutScene").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.CutScene, State);
+        Engine.Step(3 * Second);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.True(Ball.combinedGirl.activeSelf);
+        Assert.True(Global.IsCombined);
+        Assert.True(Global.IsPlayerInvincible);
+        Assert.Same(Ball.emoji_Adored, GameObject.Find("CameraHolder/PlayerEmoji").GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal("BgMusicStoryAfterCombine", GameObject.Find("BgMusic").GetComponent<AudioSource>().clip.name);
+
+        Land(Floor(10).GetChild(0));
+        Engine.Step();
+        Assert.True(GameObject.Find("CameraHolder/levelPass_Story"));
+        Assert.False(UI("WinUI").activeSelf);
+        Engine.Step(3 * Second);
+        Assert.Equal(50 + 30, Diamonds);
+        Assert.True(UI("WinUI/endUI_Story").activeSelf);
+        Assert.Equal("storyMode_Success", UI<RawImage>("WinUI/endUI_Story/statusImage").texture.name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void StoryModeEndsInFailureWhenItsTimeRunsOut()
+    {
+        StartRun("storyBtn");
+        Engine.Step(70 * Second);
+        Assert.True(UI("WinUI/endUI_Story").activeSelf);
+        Assert.Equal("storyMode_Failure", UI<RawImage>("WinUI/endUI_Story/statusImage").texture.name);
+        Assert.Equal(Color.red, UI<Text>("LevelUI/LevelItems/remainTime").color);
+        Assert.Equal(50, Diamonds);
+        Assert.Equal(YTDD_GameController.GameState.End, State);
+        Assert.Empty(Engine.Errors);
+    }
 }
