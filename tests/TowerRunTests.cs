@@ -344,4 +344,75 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(YTDD_GameController.GameState.End, State);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void HudShowsProgressScoreAndDiamondsAndPauseResumesRestartsOrGoesBackToTheMenu()
+    {
+        StartRun("classicalBtn");
+        PassFloor(1);
+        PassFloor(2);
+        Slider progress = UI<Slider>("LevelUI/LevelItems/indicator");
+        Assert.Equal(9f, progress.maxValue);
+        Assert.Equal(2f, progress.value);
+        Assert.Equal("3", Text("LevelUI/LevelItems/sumScore"));
+        Assert.Equal("50", Text("LevelUI/LevelItems/diamondNum"));
+
+        Click("LevelUI/LevelItems/pauseBtn");
+        Assert.True(UI("PauseUI").activeSelf);
+        Assert.False(UI("LevelUI/LevelItems/pauseBtn").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Pause, State);
+        Assert.Equal(0f, Time.timeScale);
+        Click("PauseUI/Btns/resumeBtn");
+        Assert.False(UI("PauseUI").activeSelf);
+        Assert.True(UI("LevelUI/LevelItems/pauseBtn").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.Equal(1f, Time.timeScale);
+
+        Click("LevelUI/LevelItems/pauseBtn");
+        Click("PauseUI/Btns/restartBtn");
+        Assert.False(UI("PauseUI").activeSelf);
+        Assert.Equal(10, Platform.childCount);
+        Assert.Equal("0", Text("LevelUI/LevelItems/sumScore"));
+        Assert.Equal(0f, progress.value);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+
+        Click("LevelUI/LevelItems/pauseBtn");
+        Click("PauseUI/Btns/backMainBtn");
+        Assert.True(UI("MainUI").activeSelf);
+        Assert.False(UI("LevelUI").activeSelf);
+        Assert.False(GameObject.Find("PlayerBall"));
+        Assert.Equal(YTDD_GameController.GameState.Normal, State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LuckyBoxCrossesTheScreenEvery21SecondsAndItsVideoGivesARandomPrize()
+    {
+        StartRun("classicalBtn");
+        Transform box = UI("LevelUI/LevelItems/diamondBoxBtn").transform;
+        Assert.True(box.gameObject.activeSelf);
+        Engine.Step(20 * Second);
+        Assert.Equal(1180f, box.position.x, 1);
+        Engine.Step(Second + 2);
+        Assert.InRange(box.position.x, -100f, 0f);
+
+        Click("LevelUI/LevelItems/diamondBoxBtn");
+        Assert.False(box.gameObject.activeSelf);
+        Assert.True(UI("LevelUI/GetPrizeUI").activeSelf);
+        int prize = Diamonds - 50;
+        Assert.Contains(prize, new[] { 10, 20, 50, 100 });
+        Assert.Equal(prize + "钻石", Text("LevelUI/GetPrizeUI/Panel/prizeText"));
+        Assert.Equal((50 + prize).ToString(), Text("LevelUI/LevelItems/diamondNum"));
+        Assert.Equal(YTDD_GameController.GameState.Pause, State);
+        Click("LevelUI/GetPrizeUI/Panel/okBtn");
+        Assert.False(UI("LevelUI/GetPrizeUI").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+
+        // An opened box stays away for a minute.
+        Engine.Step(59 * Second);
+        Assert.False(box.gameObject.activeSelf);
+        Engine.Step(2 * Second);
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
 }
