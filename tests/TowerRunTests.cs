@@ -1,7 +1,6 @@
 // A run of the tower game: the level built from its table, the ball and its floors and items, the end screens.
 // The stand-in engine does not simulate collisions: a bounce is the OnCollisionEnter pair that Unity would send,
 // built here; triggers come from the engine once the ball is put where it overlaps them.
-using System;
 using System.Linq;
 using EvriDor.Managers;
 using EvriDor.PlayerBall;
@@ -57,6 +56,16 @@ public class TowerRunTests : TowerGameTest
         ContactPoint[] contact = { new ContactPoint { point = Ball.transform.position } };
         model.SendMessage("OnCollisionEnter", new Collision { collider = ball, contacts = contact }, SendMessageOptions.DontRequireReceiver);
         Ball.SendMessage("OnCollisionEnter", new Collision { collider = model, contacts = contact });
+    }
+
+    // The run is over: the menu is shown, and the ball and the tower are gone.
+    static void AssertBackOnTheMenu()
+    {
+        Assert.True(UI("MainUI").activeSelf);
+        Assert.False(UI("LevelUI").activeSelf);
+        Assert.False(GameObject.Find("PlayerBall"));
+        Assert.False(GameObject.Find("Platform"));
+        Assert.Equal(YTDD_GameController.GameState.Normal, State);
     }
 
     [Fact]
@@ -214,11 +223,7 @@ public class TowerRunTests : TowerGameTest
         Assert.True(UI("FailUI").activeSelf);
 
         Click("FailUI/BtnLayout/closeBtn");
-        Assert.True(UI("MainUI").activeSelf);
-        Assert.False(UI("LevelUI").activeSelf);
-        Assert.False(GameObject.Find("PlayerBall"));
-        Assert.False(GameObject.Find("Platform"));
-        Assert.Equal(YTDD_GameController.GameState.Normal, State);
+        AssertBackOnTheMenu();
         Assert.Empty(Engine.Errors);
     }
 
@@ -378,10 +383,7 @@ public class TowerRunTests : TowerGameTest
 
         Click("LevelUI/LevelItems/pauseBtn");
         Click("PauseUI/Btns/backMainBtn");
-        Assert.True(UI("MainUI").activeSelf);
-        Assert.False(UI("LevelUI").activeSelf);
-        Assert.False(GameObject.Find("PlayerBall"));
-        Assert.Equal(YTDD_GameController.GameState.Normal, State);
+        AssertBackOnTheMenu();
         Assert.Empty(Engine.Errors);
     }
 
