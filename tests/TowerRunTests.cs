@@ -42,8 +42,8 @@ public class TowerRunTests : TowerGameTest
     }
 
     // The ball on the first lethal obstacle of that floor (or of the tower).
-    static void Die(int floor) { Die(Floor(floor)); }
-    static void Die(Transform where)
+    static void HitObstacle(int floor) { HitObstacle(Floor(floor)); }
+    static void HitObstacle(Transform where)
     {
         MoveBallTo(where.GetComponentsInChildren<Collider>().First(c => c.gameObject.tag == "Obstacle_Death").transform.position);
     }
@@ -116,25 +116,25 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(1, ground1.Find("model/VfxHolder").childCount);
         Assert.Equal(1, GameObject.Find("parPoint").transform.childCount);
 
-        // One floor scores the level number, the next ones the level times the combo, until the combo makes it invincible.
-        for (int floor = 1; floor <= 3; floor++)
-        {
-            PassFloor(floor);
-            Assert.False(Floor(floor));
-        }
+        // One floor scores the level number, the next ones the level times the combo, until the combo makes it invincible;
+        // a bounce starts the combo again.
+        PassFloor(1);
+        Assert.False(Floor(1));
         Assert.False(ground1.gameObject.activeSelf);
-        Assert.Equal(1 + 2 + 3, Global.PlayerScore);
+        Land(Floor(2).GetChild(0));
+        for (int floor = 2; floor <= 4; floor++) PassFloor(floor);
+        Assert.Equal(1 + 1 + 2 + 3, Global.PlayerScore);
         Assert.True(Global.IsPlayerInvincible);
         Assert.Equal("+3", UI("LevelUI/LevelItems/contain/ScorePoint").GetComponentsInChildren<Text>().Last().text);
 
-        Transform floor4 = Floor(4);
-        AnimResetter debris = floor4.GetComponentInChildren<AnimResetter>(true);
-        Land(floor4.GetChild(0));
+        Transform floor5 = Floor(5);
+        AnimResetter debris = floor5.GetComponentInChildren<AnimResetter>(true);
+        Land(floor5.GetChild(0));
         Engine.Step();
-        Assert.False(floor4.gameObject.activeSelf);
+        Assert.False(floor5.gameObject.activeSelf);
         Assert.Same(YTDD_DataManager.Instance.PlayerBallMat, debris.GetComponentInChildren<MeshRenderer>().material);
         Assert.False(Global.IsPlayerInvincible);
-        Assert.Equal(4, YTDD_DataManager.Instance.CurrentBlockCount);
+        Assert.Equal(5, YTDD_DataManager.Instance.CurrentBlockCount);
         Assert.Empty(Engine.Errors);
     }
 
@@ -155,6 +155,10 @@ public class TowerRunTests : TowerGameTest
         Assert.True(Global.IsPlayerInvincible);
         Assert.True(Ball.GetComponent<Collider>().isTrigger);
         Assert.False(capsule.capsuleRenderer.enabled);
+        // Obstacles do not kill an invincible ball.
+        HitObstacle(2);
+        Assert.False(UI("LevelUI/revivePanel").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
         Engine.Step(4 * Second);
         Assert.False(capsule.gameObject.activeSelf);
         Assert.False(Ball.GetComponent<Collider>().isTrigger);
@@ -166,7 +170,7 @@ public class TowerRunTests : TowerGameTest
     {
         StartRun("classicalBtn");
         PassFloor(1);
-        Die(4);
+        HitObstacle(4);
         Assert.True(UI("LevelUI/revivePanel").activeSelf);
         Assert.Equal(YTDD_GameController.GameState.Pause, State);
         Assert.Equal(0f, Time.timeScale);
@@ -182,7 +186,7 @@ public class TowerRunTests : TowerGameTest
         // The next hit breaks a floor and ends the invincibility; the second death costs 100 diamonds, so only the video is offered.
         Land(Floor(5).GetChild(0));
         Engine.Step();
-        Die(8);
+        HitObstacle(8);
         Assert.False(UI("LevelUI/revivePanel/ConfirmButton").activeSelf);
         Assert.True(UI("LevelUI/revivePanel/videoResButton").activeSelf);
         Engine.Step(9 * Second);
@@ -210,7 +214,7 @@ public class TowerRunTests : TowerGameTest
         StartRun("classicalBtn");
         for (int death = 0; death < 2; death++)
         {
-            Die(4 + 4 * death);
+            HitObstacle(4 + 4 * death);
             Click("LevelUI/revivePanel/videoResButton");
             Assert.False(UI("LevelUI/revivePanel").activeSelf);
             Assert.Equal(YTDD_GameController.GameState.Playing, State);
@@ -218,7 +222,7 @@ public class TowerRunTests : TowerGameTest
             Engine.Step();
         }
         Assert.Equal(50, Diamonds);
-        Die(7);
+        HitObstacle(7);
         Assert.False(UI("LevelUI/revivePanel").activeSelf);
         Assert.True(UI("FailUI").activeSelf);
 
@@ -278,7 +282,7 @@ public class TowerRunTests : TowerGameTest
         Assert.True(Global.PlayerIniScore > 0);
         string score = Global.PlayerIniScore.ToString();
 
-        Die(Platform);
+        HitObstacle(Platform);
         Click("LevelUI/revivePanel/cancelButton");
         Assert.True(UI("FailUI/infinEnd").activeSelf);
         Assert.Equal(score, Text("FailUI/score"));
@@ -288,7 +292,7 @@ public class TowerRunTests : TowerGameTest
         // The next endless fail screen lists the weekly rank: so far the player's own entry.
         Click("FailUI/infinEnd/BtnLayout/replayBtn");
         Engine.Step();
-        Die(Platform);
+        HitObstacle(Platform);
         Click("LevelUI/revivePanel/cancelButton");
         Assert.Equal(score, UI("FailUI/infinEnd/iconList").GetComponentInChildren<EndIconUI>().score.text);
         Assert.Empty(Engine.Errors);
