@@ -95,6 +95,12 @@ public class TowerRunTests : TowerGameTest
         Transform column = GameObject.Find("column_01").transform;
         Assert.Equal(-315f, column.position.y, 3);
         Assert.Equal(365f, column.localScale.y, 3);
+        // The camera follows the ball down and gives the fog it passes back to the pool.
+        Transform fog = fogs.GetChild(0);
+        MoveBallTo(new Vector3(0, fog.position.y - 50, 17.5f));
+        Engine.Step();
+        Assert.False(fog.gameObject.activeSelf);
+        Assert.Same(PathologicalGames.PoolManager.Pools["Particles"].transform, fog.parent);
 
         Input.mousePosition = new Vector3(500, 900, 0);
         Input.SetMouseButton(0, true);
