@@ -2,6 +2,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using EvriDor;
+using EvriDor.Pool;
 using FMOD.Studio;
 using FMODUnity;
 using UnityEngine;
@@ -71,19 +73,55 @@ public class ExamplesTests : EngineTest
     [Fact]
     public void SingletonExampleLogsThroughItsNestedSingleton()
     {
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
+        string[] log = Logged(() =>
         {
             new GameObject("SingletonExample").AddComponent<EvriDor.Example.SingletonExample>();
             Engine.Step();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("singleton", output.ToString().Split('\n').Select(l => l.Trim()));
+        });
+        Assert.Contains("singleton", log);
         Assert.Single(Engine.Roots(), r => r.name == "DebugMgr");
+    }
+
+    static string[] Logged(Action run)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try { run(); }
+        finally { Console.SetOut(console); }
+        return output.ToString().Split('\n').Select(l => l.Trim()).ToArray();
+    }
+
+    [Fact]
+    public void ReceiverExampleLogsWhatTheSenderExampleSendsEachPhysicsStep()
+    {
+        new GameObject("Receiver").AddComponent<EvriDor.Example.ReceiverExample>();
+        Engine.Step();
+        string[] log = Logged(() =>
+        {
+            new GameObject("Sender").AddComponent<EvriDor.Example.SenderExample>();
+            Engine.Step(2);
+        });
+        Assert.Equal(new[] { "Msg is :This is a test", "Msg is :1", "Msg is :This is a test", "Msg is :1" },
+            log.Where(l => l.StartsWith("Msg is")));
+    }
+
+    [Fact]
+    public void PoolExampleTakesTenBallsAndTheClearingBallGoesBackToBeTakenAgain()
+    {
+        Camera.main.transform.position = new Vector3(0, 5, -10);
+        new GameObject("PoolExample").AddComponent<PoolExample>();
+        Engine.Step();
+        GameObject[] balls = Engine.Roots().Where(r => r.name == "PlayerBall_01").ToArray();
+        Assert.Equal(10, balls.Length);
+        Assert.All(balls, b => Assert.Equal(new Vector3(0, 5, -10), b.transform.position));
+
+        balls[0].AddComponent<PoolClearBall>();
+        Engine.Step(170);
+        Assert.True(balls[0].activeSelf);
+        Engine.Step(20);
+        Assert.False(balls[0].activeSelf);
+        Assert.Same(balls[0], WSingleton<YTDD_WObjectPool>.Instance.GetObj("PlayerBall_01"));
+        Assert.True(balls[0].activeSelf);
     }
 }
