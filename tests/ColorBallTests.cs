@@ -200,7 +200,7 @@ public class ColorBallTests : ColorBallGameTest
         Assert.False(CB_GameCol.Instance.isPlaying);
         Assert.False(Ball().gameObject.activeSelf);
         Assert.True(ColorBall_PlayerCol.instance.SuiQiu.activeSelf);
-        Assert.True(ColorBall_PlayerCol.instance.siTX.GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(ColorBall_PlayerCol.instance.siTX.GetComponent<ParticleSystem>().IsAlive());
         Engine.Step(30);
         Assert.NotEqual(cam, Camera.main.transform.position);
         Assert.False(Find("Canvas/RevivePanel").activeSelf);

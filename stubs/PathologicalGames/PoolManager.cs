@@ -13,8 +13,8 @@ namespace PathologicalGames
 
     public class SpawnPool : MonoBehaviour
     {
-        // The name the pool is registered under; the GameObject's name when left empty.
-        public string poolName = "";
+        // The name the pool is registered under: the GameObject's name when it woke.
+        string poolName;
         // The prefabs of this pool by name: what Spawn(name, ...) spawns.
         public Dictionary<string, Transform> prefabs = new Dictionary<string, Transform>();
 
@@ -24,7 +24,7 @@ namespace PathologicalGames
 
         void Awake()
         {
-            if (string.IsNullOrEmpty(poolName)) poolName = gameObject.name;
+            poolName = gameObject.name;
             PoolManager.Pools[poolName] = this;
         }
 
@@ -35,7 +35,6 @@ namespace PathologicalGames
         }
 
         public Transform Spawn(GameObject prefab) { return Spawn(prefab.transform, Vector3.zero, Quaternion.identity, null); }
-        public Transform Spawn(Transform prefab) { return Spawn(prefab, Vector3.zero, Quaternion.identity, null); }
         public Transform Spawn(string prefabName, Transform parent) { return Spawn(prefabs[prefabName], parent.position, parent.rotation, parent); }
         public Transform Spawn(string prefabName, Vector3 pos, Quaternion rot) { return Spawn(prefabs[prefabName], pos, rot, null); }
 

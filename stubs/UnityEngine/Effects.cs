@@ -17,11 +17,9 @@ namespace UnityEngine
         {
             internal ParticleSystem system;
             public float duration { get { return system.m_Duration; } }
-            public bool loop { get { return system.m_Loop; } set { system.m_Loop = value; } }
         }
 
         public MainModule main { get { return new MainModule { system = this }; } }
-        public bool isPlaying { get { return IsAlive(); } }
 
         // Play On Awake plays each time the object becomes active, as a pooled effect does when spawned again.
         void OnEnable()
