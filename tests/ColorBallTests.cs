@@ -1,4 +1,5 @@
 // ColorBall from its loader through the lobby, a run, death and revive, the finish, pause, rank and settings.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -238,7 +239,7 @@ public class ColorBallTests : ColorBallGameTest
         Assert.Equal(new Vector3(0, 0.5f, -38.5f), Ball().position);
         Assert.True(Ball().gameObject.activeSelf);
         Assert.False(Ball().GetChild(1).gameObject.activeSelf);
-        Assert.Equal(0, Ball().GetComponentInChildren<TrailRenderer>(true).positionCount);
+        Assert.Empty(Kept<List<Vector3>>(Ball().GetComponentInChildren<TrailRenderer>(true), "points"));
         Assert.Equal(chunks, Chunks().Select(c => c.name));
         Engine.Step(92);
         Assert.True(Ball().GetChild(1).gameObject.activeSelf);

@@ -1,5 +1,6 @@
 // The FMOD audio manager, the frame events and the examples, each as its caller or scene would run it.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using EvriDor;
@@ -20,6 +21,8 @@ public class ExamplesTests : EngineTest
         return path;
     }
 
+    static List<EventInstance> Instances() { return Kept<List<EventInstance>>(typeof(RuntimeManager), "Instances"); }
+
     [Fact]
     public void AudioMgrPlaysOneShotsAndTracksStartedEventsUntilItReleasesThem()
     {
@@ -27,9 +30,9 @@ public class ExamplesTests : EngineTest
         audio.Initialize();
 
         audio.PlayAudioOneShot("event:/SFX/Hit", new Vector3(1, 2, 3));
-        EventInstance shot = RuntimeManager.Instances.Single();
-        Assert.True(shot.Playing && shot.Released);
-        Assert.Equal(new Vector3(1, 2, 3), shot.Attributes.position);
+        EventInstance shot = Instances().Single();
+        Assert.True(Kept<bool>(shot, "Playing") && Kept<bool>(shot, "Released"));
+        Assert.Equal(new Vector3(1, 2, 3), Kept<FMOD.ATTRIBUTES_3D>(shot, "Attributes").position);
 
         audio.StartAudioEvent("event:/Music/Bgm", Vector3.zero, true);
         audio.StartAudioEvent("event:/Music/Bgm", Vector3.zero, true);
@@ -39,22 +42,22 @@ public class ExamplesTests : EngineTest
         audio.StartAudioEventAttached("event:/SFX/Roll", ball, true);
         audio.StartAudioEventAttached("event:/SFX/Roll", ball, true);
         Assert.Equal(new[] { "event:/SFX/Hit", "event:/Music/Bgm", "event:/SFX/Wind", "event:/SFX/Wind", "event:/SFX/Roll" },
-            RuntimeManager.Instances.Select(PathOf));
-        Assert.Same(ball.transform, RuntimeManager.Instances.Last().AttachedTo);
+            Instances().Select(PathOf));
+        Assert.Same(ball.transform, Kept<Transform>(Instances().Last(), "AttachedTo"));
 
         audio.PauseAllEvents(true);
-        Assert.True(RuntimeManager.AllPaused);
+        Assert.True(Kept<bool>(typeof(RuntimeManager), "AllPaused"));
         audio.PauseAudioBus(AudioMgr.BUS_MUSIC, true);
-        Assert.True(RuntimeManager.GetBus("bus:/Music").Paused);
-        Assert.False(RuntimeManager.GetBus("bus:/SFX").Paused);
+        Assert.True(Kept<bool>(RuntimeManager.GetBus("bus:/Music"), "Paused"));
+        Assert.False(Kept<bool>(RuntimeManager.GetBus("bus:/SFX"), "Paused"));
         audio.SetGlobalSfxVolume(0.25f);
         audio.SetGlobalMusicVolume(0.5f);
-        Assert.Equal(0.25f, RuntimeManager.GetVCA("vca:/SFX").Volume);
-        Assert.Equal(0.5f, RuntimeManager.GetVCA("vca:/Music").Volume);
+        Assert.Equal(0.25f, Kept<float>(RuntimeManager.GetVCA("vca:/SFX"), "Volume"));
+        Assert.Equal(0.5f, Kept<float>(RuntimeManager.GetVCA("vca:/Music"), "Volume"));
 
         // Only the one-shot, which the manager never tracked, is left playing.
         audio.ReleaseAllEvents();
-        Assert.Same(shot, RuntimeManager.Instances.Single());
+        Assert.Same(shot, Instances().Single());
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // What every test shares: a fresh engine and a fresh GAME_DATA_DIR, so that PlayerPrefs start empty.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -15,6 +16,16 @@ public abstract class EngineTest : IDisposable
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Engine.Reset(scene);
+    }
+
+    // What a stand-in keeps to itself: a field or property by name, of the object, or static when it is a Type.
+    protected static T Kept<T>(object target, string name)
+    {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        Type type = target as Type ?? target.GetType();
+        object owner = target is Type ? null : target;
+        FieldInfo field = type.GetField(name, all);
+        return (T)(field != null ? field.GetValue(owner) : type.GetProperty(name, all).GetValue(owner));
     }
 
     public virtual void Dispose()

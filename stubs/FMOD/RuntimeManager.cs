@@ -9,11 +9,11 @@ namespace FMODUnity
 {
     public static class RuntimeManager
     {
-        public static readonly List<EventInstance> Instances = new List<EventInstance>();
+        internal static readonly List<EventInstance> Instances = new List<EventInstance>();
         static readonly Dictionary<string, Bus> buses = new Dictionary<string, Bus>();
         static readonly Dictionary<string, VCA> vcas = new Dictionary<string, VCA>();
 
-        public static bool AllPaused { get; private set; }
+        internal static bool AllPaused { get; private set; }
 
         static RuntimeManager()
         {

@@ -30,10 +30,10 @@ namespace FMOD.Studio
     {
         readonly EventDescription description;
 
-        public ATTRIBUTES_3D Attributes { get; private set; }
-        public Transform AttachedTo { get; internal set; }
-        public bool Playing { get; private set; }
-        public bool Released { get; private set; }
+        internal ATTRIBUTES_3D Attributes { get; private set; }
+        internal Transform AttachedTo { get; set; }
+        internal bool Playing { get; private set; }
+        internal bool Released { get; private set; }
 
         internal EventInstance(EventDescription description) { this.description = description; }
 
@@ -57,14 +57,14 @@ namespace FMOD.Studio
 
     public class Bus
     {
-        public bool Paused { get; private set; }
+        internal bool Paused { get; private set; }
 
         public void setPaused(bool paused) { Paused = paused; }
     }
 
     public class VCA
     {
-        public float Volume { get; private set; } = 1f;
+        internal float Volume { get; private set; } = 1f;
 
         public void setVolume(float volume) { Volume = volume; }
     }

@@ -47,8 +47,6 @@ namespace UnityEngine
     {
         readonly List<Vector3> points = new List<Vector3>();
 
-        public int positionCount { get { return points.Count; } }
-
         public void Clear() { points.Clear(); }
 
         void LateUpdate()
