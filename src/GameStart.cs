@@ -1,5 +1,5 @@
 /*
- * The snake game's launch flag: true until the first start of a run clears it.
+ * The snake game's launch flag: true until the snake scene's first start (TCS_Scence) clears it.
  */
 public static class GameStart
 {

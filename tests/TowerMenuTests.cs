@@ -69,7 +69,7 @@ public class TowerMenuTests : TowerGameTest
             Click("MainUI/VideoStartUI/closeBtn");
             Assert.False(UI("MainUI/VideoStartUI").activeSelf);
         }
-        Assert.True(Global.IsClassical == false);
+        Assert.False(Global.IsClassical);
         Assert.Empty(Engine.Errors);
     }
 

@@ -56,10 +56,7 @@ namespace UnityEngine
     }
 
     public class CanvasRenderer : Component { }
-}
 
-namespace UnityEngine
-{
     public class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
