@@ -1,7 +1,6 @@
 // The FMOD audio manager, the frame events and the examples, each as its caller or scene would run it.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using EvriDor;
 using EvriDor.Pool;
@@ -76,7 +75,7 @@ public class ExamplesTests : EngineTest
     [Fact]
     public void SingletonExampleLogsThroughItsNestedSingleton()
     {
-        string[] log = Logged(() =>
+        string[] log = LoggedLines(() =>
         {
             new GameObject("SingletonExample").AddComponent<EvriDor.Example.SingletonExample>();
             Engine.Step();
@@ -85,14 +84,9 @@ public class ExamplesTests : EngineTest
         Assert.Single(Engine.Roots(), r => r.name == "DebugMgr");
     }
 
-    static string[] Logged(Action run)
+    static string[] LoggedLines(Action run)
     {
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { run(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Split('\n').Select(l => l.Trim()).ToArray();
+        return Logged(run).Split('\n').Select(l => l.Trim()).ToArray();
     }
 
     [Fact]
@@ -100,7 +94,7 @@ public class ExamplesTests : EngineTest
     {
         new GameObject("Receiver").AddComponent<EvriDor.Example.ReceiverExample>();
         Engine.Step();
-        string[] log = Logged(() =>
+        string[] log = LoggedLines(() =>
         {
             new GameObject("Sender").AddComponent<EvriDor.Example.SenderExample>();
             Engine.Step(2);

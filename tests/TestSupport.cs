@@ -18,6 +18,17 @@ public abstract class EngineTest : IDisposable
         Engine.Reset(scene);
     }
 
+    // What run wrote to the console (Debug.Log lines).
+    protected static string Logged(Action run)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try { run(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     // What a stand-in keeps to itself: a field or property by name, of the object, or static when it is a Type.
     protected static T Kept<T>(object target, string name)
     {

@@ -1,7 +1,6 @@
 // Boots the tower game as Unity would: YTDD_GameLoader on a new object in the first scene, then, behind its
 // signature check, the Init that the check guards. The objects that the game's engine scene would hold (the
 // particle cameras and the SpawnPools with their registered prefabs) are built here (engine scenes are not written).
-using System;
 using System.Collections;
 using System.Reflection;
 using EvriDor.Managers;
@@ -62,11 +61,7 @@ public abstract class TowerGameTest : EngineTest
     protected YTDD_GameLoader Boot(int frames = 10)
     {
         var loader = new GameObject("YTDD_GameLoader").AddComponent<YTDD_GameLoader>();
-        var log = new System.IO.StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try { Engine.Step(); } finally { Console.SetOut(console); }
-        StartLog = log.ToString();
+        StartLog = Logged(() => Engine.Step());
         typeof(YTDD_GameLoader).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(loader, null);
         Engine.Step(frames);
         return loader;
