@@ -19,7 +19,7 @@ namespace UnityEngine
         }
 
         [SerializeField] AnimationClip m_Clip;
-        public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
+        public AnimationClip clip { get { return m_Clip; } }
         public bool Play() { return Play(m_Clip != null ? m_Clip.name : ""); }
         public void Stop() { playing = null; }
     }

@@ -59,7 +59,7 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public float length { get; set; } = 1f;
+        public float length { get; } = 1f;
     }
 
     public struct Resolution
