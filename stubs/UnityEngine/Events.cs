@@ -60,8 +60,8 @@ namespace UnityEngine.Events
             foreach (object receiver in receivers)
             {
                 System.Reflection.MethodInfo m = receiver.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
-                if (m == null || m.GetParameters().Length > 1) continue;
-                var ps = m.GetParameters();
+                var ps = m?.GetParameters();
+                if (m == null || ps.Length > 1) continue;
                 object arg = argument ?? eventArg;
                 m.Invoke(receiver, ps.Length == 0 ? null : new[] { System.Convert.ChangeType(arg, ps[0].ParameterType) });
                 return;
