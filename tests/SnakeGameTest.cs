@@ -21,7 +21,7 @@ public abstract class SnakeGameTest : EngineTest
 
     protected static object CurrentState()
     {
-        return typeof(GameStatusMachine).GetField("_currentState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameStatusMachine.Instance);
+        return Kept<object>(GameStatusMachine.Instance, "_currentState");
     }
 
     // ResLoadTest as its scene holds it: the inspector's values are in place before Awake.

@@ -29,7 +29,7 @@ public abstract class EngineTest : IDisposable
         return output.ToString();
     }
 
-    // What a stand-in keeps to itself: a field or property by name, of the object, or static when it is a Type.
+    // What a class or stand-in keeps to itself: a field or property by name, of the object, or static when it is a Type.
     protected static T Kept<T>(object target, string name)
     {
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

@@ -21,7 +21,7 @@ public class TowerMenuTests : TowerGameTest
         Assert.Single(UnityEngine.Object.FindObjectsOfType<YTDD_GameController>());
         Assert.Single(UnityEngine.Object.FindObjectsOfType<YTDD_DataManager>());
         Assert.Single(UnityEngine.Object.FindObjectsOfType<MainUI>());
-        Assert.Same(Global, Global.gameCtrl.GetType().GetField("glbMgr", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Global.gameCtrl));
+        Assert.Same(Global, Kept<YTDD_GlobalManager>(Global.gameCtrl, "glbMgr"));
         AudioSource[] sources = Global.soundMgr.GetComponentsInChildren<AudioSource>();
         Assert.Equal(5, sources.Length);
         Assert.Equal(0.3f, sources.Single(s => s.name == "BgMusic").volume, 3);
