@@ -17,11 +17,9 @@ namespace UnityEngine
         {
             internal ParticleSystem system;
             public float duration { get { return system.m_Duration; } }
-            public bool loop { get { return system.m_Loop; } set { system.m_Loop = value; } }
         }
 
         public MainModule main { get { return new MainModule { system = this }; } }
-        public bool isPlaying { get { return IsAlive(); } }
 
         // Play On Awake plays each time the object becomes active, as a pooled effect does when spawned again.
         void OnEnable()
@@ -49,8 +47,6 @@ namespace UnityEngine
     {
         readonly List<Vector3> points = new List<Vector3>();
 
-        public int positionCount { get { return points.Count; } }
-
         public void Clear() { points.Clear(); }
 
         void LateUpdate()
@@ -60,13 +56,10 @@ namespace UnityEngine
     }
 
     public class CanvasRenderer : Component { }
-}
 
-namespace UnityEngine
-{
     public class AnimationClip : Object
     {
-        public float length { get; set; } = 1f;
+        public float length { get; } = 1f;
     }
 
     public struct Resolution
