@@ -10,6 +10,7 @@ namespace UnityEngine
         internal GameObject go;
         internal bool awakened;
         internal bool started;
+        internal bool enabledSent;
 
         public GameObject gameObject { get { return go; } internal set { go = value; } }
         public Transform transform { get { return go.transform; } }

@@ -130,27 +130,23 @@ namespace UnityEngine
             c.awakened = true;
             live.Add(c);
             Messages.Send(c, "Awake", null);
-            if (!c.destroyed && IsEnabled(c) && c.gameObject.activeInHierarchy) Messages.Send(c, "OnEnable", null);
+            if (!c.destroyed && IsEnabled(c) && c.gameObject.activeInHierarchy) SetEnabled(c, true);
         }
 
         static bool IsEnabled(Component c) { return !(c is Behaviour b) || b.enabled; }
 
-        internal static void EnabledChanged(Behaviour b, bool enabled) { Messages.Send(b, enabled ? "OnEnable" : "OnDisable", null); }
+        internal static void EnabledChanged(Behaviour b, bool enabled) { SetEnabled(b, enabled); }
 
-        // Objects enabled in the activation under way: one that a parent's OnEnable activated itself is not enabled twice.
-        static readonly HashSet<GameObject> activating = new HashSet<GameObject>();
-        static int activationDepth;
-
-        internal static void ActiveChanged(GameObject go, bool active)
+        // OnEnable and OnDisable only on a change, so that an object that a parent's OnEnable activated itself is
+        // not enabled again when the activation reaches it.
+        static void SetEnabled(Component c, bool enabled)
         {
-            if (!active) activating.Remove(go);
-            else if (!activating.Add(go)) return;
-            activationDepth++;
-            try { Activate(go, active); }
-            finally { if (--activationDepth == 0) activating.Clear(); }
+            if (c.enabledSent == enabled) return;
+            c.enabledSent = enabled;
+            Messages.Send(c, enabled ? "OnEnable" : "OnDisable", null);
         }
 
-        static void Activate(GameObject go, bool active)
+        internal static void ActiveChanged(GameObject go, bool active)
         {
             foreach (Component c in go.components.ToArray())
             {
@@ -158,9 +154,9 @@ namespace UnityEngine
                 if (active)
                 {
                     if (!c.awakened) Awaken(c);
-                    else if (IsEnabled(c)) Messages.Send(c, "OnEnable", null);
+                    else if (IsEnabled(c)) SetEnabled(c, true);
                 }
-                else if (c.awakened && IsEnabled(c)) Messages.Send(c, "OnDisable", null);
+                else if (c.awakened && IsEnabled(c)) SetEnabled(c, false);
             }
             if (!active) Coroutines.StopOn(go);
             foreach (Transform child in go.transform.children.ToArray())
@@ -211,7 +207,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
-                if (c.awakened && IsEnabled(c) && c.gameObject.activeInHierarchy) Messages.Send(c, "OnDisable", null);
+                if (c.awakened && IsEnabled(c) && c.gameObject.activeInHierarchy) SetEnabled(c, false);
                 if (c.awakened) Messages.Send(c, "OnDestroy", null);
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
