@@ -116,7 +116,7 @@ namespace UnityEngine
                 }
                 if (current is Coroutine other && other.done) continue;
                 if (current is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
-                co.waiting = current is WaitForEndOfFrame ? EndOfFrame : current ?? co;
+                co.waiting = current is WaitForEndOfFrame ? EndOfFrame : current;
                 return;
             }
             Finish(co);
@@ -130,7 +130,7 @@ namespace UnityEngine
             if (co.steppedFrame == Time.frameCount) return false;
             if (w is WaitForSeconds) return Time.time >= co.resumeAt;
             if (w is CustomYieldInstruction custom) return !custom.keepWaiting;
-            if (w is Coroutine other && other != co) return other.done;
+            if (w is Coroutine other) return other.done;
             if (w is AsyncOperation op) return op.isDone;
             return true;
         }
