@@ -73,7 +73,7 @@ namespace UnityEngine
         {
             if (value == null) return null;
             if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
-            if (value is UnityEventBase e) return e.CloneCalls(t => t != null && map.TryGetValue(t, out Object m) ? m : t);
+            if (value is UnityEventBase e) return e.CloneCalls(target => (Object)CloneValue(target, typeof(Object), map, depth));
             Type t = value.GetType();
             if (t.IsArray)
             {
