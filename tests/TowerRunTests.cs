@@ -271,6 +271,22 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void WinningLevel5BuildsLevel6()
+    {
+        // Level 5, the last of the first five, ends on its twelfth floor; level 6 has twelve floors too.
+        PlayerPrefs.SetInt("HighestLevel", 5);
+        StartRun("classicalBtn");
+        Land(Floor(12).GetChild(0));
+        Engine.Step(4 * Second);
+        Assert.Equal(6, PlayerPrefs.GetInt("HighestLevel"));
+        Assert.False(UI("WinUI").activeSelf);
+        Assert.Equal("第6关", Text("LevelUI/LevelItems/levelTitleBg/levelTxt"));
+        Assert.Equal(12, Platform.childCount);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void EndlessModeAppendsSessionsAsTheBallGoesDownAndItsFailScreenSubmitsTheScoreAndShowsTheTopThree()
     {
         UnityEngine.Random.InitState(7);
