@@ -321,6 +321,20 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void EndlessModeKeepsGrowingPastTheLastClassicLevel()
+    {
+        // With this seed the first walk takes every second level from 2 to 80: 280 floors.
+        UnityEngine.Random.InitState(8);
+        StartRun("infinBtn");
+        for (int floor = 1; floor < 275; floor++) PassFloor(floor);
+        Assert.Null(Floor(281));
+        // All but five broken: the next session comes from a new walk.
+        PassFloor(275);
+        Assert.Equal(-35f * 280, Floor(281).position.y, 3);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void StoryModeOpensWithItsCutSceneCountsDownCombinesWithTheGirlBallAndEndsWithItsDiamonds()
     {
         StartRun("storyBtn");

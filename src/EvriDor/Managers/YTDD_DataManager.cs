@@ -1,6 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using EvriDor;
 using EvriDor.Tools;
@@ -515,7 +516,8 @@ namespace EvriDor.Managers
 
         public int GetLevelAmount()
         {
-            return csvFileDicts[GameDataType.Level.ToString()].Count - 3;
+            // Classic levels only: their GameMode is 1 in the table (story rows have 3).
+            return csvFileDicts[GameDataType.Level.ToString()].Values.Count(row => row[1] == "1");
         }
 
         List<string> storyLevelIDs;
