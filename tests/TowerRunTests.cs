@@ -271,6 +271,22 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void WinningLevel5BuildsLevel6()
+    {
+        // Level 5, the last of the first five, ends on its twelfth floor; level 6 has twelve floors too.
+        PlayerPrefs.SetInt("HighestLevel", 5);
+        StartRun("classicalBtn");
+        Land(Floor(12).GetChild(0));
+        Engine.Step(4 * Second);
+        Assert.Equal(6, PlayerPrefs.GetInt("HighestLevel"));
+        Assert.False(UI("WinUI").activeSelf);
+        Assert.Equal("第6关", Text("LevelUI/LevelItems/levelTitleBg/levelTxt"));
+        Assert.Equal(12, Platform.childCount);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void EndlessModeAppendsSessionsAsTheBallGoesDownAndItsFailScreenSubmitsTheScoreAndShowsTheTopThree()
     {
         UnityEngine.Random.InitState(7);
@@ -301,6 +317,20 @@ public class TowerRunTests : TowerGameTest
         HitObstacle(Platform);
         Click("LevelUI/revivePanel/cancelButton");
         Assert.Equal(score, UI("FailUI/infinEnd/iconList").GetComponentInChildren<EndIconUI>().score.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EndlessModeKeepsGrowingPastTheLastClassicLevel()
+    {
+        // With this seed the first walk takes every second level from 2 to 80: 280 floors.
+        UnityEngine.Random.InitState(8);
+        StartRun("infinBtn");
+        for (int floor = 1; floor < 275; floor++) PassFloor(floor);
+        Assert.Null(Floor(281));
+        // All but five broken: the next session comes from a new walk.
+        PassFloor(275);
+        Assert.Equal(-35f * 280, Floor(281).position.y, 3);
         Assert.Empty(Engine.Errors);
     }
 
