@@ -26,6 +26,9 @@ public abstract class TowerGameTest : EngineTest
         BuildScene();
     }
 
+    // What a fresh start of the program holds: no launcher to go back to.
+    static readonly string LaunchData = TorroRio.Game.GameManager.data;
+
     // The statics of one run of the game, left by an earlier test in this process.
     static void ResetStatics()
     {
@@ -34,7 +37,7 @@ public abstract class TowerGameTest : EngineTest
         PoolManager.Pools.Clear();
         YTDD_DataManager.allowAwakenAds = true;
         YTDD_RevivePanel.time = 10;
-        TorroRio.Game.GameManager.data = null;
+        TorroRio.Game.GameManager.data = LaunchData;
     }
 
     static void BuildScene()

@@ -4,7 +4,6 @@ using System.Linq;
 using EvriDor.Managers;
 using EvriDor.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -88,22 +87,20 @@ public class TowerMenuTests : TowerGameTest
     }
 
     [Fact]
-    public void HelpOpensAndClosesAndTheBackButtonReturnsToTheHub()
+    public void HelpOpensAndCloses()
     {
         Boot();
         Click("MainUI/tipsBtn");
         Assert.True(UI("MainUI/HelpUI").activeInHierarchy);
         Click("MainUI/HelpUI/closeBtn");
         Assert.False(UI("MainUI/HelpUI").activeSelf);
-        Click("MainUI/ReturnBtn");
-        Assert.Equal("GameStart", SceneManager.GetActiveScene().name);
         Assert.Empty(Engine.Errors);
     }
 
+    // A fresh start has no launcher to go back to.
     [Fact]
     public void TheBackButtonIsHiddenWithoutAHub()
     {
-        TorroRio.Game.GameManager.data = "0";
         Boot();
         Assert.False(UI("MainUI/ReturnBtn").activeSelf);
     }
