@@ -1,7 +1,7 @@
 /*
  * The module host of the sheep game. Create builds and initializes the resource manager and the
  * data center once; a second Create (the game entered again) leaves them as they are. The modules
- * are then reached by type, or through the getters.
+ * are then reached by type, or through the getters, which create them when first asked.
  */
 using System;
 using System.Collections.Generic;
@@ -30,6 +30,7 @@ public static class GameKernel
     public static T Get<T>() where T : class, IInitializeable
     {
         IInitializeable module;
+        Create();
         _modules.TryGetValue(typeof(T), out module);
         return module as T;
     }

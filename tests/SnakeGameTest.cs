@@ -1,6 +1,5 @@
-// What the snake tests share: the statics a run leaves (the launch flag, the game state machine and the
-// snake singletons) are reset, and the kernel of the game collection is created as the hub's game did
-// earlier in the run, since the snake builders read its tables and resources.
+// What the snake tests share: the statics a run leaves (the launch flag, the game state machine, the
+// snake singletons and the kernel's modules, which the snake builders read) are reset.
 using System.Collections;
 using System.Reflection;
 using TorroRio.StateMachine;
@@ -16,7 +15,6 @@ public abstract class SnakeGameTest : EngineTest
         foreach (System.Type t in new[] { typeof(Singleton<ActorManager>), typeof(Singleton<ActorFactory>), typeof(Singleton<JsonCtr>) })
             t.GetField("_instance", all).SetValue(null, null);
         ((IDictionary)typeof(GameKernel).GetField("_modules", all).GetValue(null)).Clear();
-        GameKernel.Create();
     }
 
     protected static object CurrentState()
