@@ -1,7 +1,7 @@
 /*
- * Decides whether a flock sheep leaves its flock when its trigger meets a FlockSheep-tagged sheep
- * that has a different head. It compares the FlockNum of the two heads. If the other head's flock
- * is larger, this sheep marks itself recycling, records that head as
+ * Decides whether a flock sheep leaves its flock when its trigger meets a sheep (tagged FlockSheep,
+ * HeadSheep or FreeSheep) that has a different head. It compares the FlockNum of the two heads.
+ * If the other head's flock is larger, this sheep marks itself recycling, records that head as
  * AssimilationHeadSheepActorEntity and switches its state machine to DestorySelfState. If the
  * other flock is smaller, or the other sheep is free, checks close instead. Update reopens closed
  * checks after about two seconds, and Initialize starts with checks closed, so a newly initialized
@@ -64,7 +64,7 @@ public class FlockSheepAssimilation : AssimilationAct
             return;
         }
 
-        if (otherCollider.tag == "FlockSheep")
+        if (otherCollider.tag == "FlockSheep" || otherCollider.tag == "HeadSheep" || otherCollider.tag == "FreeSheep")
         {
             SheepActorEntity targetSheepActorEntity = otherCollider.gameObject.GetComponent<SheepActorEntity>();
             // Sheep of the same flock share one head, so contacts within a flock are ignored.

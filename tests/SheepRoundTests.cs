@@ -195,6 +195,26 @@ public class SheepRoundTests : SheepGameTest
     }
 
     [Fact]
+    public void APlayersFlockSheepThatTouchesTheHeadOfALargerRivalFlockGoesOverToIt()
+    {
+        StartRound();
+        HeadSheepActorEntity player = Round.PlayerHeadSheepActorEntity;
+        HeadSheepActorEntity rival = UniqueAi();
+        for (int i = 0; i < 5; i++) Touch(FreeSheep[0], player);
+        for (int i = 0; i < 6; i++) Touch(FreeSheep[0], rival);
+        Engine.Step(150);
+
+        // A sheep of the flock of five meets the head of the flock of six.
+        FlockSheepActorEntity sheep = Flock(player)[0];
+        Touch(sheep, rival);
+        Assert.Equal(4, player.FlockNum);
+        Assert.Equal(7, rival.FlockNum);
+        Assert.Equal(7, Flock(rival).Length);
+        Assert.False(sheep.gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void PauseStopsTimeAndTheCountdownContinueResumesAndReplayStartsANewRoundThroughTheLoadingPanel()
     {
         StartRound();
