@@ -78,8 +78,13 @@ public class SheepMenuTests : SheepGameTest
     }
 
     [Fact]
-    public void RankShowsThePodiumFromTheLeaderboardAndThePlayersOwnRow()
+    public void RankShowsThePodiumFromTheLeaderboardInScoreOrderAndThePlayersOwnRow()
     {
+        // Two other players' rows, as the server holds them, before the game starts.
+        PlayerPrefs.SetString("welvabex.rank.yjcc", """
+            { "rows": [ { "userId": "u3", "userName": "Cid", "sex": 1, "headImgUrl": "manHead", "score": "50" },
+                        { "userId": "u1", "userName": "Bob", "sex": 1, "headImgUrl": "manHead", "score": "90" } ] }
+            """);
         Submit("77", "Ann");
         Boot();
         Click("YJCS_MainPanel", "btnRank");
@@ -87,10 +92,14 @@ public class SheepMenuTests : SheepGameTest
         var rank = (YJCS_RankPanel)Form("YJCS_RankPanel");
         Assert.Equal("Ann", rank.txtMyName.text);
         Assert.Equal("77", rank.txtMyScore.text);
-        Assert.Equal("1", rank.txtMyRank.text);
-        Transform first = rank.transform.GetChild(0).GetChild(2);
-        Assert.Equal("Ann", first.GetChild(4).GetComponent<UnityEngine.UI.Text>().text);
-        Assert.Equal("77", first.GetChild(5).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("2", rank.txtMyRank.text);
+        // Podium slot 2 holds the first place, slot 1 the second, slot 0 the third.
+        Transform podium = rank.transform.GetChild(0);
+        foreach (var (slot, name, score) in new[] { (2, "Bob", "90"), (1, "Ann", "77"), (0, "Cid", "50") })
+        {
+            Assert.Equal(name, podium.GetChild(slot).GetChild(4).GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(score, podium.GetChild(slot).GetChild(5).GetComponent<UnityEngine.UI.Text>().text);
+        }
         Assert.Empty(Engine.Errors);
     }
 

@@ -1,7 +1,9 @@
 // Plain in-process stand-in for the welvabex SDK leaderboard: per board id, the player's own info,
-// best score and goods, kept as JSON in PlayerPrefs so they last between runs. No network, so
-// the rank list holds only the player's own entry once it has a score.
+// goods and one rank row a user (id, name, sex, head, score), kept as JSON in PlayerPrefs so they
+// last between runs. No network: the player's own row is kept by the submits; the other players'
+// rows are the server's data, stored under the board's key before the game starts, never made up here.
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -12,7 +14,7 @@ namespace welvabex
         private class BoardData
         {
             public UserInfo self;
-            public string best;
+            public List<RankItem> rows = new List<RankItem>();
             public Dictionary<int, int> goods = new Dictionary<int, int>();
         }
 
@@ -89,12 +91,13 @@ namespace welvabex
                 return;
             }
             BoardData data = Load(board);
-            long best;
-            if (data.best == null || !long.TryParse(data.best, out best) || value > best)
+            string best = SelfScore(data);
+            long old;
+            if (best == null || !long.TryParse(best, out old) || value > old)
             {
-                data.best = value.ToString();
+                best = value.ToString();
             }
-            data.self = Stamp(data.self != null ? data.self : Blank(), data.best);
+            data.self = Stamp(data, data.self != null ? data.self : Blank(), best);
             Save(board, data);
             Answer(callback, 0);
         }
@@ -111,7 +114,7 @@ namespace welvabex
             self.userName = info.userName;
             self.sex = info.sex;
             self.headImgUrl = info.headImgUrl;
-            data.self = Stamp(self, data.best);
+            data.self = Stamp(data, self, SelfScore(data));
             Save(board, data);
             Answer(callback, 0);
         }
@@ -143,27 +146,29 @@ namespace welvabex
 
         public static string getSelfRankScore(string board, string kind)
         {
-            return Load(board).best;
+            return SelfScore(Load(board));
         }
 
+        // The rows by score, best first, numbered from 1.
         private static List<RankItem> BuildRank(BoardData data)
         {
-            List<RankItem> list = new List<RankItem>();
-            if (data.self != null && data.best != null)
+            List<RankItem> list = data.rows.OrderByDescending(row => long.Parse(row.score)).ToList();
+            for (int i = 0; i < list.Count; i++)
             {
-                RankItem item = new RankItem();
-                item.userId = data.self.userId;
-                item.userName = data.self.userName;
-                item.sex = data.self.sex;
-                item.headImgUrl = data.self.headImgUrl;
-                item.score = data.best;
-                item.rankId = 1;
-                list.Add(item);
+                list[i].rankId = i + 1;
             }
             return list;
         }
 
-        private static UserInfo Stamp(UserInfo info, string best)
+        private static string SelfScore(BoardData data)
+        {
+            string selfId = data.self != null ? data.self.userId : null;
+            RankItem row = data.rows.Find(r => r.userId == selfId);
+            return row != null ? row.score : null;
+        }
+
+        // The player's row follows the player's info; it joins the rows with the first score.
+        private static UserInfo Stamp(BoardData data, UserInfo info, string best)
         {
             if (string.IsNullOrEmpty(info.userId))
             {
@@ -173,6 +178,17 @@ namespace welvabex
             {
                 info.score_all = best;
                 info.score_week = best;
+                RankItem row = data.rows.Find(r => r.userId == info.userId);
+                if (row == null)
+                {
+                    row = new RankItem();
+                    data.rows.Add(row);
+                }
+                row.userId = info.userId;
+                row.userName = info.userName;
+                row.sex = info.sex;
+                row.headImgUrl = info.headImgUrl;
+                row.score = best;
             }
             return info;
         }
