@@ -238,6 +238,20 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void FailScreenOffersSharingAndAShareShowsItsToastAndCountsIt()
+    {
+        StartRun("classicalBtn");
+        HitObstacle(4);
+        Click("LevelUI/revivePanel/cancelButton");
+        Assert.True(UI("FailUI/BtnLayout/shareBtn").activeSelf);
+        string log = Logged(() => Click("FailUI/BtnLayout/shareBtn"));
+        Assert.Contains("[Analytics] event share_start", log);
+        Assert.Contains("[Toast] 分享成功", log);
+        Assert.Contains("[Analytics] event share_suces", log);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void FinishShowsTheWinScreenThenTheRatingPromptAndItsSkinThenTheNextLevel()
     {
         StartRun("classicalBtn");

@@ -1,16 +1,17 @@
-// Plain in-process stand-in for the welvabex SDK share: sharing is not supported. No network.
+// Plain in-process stand-in for the welvabex SDK share: the phone's share sheet is always offered,
+// and a share answers with success. No network.
 namespace welvabex
 {
     public static class LyShare
     {
         public static bool isEnableShare()
         {
-            return false;
+            return true;
         }
 
         public static bool isSupportShare()
         {
-            return false;
+            return true;
         }
 
         public static void quickShare(ShareResponseCallback callback)
@@ -18,8 +19,7 @@ namespace welvabex
             if (callback != null)
             {
                 ShareResponse response = new ShareResponse();
-                response.shareResult = ShareResult.Fail;
-                response.reason = "share not supported";
+                response.shareResult = ShareResult.Success;
                 callback(response);
             }
         }
