@@ -101,6 +101,16 @@ public class TowerMenuTests : TowerGameTest
     }
 
     [Fact]
+    public void BackKeyOpensTheExitDialogAndItsConfirmQuits()
+    {
+        Boot();
+        string log = Logged(() => { Input.PressKey(KeyCode.Escape); Engine.Step(); });
+        Assert.Contains("[welvabex] openExitGame: confirmed", log);
+        Assert.Contains("Application.Quit", log);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheBackButtonIsHiddenWithoutAHub()
     {
         TorroRio.Game.GameManager.data = "0";

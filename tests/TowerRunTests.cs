@@ -397,7 +397,11 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(YTDD_GameController.GameState.Playing, State);
         Assert.Equal(1f, Time.timeScale);
 
-        Click("LevelUI/LevelItems/pauseBtn");
+        // The phone's Back key pauses as the button does.
+        Input.PressKey(KeyCode.Escape);
+        Engine.Step();
+        Assert.True(UI("PauseUI").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Pause, State);
         Click("PauseUI/Btns/restartBtn");
         Assert.False(UI("PauseUI").activeSelf);
         Assert.Equal(10, Platform.childCount);

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Application and Screen. persistentDataPath is $GAME_DATA_DIR when set, else a
-// folder under the user's home. The screen is a fixed portrait 1080x1920.
+// Stand-in for UnityEngine.Application and Screen: the Android phone that the games are built for.
+// persistentDataPath is $GAME_DATA_DIR when set, else a folder under the user's home. The screen is a fixed
+// portrait 1080x1920.
 using System;
 using System.IO;
 
@@ -25,10 +26,10 @@ namespace UnityEngine
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return Path.GetTempPath(); } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
         public static string version { get { return "1.0"; } }

@@ -84,7 +84,6 @@ namespace welvabex
             {
                 callback(true);
             }
-            Application.Quit();
         }
     }
 }
