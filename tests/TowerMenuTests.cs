@@ -99,6 +99,16 @@ public class TowerMenuTests : TowerGameTest
 
     // A fresh start has no launcher to go back to.
     [Fact]
+    public void BackKeyOpensTheExitDialogAndItsConfirmQuits()
+    {
+        Boot();
+        string log = Logged(() => { Input.PressKey(KeyCode.Escape); Engine.Step(); });
+        Assert.Contains("[welvabex] openExitGame: confirmed", log);
+        Assert.Contains("Application.Quit", log);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TheBackButtonIsHiddenWithoutAHub()
     {
         Boot();

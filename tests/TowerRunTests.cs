@@ -238,6 +238,20 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void FailScreenOffersSharingAndAShareShowsItsToastAndCountsIt()
+    {
+        StartRun("classicalBtn");
+        HitObstacle(4);
+        Click("LevelUI/revivePanel/cancelButton");
+        Assert.True(UI("FailUI/BtnLayout/shareBtn").activeSelf);
+        string log = Logged(() => Click("FailUI/BtnLayout/shareBtn"));
+        Assert.Contains("[Analytics] event share_start", log);
+        Assert.Contains("[Toast] 分享成功", log);
+        Assert.Contains("[Analytics] event share_suces", log);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void FinishShowsTheWinScreenThenTheRatingPromptAndItsSkinThenTheNextLevel()
     {
         StartRun("classicalBtn");
@@ -413,7 +427,11 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(YTDD_GameController.GameState.Playing, State);
         Assert.Equal(1f, Time.timeScale);
 
-        Click("LevelUI/LevelItems/pauseBtn");
+        // The phone's Back key pauses as the button does.
+        Input.PressKey(KeyCode.Escape);
+        Engine.Step();
+        Assert.True(UI("PauseUI").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Pause, State);
         Click("PauseUI/Btns/restartBtn");
         Assert.False(UI("PauseUI").activeSelf);
         Assert.Equal(10, Platform.childCount);
