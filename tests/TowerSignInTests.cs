@@ -41,7 +41,7 @@ public class TowerSignInTests : TowerGameTest
     }
 
     [Fact]
-    public void AStreakGrantsItsDaysDiamondsAndAGapStartsOver()
+    public void AStreakGrantsItsDaysDiamondsAndAGapOrTheEighthDayStartsOver()
     {
         LastSigned(1, 2);
         Boot();
@@ -55,14 +55,18 @@ public class TowerSignInTests : TowerGameTest
         Assert.Equal(80, Diamonds);
         Assert.Equal(3, GameSign.getSignNum(Mode));
 
-        Restart();
-        LastSigned(3, 4);
-        Boot();
-        Assert.False(UI("MainUI/SignInUI/Day1/tick").activeSelf);
-        UI<Toggle>("MainUI/SignInUI/doubleDiaBtn").isOn = false;
-        Click("MainUI/SignInUI/signInButton");
-        Assert.Equal(1, GameSign.getSignNum(Mode));
-        Assert.Equal(60, Diamonds);
+        // A gap of days, or the eighth day after a full week, starts over with the first day's diamonds.
+        foreach (int[] last in new[] { new[] { 3, 4 }, new[] { 1, 7 } })
+        {
+            Restart();
+            LastSigned(last[0], last[1]);
+            Boot();
+            Assert.False(UI("MainUI/SignInUI/Day1/tick").activeSelf);
+            UI<Toggle>("MainUI/SignInUI/doubleDiaBtn").isOn = false;
+            Click("MainUI/SignInUI/signInButton");
+            Assert.Equal(1, GameSign.getSignNum(Mode));
+            Assert.Equal(60, Diamonds);
+        }
         Assert.Empty(Engine.Errors);
     }
 

@@ -112,9 +112,9 @@ namespace EvriDor.Modules
                 return;
             }
 
-            // A streak above 7 starts over: the count is reset and read again, with the same -1
+            // A full streak of 7 starts over: the count is reset and read again, with the same -1
             // failure rule.
-            if (continuousSignTimes > 7)
+            if (continuousSignTimes >= 7)
             {
                 GameSign.resetSignNum(Tools.Tools.mode_id);
 
