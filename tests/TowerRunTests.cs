@@ -58,11 +58,11 @@ public class TowerRunTests : TowerGameTest
         Ball.SendMessage("OnCollisionEnter", new Collision { collider = model, contacts = contact });
     }
 
-    // The run is over: the menu is shown, and the ball and the tower are gone.
+    // The run is over: the menu alone is shown, and the ball and the tower are gone.
     static void AssertBackOnTheMenu()
     {
-        Assert.True(UI("MainUI").activeSelf);
-        Assert.False(UI("LevelUI").activeSelf);
+        Transform root = Global.resMgr.UIGO.transform;
+        Assert.Equal(new[] { "MainUI" }, Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name));
         Assert.False(GameObject.Find("PlayerBall"));
         Assert.False(GameObject.Find("Platform"));
         Assert.Equal(YTDD_GameController.GameState.Normal, State);

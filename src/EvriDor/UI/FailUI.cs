@@ -127,6 +127,7 @@ namespace EvriDor.UI {
             if (iNativeAdData != null) {
                 iNativeAdData.destroy();
             }
+            gameObject.SetActive(false);
         }
 
         void OnShareBtnClicked(){
