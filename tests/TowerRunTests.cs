@@ -172,6 +172,20 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void AThornSweepsItsGroundBackAndForthBetweenItsBoundaries()
+    {
+        StartRun("classicalBtn");
+        // Floor 4's thorn is on a ground_270: it turns 240° and a little more one way, meets the boundary and turns back.
+        Transform thorn = Floor(4).GetComponentInChildren<Thorn>().transform;
+        Engine.Step(60 * Second);
+        Assert.InRange(thorn.localEulerAngles.y, 150f, 240f);
+        // Back past its start, it meets the other boundary and turns again.
+        Engine.Step(50 * Second);
+        Assert.InRange(thorn.localEulerAngles.y, 0f, 60f);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void DeathOffersARevivePanelForDiamondsThenItsCountdownEndsOnTheFailScreenWithScoreAndBest()
     {
         StartRun("classicalBtn");
