@@ -58,11 +58,11 @@ public class TowerRunTests : TowerGameTest
         Ball.SendMessage("OnCollisionEnter", new Collision { collider = model, contacts = contact });
     }
 
-    // The run is over: the menu is shown, and the ball and the tower are gone.
+    // The run is over: the menu alone is shown, and the ball and the tower are gone.
     static void AssertBackOnTheMenu()
     {
-        Assert.True(UI("MainUI").activeSelf);
-        Assert.False(UI("LevelUI").activeSelf);
+        Transform root = Global.resMgr.UIGO.transform;
+        Assert.Equal(new[] { "MainUI" }, Enumerable.Range(0, root.childCount).Select(i => root.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name));
         Assert.False(GameObject.Find("PlayerBall"));
         Assert.False(GameObject.Find("Platform"));
         Assert.Equal(YTDD_GameController.GameState.Normal, State);
@@ -168,6 +168,20 @@ public class TowerRunTests : TowerGameTest
         Engine.Step(4 * Second);
         Assert.False(capsule.gameObject.activeSelf);
         Assert.False(Ball.GetComponent<Collider>().isTrigger);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AThornSweepsItsGroundBackAndForthBetweenItsBoundaries()
+    {
+        StartRun("classicalBtn");
+        // Floor 4's thorn is on a ground_270: it turns 240° and a little more one way, meets the boundary and turns back.
+        Transform thorn = Floor(4).GetComponentInChildren<Thorn>().transform;
+        Engine.Step(60 * Second);
+        Assert.InRange(thorn.localEulerAngles.y, 150f, 240f);
+        // Back past its start, it meets the other boundary and turns again.
+        Engine.Step(50 * Second);
+        Assert.InRange(thorn.localEulerAngles.y, 0f, 60f);
         Assert.Empty(Engine.Errors);
     }
 
