@@ -97,7 +97,6 @@ public class TowerMenuTests : TowerGameTest
         Assert.Empty(Engine.Errors);
     }
 
-    // A fresh start has no launcher to go back to.
     [Fact]
     public void BackKeyOpensTheExitDialogAndItsConfirmQuits()
     {
@@ -108,6 +107,7 @@ public class TowerMenuTests : TowerGameTest
         Assert.Empty(Engine.Errors);
     }
 
+    // A fresh start has no launcher to go back to.
     [Fact]
     public void TheBackButtonIsHiddenWithoutAHub()
     {
