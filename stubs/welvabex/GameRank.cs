@@ -133,15 +133,8 @@ namespace welvabex
         public static int getSelfRankId(string board, string kind)
         {
             BoardData data = Load(board);
-            string selfId = data.self != null ? data.self.userId : null;
-            foreach (RankItem item in BuildRank(data))
-            {
-                if (item.userId == selfId)
-                {
-                    return item.rankId;
-                }
-            }
-            return -1;
+            RankItem row = SelfRow(data);
+            return row != null ? BuildRank(data).IndexOf(row) + 1 : -1;
         }
 
         public static string getSelfRankScore(string board, string kind)
@@ -160,10 +153,15 @@ namespace welvabex
             return list;
         }
 
-        private static string SelfScore(BoardData data)
+        private static RankItem SelfRow(BoardData data)
         {
             string selfId = data.self != null ? data.self.userId : null;
-            RankItem row = data.rows.Find(r => r.userId == selfId);
+            return data.rows.Find(r => r.userId == selfId);
+        }
+
+        private static string SelfScore(BoardData data)
+        {
+            RankItem row = SelfRow(data);
             return row != null ? row.score : null;
         }
 
