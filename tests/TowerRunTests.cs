@@ -203,7 +203,7 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(y + 16.4f, Ball.transform.position.y, 3);
         Assert.True(Global.IsPlayerInvincible);
 
-        // The next hit breaks a floor and ends the invincibility; the second death costs 100 diamonds, so only the video is offered.
+        // The next hit breaks a floor and ends the invincibility; the second death costs 50 diamonds again and none are left, so only the video is offered.
         Land(Floor(5).GetChild(0));
         Engine.Step();
         HitObstacle(8);
@@ -252,6 +252,23 @@ public class TowerRunTests : TowerGameTest
     }
 
     [Fact]
+    public void TheSecondDiamondReviveCostsTheFiftyThatThePanelOffersItFor()
+    {
+        StartRun("classicalBtn");
+        HitObstacle(4);
+        Click("LevelUI/revivePanel/videoResButton");
+        Land(Floor(5).GetChild(0));
+        Engine.Step();
+        welvabex.GameRank.setSelfGoods(Mode, 1001, 52);
+        HitObstacle(8);
+        Click("LevelUI/revivePanel/ConfirmButton");
+        Assert.Equal(2, Diamonds);
+        Assert.False(UI("LevelUI/revivePanel").activeSelf);
+        Assert.Equal(YTDD_GameController.GameState.Playing, State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void FailScreenOffersSharingAndAShareShowsItsToastAndCountsIt()
     {
         StartRun("classicalBtn");
@@ -273,6 +290,9 @@ public class TowerRunTests : TowerGameTest
         Engine.Step();
         Assert.True(UI("WinUI").activeSelf);
         Assert.True(UI("WinUI/winImage").activeSelf);
+        // The button row belongs to the story result: a classic win is not closed or replayed before the next level starts.
+        Assert.False(UI("WinUI/endUI_Story/BtnLayout/closeButton").activeInHierarchy);
+        Assert.False(UI("WinUI/endUI_Story/BtnLayout/restartButton").activeInHierarchy);
         Assert.False(UI("LevelUI/LevelItems").activeSelf);
         Assert.Equal(YTDD_GameController.GameState.End, State);
 
@@ -402,6 +422,8 @@ public class TowerRunTests : TowerGameTest
         Assert.Equal(50 + 30, Diamonds);
         Assert.True(UI("WinUI/endUI_Story").activeSelf);
         Assert.Equal("storyMode_Success", UI<RawImage>("WinUI/endUI_Story/statusImage").texture.name);
+        Assert.True(UI("WinUI/endUI_Story/BtnLayout/closeButton").activeInHierarchy);
+        Assert.True(UI("WinUI/endUI_Story/BtnLayout/restartButton").activeInHierarchy);
         Assert.Empty(Engine.Errors);
     }
 

@@ -13,7 +13,7 @@ namespace EvriDor.Managers
     {
         [Header("Diamonds")]
         public int[] diamond_SignInRewards = { 10, 20, 30, 40, 50, 60, 100 };
-        public int[] diamond_RevivePrizes = { 50, 100 };
+        public int[] diamond_RevivePrizes = { 50, 50 };
         public int levelPassAward = 30;
 
         [Header("Player")]
