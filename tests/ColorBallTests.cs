@@ -101,15 +101,18 @@ public class ColorBallTests : ColorBallGameTest
     }
 
     [Fact]
-    public void LobbyShowsTheLevelPlaysItsMusicHidesPromotionsAndOpensRankHelpAndSettings()
+    public void LobbyShowsTheLevelPlaysItsMusicAndItsStoredPromotionAndOpensRankHelpAndSettings()
     {
+        StorePromotion("1", "Farm");
         Boot();
         Assert.Equal("第1关", TextOf("Canvas/MainPanel/TxtCurrentLV"));
         Assert.Equal("BGM_lobby", Bgm().clip.name);
         Assert.True(Bgm().isPlaying);
         Assert.Equal(0.5f, Bgm().volume);
-        Assert.False(Find("Canvas/MainPanel/PromoBtn1").activeSelf);
+        // Slot 1 holds a promotion and slot 2 none.
+        Assert.True(Find("Canvas/MainPanel/PromoBtn1").activeSelf);
         Assert.False(Find("Canvas/MainPanel/PromoBtn2").activeSelf);
+        Assert.Contains("[welvabex] open promoted app Farm", Logged(() => Click("Canvas/MainPanel/PromoBtn1")));
         Assert.Equal(new Vector3(0, 0.5f, 0), Find("Canvas/MainPanel/Img").transform.position);
         foreach (var (button, panel) in new[] { ("RankBtn", "RankPanel"), ("HelpBtn", "HelpPanel"), ("SetBtn", "SetPanel") })
         {

@@ -34,6 +34,7 @@ public class SheepMenuTests : SheepGameTest
     public void MainMenuShowsTheBestScoreAndItsButtonsOpenTheScreens()
     {
         Submit("120");
+        StorePromotion("1", "Farm");
         Boot();
         var main = Form("YJCS_MainPanel");
         Assert.Equal("120", UnityHelper.FindTheChildNode(main.gameObject, "Image/txtMaxScore").GetComponent<UnityEngine.UI.Text>().text);
@@ -46,6 +47,10 @@ public class SheepMenuTests : SheepGameTest
             Click(pair.Item2, "btnClose");
             Assert.False(Form(pair.Item2).gameObject.activeInHierarchy, pair.Item2);
         }
+        // Slot 1 holds a promotion and slot 2 none.
+        Assert.True(UnityHelper.FindTheChildNode(main.gameObject, "promoButton_1").gameObject.activeSelf);
+        Assert.False(UnityHelper.FindTheChildNode(main.gameObject, "promoButton_2").gameObject.activeSelf);
+        Assert.Contains("[welvabex] open promoted app Farm", Logged(() => Click("YJCS_MainPanel", "promoButton_1")));
         Click("YJCS_MainPanel", "btnPlayGame");
         Assert.True(Form("YJCS_GameStartPanel").gameObject.activeInHierarchy);
         Assert.Empty(Engine.Errors);

@@ -29,6 +29,15 @@ public abstract class EngineTest : IDisposable
         return output.ToString();
     }
 
+    // A promotion of another app that the SDK's server hands for that slot, stored before the start; its icon file is returned.
+    protected string StorePromotion(string slot, string title)
+    {
+        string icon = Path.Combine(DataDir, "promo_" + slot + ".png");
+        File.WriteAllBytes(icon, new byte[1]);
+        PlayerPrefs.SetString("welvabex.promote." + slot, "{\"title\":\"" + title + "\",\"iconPath\":\"" + icon + "\"}");
+        return icon;
+    }
+
     // What a class or stand-in keeps to itself: a field or property by name, of the object, or static when it is a Type.
     protected static T Kept<T>(object target, string name)
     {

@@ -14,6 +14,7 @@ public class TowerMenuTests : TowerGameTest
     {
         PlayerPrefs.SetFloat("SET_MUSIC", 0.3f);
         PlayerPrefs.SetFloat("SET_SOUND", 0.6f);
+        PlayerPrefs.SetString("welvabex.whshare.icon", StorePromotion("1", "Farm"));
         Boot(120);
         Assert.Contains("[Toast] 签名无效", StartLog);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<YTDD_GlobalManager>());
@@ -32,6 +33,12 @@ public class TowerMenuTests : TowerGameTest
         Assert.Equal(1, PlayerPrefs.GetInt("LotteryFrequency"));
         Assert.Equal(YTDD_GameController.GameMode.Level, Global.gameCtrl.CurrentGameMode);
         Assert.True(Global.camMgr.mainCamGo.transform.Find("Main Camera") != null);
+        // Slot 1 holds a promotion and slot 2 none; the video share has its icon.
+        Assert.False(UI("MainUI/PromoBtn_2").activeSelf);
+        string log = Logged(() => { Click("MainUI/PromoBtn_1"); Click("MainUI/videoShareBtn"); });
+        Assert.Contains("[welvabex] open promoted app Farm", log);
+        Assert.Contains("[Analytics] event count_cpht {success=1}", log);
+        Assert.Contains("[Analytics] event count_whfx {success=1}", log);
         Assert.Empty(Engine.Errors);
     }
 

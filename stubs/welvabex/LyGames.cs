@@ -1,6 +1,8 @@
 // Plain in-process stand-in for the welvabex SDK game services (signature check, toasts,
-// promotions, bad-word filter, safe insets, comments, exit dialog). No network.
+// promotions, bad-word filter, safe insets, comments, exit dialog). No network: promotions and the
+// video-share icon are the server's data, stored in PlayerPrefs before the game starts, never made up here.
 using System;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace welvabex
@@ -8,6 +10,8 @@ namespace welvabex
     public static class LyGames
     {
         private static readonly string[] BadWords = { "fuck", "shit", "bitch", "傻逼", "操你" };
+        private const string PromoteKeyPrefix = "welvabex.promote.";
+        private const string WhShareIconKey = "welvabex.whshare.icon";
         private static OnAwakenListener awakenListener;
 
         // The signature check stays in force: nothing passes it.
@@ -23,12 +27,14 @@ namespace welvabex
 
         public static IPromoteAppData fetchPromoteAppData(string slot)
         {
-            return null;
+            string json = PlayerPrefs.GetString(PromoteKeyPrefix + slot, "");
+            return json == "" ? null : JsonConvert.DeserializeObject<PromoteAppData>(json);
         }
 
         public static string getWhShareIconPath()
         {
-            return null;
+            string path = PlayerPrefs.GetString(WhShareIconKey, "");
+            return path == "" ? null : path;
         }
 
         public static bool isBadWord(string text)
@@ -74,7 +80,7 @@ namespace welvabex
 
         public static bool openWhShare()
         {
-            return false;
+            return getWhShareIconPath() != null;
         }
 
         public static void openExitGame(OpenExitGameCallback callback)
