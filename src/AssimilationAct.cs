@@ -59,6 +59,11 @@ public class AssimilationAct : BaseCollisionAct, IInitializeAct
             return;
         }
         SheepActorEntity otherSheepActorEntity = otherCollider.gameObject.GetComponent<SheepActorEntity>();
+        // Ground, walls and anything else that is no sheep leave the owner as it is.
+        if (otherSheepActorEntity == null)
+        {
+            return;
+        }
         if (_ownerSheepActorEntity.SheepType == SheepType.FreeSheep)// 自己的集群类型为--自由绵羊
         {
             // A free sheep joins without any size check; touching a group member takes that

@@ -56,6 +56,7 @@ public class DestorySelfState : StateMachine.EntityState
                 RuntimeData.Instance.RecordFlockDeath(headSheepActorEntity.SheepName,
                     _sheepActorEntity.AssimilationHeadSheepActorEntity.SheepName);
                 _sheepActorEntity.InternalEntityMachine.ChangeState<NoneState>();
+               effect = SkinPeopleCreateSystem.EffectGoPool.Acquire(_sheepActorEntity.GetTrInfo().Pos, Quaternion.identity);
                 if (headSheepActorEntity == RuntimeData.Instance.PlayerHeadSheepActorEntity)
                 {
                     MessageDispatcher.SendMessage("BrawlModeEntityState_EndGameMode", 0);
@@ -64,7 +65,6 @@ public class DestorySelfState : StateMachine.EntityState
                 {
                     headSheepActorEntity.transform.position= new Vector3(1000,1000, 1000);
                 }
-               effect = SkinPeopleCreateSystem.EffectGoPool.Acquire(_sheepActorEntity.GetTrInfo().Pos, Quaternion.identity);
 
                 break;
         }

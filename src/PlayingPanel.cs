@@ -312,24 +312,24 @@ public class PlayingPanel :BaseUIForm
                     // where the mirroring and clamping apply.
                     pos = t.transform.GetComponent<RectTransform>().anchoredPosition3D;
 
-                    // A player more than 90 degrees from the camera's forward direction is behind
-                    // the camera; negating x and y mirrors the anchored position before it is
-                    // clamped.
-                    if (Vector3.Angle(Camera.main.transform.forward, YJCS_Singleton<RuntimeData>.Instance.SortedRankInfoList[count].PlayerEntity.transform.position - Camera.main.transform.position) > 90)
-                    {
-                        pos.x = -pos.x;
-                        pos.y = -pos.y;
-                    }
-
-                    // Keeps the icon inside the layout width: an x of 10 becomes 60, and 1050
-                    // becomes 1020.
-                    pos.x = Mathf.Clamp(pos.x, offect_wight, 1080 - offect_wight);
-
                     int screenHeight;
 
                     // The vertical range is at least 1920 units: on a screen 1080 pixels high, y
                     // is clamped to 30..1890, and on one 2400 pixels high, to 30..2370.
                     if (Screen.height > 1920) { screenHeight = Screen.height; } else { screenHeight = 1920; }
+
+                    // A player more than 90 degrees from the camera's forward direction is behind
+                    // the camera; the anchored position, measured from the bottom-left corner, is
+                    // mirrored about the layout's centre before it is clamped.
+                    if (Vector3.Angle(Camera.main.transform.forward, YJCS_Singleton<RuntimeData>.Instance.SortedRankInfoList[count].PlayerEntity.transform.position - Camera.main.transform.position) > 90)
+                    {
+                        pos.x = 1080 - pos.x;
+                        pos.y = screenHeight - pos.y;
+                    }
+
+                    // Keeps the icon inside the layout width: an x of 10 becomes 60, and 1050
+                    // becomes 1020.
+                    pos.x = Mathf.Clamp(pos.x, offect_wight, 1080 - offect_wight);
 
                     pos.y = Mathf.Clamp(pos.y, offect_height, screenHeight - offect_height);
                     t.transform.GetComponent<RectTransform>().anchoredPosition = pos;

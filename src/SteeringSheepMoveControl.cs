@@ -28,14 +28,14 @@ public class SteeringSheepMoveControl : Steering, IExecuteAct
     }
     public override Vector3 Force()
     {
-        Vector3 forcemousedownPos = Vector3.zero;
+        // _mouseDownPos.z was set to the player's camera depth when the click was read, so this
+        // unprojects onto the player's depth plane. Before any click, the position is still zero.
+        Vector3 forcemousedownPos = Camera.main.ScreenToWorldPoint(_mouseDownPos) - transform.position;
         if (IsPlanar)
         {
             forcemousedownPos.y = 0;
         }
-        // _mouseDownPos.z was set to the player's camera depth when the click was read, so this
-        // unprojects onto the player's depth plane. Before any click, the position is still zero.
-        desiredVelocity = (Camera.main.ScreenToWorldPoint(_mouseDownPos) - transform.position).normalized * _maxSpeed;
+        desiredVelocity = forcemousedownPos.normalized * _maxSpeed;
 
         return desiredVelocity - _vehicle.Velocity;
     }

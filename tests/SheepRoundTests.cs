@@ -92,6 +92,15 @@ public class SheepRoundTests : SheepGameTest
         Assert.Equal("3", leaderIcon.GetChild(2).GetComponent<Text>().text);
         Transform tag = UnityHelper.FindTheChildNode(hud, "txtPlayerNames").GetChild(0);
         Assert.Equal("<color=#" + leader.ObjectData.IndicatorColor + ">" + leader.SheepName + "</color>", tag.GetComponent<Text>().text);
+
+        // A player behind the camera has its icon mirrored about the screen's centre.
+        Transform camera = Camera.main.transform;
+        leader.transform.position = camera.position - 10 * camera.forward + camera.right * 2;
+        Vector3 seen = Camera.main.WorldToScreenPoint(leader.transform.position + new Vector3(0, 5, 0));
+        Transform behind = UnityHelper.FindTheChildNode(hud, "PlayerIcons").GetChild(Round.SortedRankInfoList.FindIndex(r => r.PlayerEntity == leader));
+        Engine.Step();
+        Assert.Equal(1080 - seen.x, ((RectTransform)behind).anchoredPosition.x, 0.01f);
+        Assert.Equal(1920 - seen.y, ((RectTransform)behind).anchoredPosition.y, 0.01f);
         Assert.Empty(Engine.Errors);
     }
 
@@ -128,6 +137,12 @@ public class SheepRoundTests : SheepGameTest
         Assert.True(Vector3.Distance(member.transform.position, player.transform.position) < 5f);
         var generators = Object.FindObjectsOfType<GeneratorFreeSheep>().Select(g => g.transform.position);
         Assert.Contains(generators, g => Vector3.Distance(g, free.transform.position) < 0.1f);
+
+        // A sheep whose contact rule meets a collider of no sheep, such as a wall, stays as it is.
+        free.gameObject.AddComponent<AssimilationAct>().Initialize(free);
+        var wall = new GameObject("Wall").AddComponent<BoxCollider>();
+        Touch(free, wall);
+        Assert.False(free.IsRecycling);
         Assert.Empty(Engine.Errors);
     }
 
@@ -171,6 +186,7 @@ public class SheepRoundTests : SheepGameTest
 
         // The head left without a flock dies on touching the larger flock: its killer gains a sheep and the kill.
         GameObject[] effects = ActiveEffects();
+        Vector3 met = Flock(player)[0].transform.position;
         Touch(rival, Flock(player)[0]);
         Assert.True(rival.IsDie);
         Assert.True(rival.InternalEntityMachine.IsCurrentState<NoneState>());
@@ -187,6 +203,7 @@ public class SheepRoundTests : SheepGameTest
 
         // The fusion effect of the kill is released a second later, and the banner hides after three.
         GameObject effect = ActiveEffects().Except(effects).Single();
+        Assert.True(Vector3.Distance(met, effect.transform.position) < 1f, effect.transform.position.ToString());
         Engine.Step(61);
         Assert.False(effect.activeSelf);
         Engine.Step(120);
@@ -212,6 +229,24 @@ public class SheepRoundTests : SheepGameTest
         Assert.Equal(7, Flock(rival).Length);
         Assert.False(sheep.gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
+    }
+
+    class MouseSheep : AiSheepActorEntity { }
+
+    [Fact]
+    public void APlanarSheepThatTheMouseSteersSeeksAlongTheGroundOnly()
+    {
+        var sheep = new GameObject("Sheep").AddComponent<MouseSheep>();
+        sheep.transform.position = new Vector3(0, 0, 10);
+        var control = sheep.gameObject.AddComponent<SteeringSheepMoveControl>();
+        control.Initialize(sheep);
+        // A click above and right of the screen's centre, so the point under it lies higher than the sheep.
+        Input.mousePosition = new Vector3(700, 1200, 0);
+        Input.SetMouseButton(0, true);
+        control.OnUpdate();
+        Vector3 force = control.Force();
+        Assert.Equal(0f, force.y);
+        Assert.Equal(sheep.MaxSpeed, force.magnitude, 0.01f);
     }
 
     [Fact]
