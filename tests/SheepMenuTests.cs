@@ -1,5 +1,7 @@
 // The sheep game from its boot class to the main menu and the menu screens.
+using System.Collections.Generic;
 using System.Linq;
+using StateMachine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using welvabex;
@@ -146,5 +148,76 @@ public class SheepMenuTests : SheepGameTest
         Assert.True(Form("PlayingPanel").gameObject.activeInHierarchy);
         Assert.False(YJCS_Singleton<RuntimeData>.Instance.IsLookAd);
         Assert.Equal(10, YJCS_Singleton<RuntimeData>.Instance.PlayerHeadSheepActorEntity.FlockNum);
+    }
+
+    // States that write down each step their machine runs, with the scene active at the time.
+    static readonly List<string> Steps = new List<string>();
+
+    abstract class LoggedScene : SceneState
+    {
+        public override string SceneName { get { return GetType().Name; } protected set { } }
+        void Log(string step) { Steps.Add(GetType().Name + "." + step + "@" + SceneManager.GetActiveScene().name); }
+        public override void Enter() { Log("Enter"); }
+        public override void FixedUpdate() { Log("FixedUpdate"); }
+        public override void LateUpdate() { Log("LateUpdate"); }
+        public override void Exit() { Log("Exit"); }
+    }
+    class Lobby : LoggedScene { }
+    class Arena : LoggedScene { }
+    class Shop : LoggedScene { }
+
+    class LobbyMachine : SceneMachineBehaviour
+    {
+        public override void AddStates()
+        {
+            AddState<Lobby>();
+            AddState<Arena>();
+            AddState<Shop>();
+            SetInitialState<Lobby>();
+        }
+    }
+
+    class LoggedEntityState : EntityState
+    {
+        public override void Enter() { Steps.Add("Enter"); }
+        public override void OnFixedUpdate() { Steps.Add("FixedUpdate"); }
+        public override void OnLateUpdate() { Steps.Add("LateUpdate"); }
+    }
+
+    [Fact]
+    public void TheMachinesRunAStatesStepsOnlyAfterItsEnterAndInItsScene()
+    {
+        Steps.Clear();
+        var machine = new GameObject("Machine").AddComponent<LobbyMachine>();
+        Object.DontDestroyOnLoad(machine.gameObject);
+        Engine.Step();
+        machine.ChangeState<Arena>();
+        Engine.Step();
+        // The next change is asked for while the arena's scene is still loading.
+        machine.ChangeState<Shop>();
+        Engine.Step(3);
+        SceneManager.LoadScene("Elsewhere");
+        Engine.Step(2);
+        foreach (string state in new[] { "Arena", "Shop" })
+        {
+            string[] own = Steps.Where(s => s.StartsWith(state + ".")).ToArray();
+            Assert.Equal(state + ".Enter@" + state, own[0]);
+            Assert.Single(own, s => s.StartsWith(state + ".Enter"));
+        }
+        Assert.Equal("Lobby.Exit@YJCS_AppStart", Steps.Last(s => s.StartsWith("Lobby.")));
+        Assert.Equal("Arena.Exit@Arena", Steps.Last(s => s.StartsWith("Arena.")));
+
+        // An entity's machine enters its first state in its first Update, before any physics or late step of it.
+        Steps.Clear();
+        var entityMachine = new EntityMachine(null);
+        entityMachine.AddState<LoggedEntityState>();
+        entityMachine.SetInitialState<LoggedEntityState>();
+        entityMachine.Initialize();
+        entityMachine.FixedUpdate();
+        entityMachine.LateUpdate();
+        entityMachine.Update();
+        entityMachine.FixedUpdate();
+        Assert.Equal(new[] { "Enter", "FixedUpdate" }, Steps);
+        Assert.Empty(Engine.Errors);
     }
 }

@@ -116,16 +116,16 @@ namespace StateMachine
         {
             if (CurrentState == null) return;
 
-            // This is true unless both flags are set, so the call runs in almost every frame,
-            // including a physics step that comes before the first Update has entered the state.
-            if (OnEnter == false || OnExit == false)
+            // Runs only while neither flag is set: a physics step that comes before Update has
+            // entered the state, or while a change waits for the next Update, skips the state.
+            if (OnEnter == false && OnExit == false)
                 CurrentState.OnFixedUpdate();
         }
         public virtual void LateUpdate()
         {
             if (CurrentState == null) return;
 
-            if (OnEnter == false || OnExit == false)
+            if (OnEnter == false && OnExit == false)
                 CurrentState.OnLateUpdate();
         }
         public virtual void Exit()

@@ -93,7 +93,9 @@ namespace StateMachine
         public virtual void Update()
         {
             //Check to see if we wish to exit the current state to a new state...
-            if (onExit)
+            // A change asked for while the last one still waits for its scene waits in turn until
+            // that state has been entered, so each state is entered once, in its own scene.
+            if (onExit && onEntering == false && onEntered == false)
             {
                 currentState.Exit();
 
@@ -140,14 +142,14 @@ namespace StateMachine
         }
         public virtual void FixedUpdate()
         {
-            // Runs unless onEntering and onExit are both set. During a scene load only onEntering
-            // is set, so the new state's FixedUpdate and LateUpdate already run before its Enter.
-            if (onEntering == false || onExit == false)
+            // Runs only while no change is under way: from a requested change until the new state's
+            // Enter, which comes in the Update after its scene is active, the state is skipped.
+            if (onEntering == false && onEntered == false && onExit == false)
                 currentState.FixedUpdate();
         }
         public virtual void LateUpdate()
         {
-            if (onEntering == false || onExit == false)
+            if (onEntering == false && onExit == false)
                 currentState.LateUpdate();
         }
         public void OnAnimatorIK(int layerIndex)
