@@ -14,6 +14,9 @@ using UnityEngine;
 
 public class GameSceneMachine : SceneMachineBehaviour
 {
+    // Set while a delayed retry of the user-and-rank setup is pending, so that failures start one retry.
+    private bool _rankRetryPending;
+
     public override void Initialize()
     {
         base.Initialize();
@@ -72,13 +75,14 @@ public class GameSceneMachine : SceneMachineBehaviour
         GameRank.setDefaultUserInfo("yjcc", userInfo);
         GameRank.setDefaultGoodsNum("yjcc", 2001, 1);
 
-        // Each board retries on its own. If both fail, two delayed retries start, and each of them
-        // refreshes both boards again.
+        // A failed board starts the delayed retry, which refreshes both boards again; if both fail,
+        // the second failure finds that retry pending and starts none.
         GameRank.updateRankInfo("yjcc", "all", delegate (int retcode)
         {
             Debug.Log("UpdateRankInfo retCode: " + retcode);
-            if (retcode != 0)
+            if (retcode != 0 && !_rankRetryPending)
             {
+                _rankRetryPending = true;
                 StartCoroutine(UpdateRankInfoDelay());
             }
         });
@@ -86,8 +90,9 @@ public class GameSceneMachine : SceneMachineBehaviour
         GameRank.updateRankInfo("sdels", "all", delegate (int retcode)
         {
             Debug.Log("UpdateRankInfo retCode: " + retcode);
-            if (retcode != 0)
+            if (retcode != 0 && !_rankRetryPending)
             {
+                _rankRetryPending = true;
                 StartCoroutine(UpdateRankInfoDelay());
             }
         });
@@ -98,6 +103,7 @@ public class GameSceneMachine : SceneMachineBehaviour
         // WaitForSeconds uses scaled time, so while Time.timeScale is 0 (game paused) the retry
         // does not fire.
         yield return new WaitForSeconds(60);
+        _rankRetryPending = false;
         InitUserAndRank();
     }
 }

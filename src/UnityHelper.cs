@@ -66,9 +66,9 @@ public class UnityHelper
             T tempCompent = searchTrans.GetComponent<T>();
             if (tempCompent != null)
             {
-                // Destroy is deferred to the end of the frame, so the old and new components exist
-                // side by side until then.
-                GameObject.Destroy(tempCompent);
+                // Destroyed at once, so that a type allowed only once on an object can be added
+                // again just below.
+                GameObject.DestroyImmediate(tempCompent);
             }
             return searchTrans.gameObject.AddComponent<T>();
         }

@@ -47,6 +47,11 @@ public class XrayCamera : MonoBehaviour
             {
                 for (int i = 0; i < renderers.Count; i++)
                 {
+                    // A renderer reached by an earlier hit already keeps its own material stored.
+                    if (listLastRend.Contains(renderers[i]))
+                    {
+                        continue;
+                    }
                     TransparencySet(true, renderers[i], 1.0f / 2);
                     listLastRend.Add(renderers[i]);
                 }
