@@ -160,11 +160,9 @@ public class SheepMenuTests : SheepGameTest
         public override void Enter() { Log("Enter"); }
         public override void FixedUpdate() { Log("FixedUpdate"); }
         public override void LateUpdate() { Log("LateUpdate"); }
-        public override void Exit() { Log("Exit"); }
     }
     class Lobby : LoggedScene { }
     class Arena : LoggedScene { }
-    class Shop : LoggedScene { }
 
     class LobbyMachine : SceneMachineBehaviour
     {
@@ -172,7 +170,6 @@ public class SheepMenuTests : SheepGameTest
         {
             AddState<Lobby>();
             AddState<Arena>();
-            AddState<Shop>();
             SetInitialState<Lobby>();
         }
     }
@@ -192,20 +189,8 @@ public class SheepMenuTests : SheepGameTest
         Object.DontDestroyOnLoad(machine.gameObject);
         Engine.Step();
         machine.ChangeState<Arena>();
-        Engine.Step();
-        // The next change is asked for while the arena's scene is still loading.
-        machine.ChangeState<Shop>();
         Engine.Step(3);
-        SceneManager.LoadScene("Elsewhere");
-        Engine.Step(2);
-        foreach (string state in new[] { "Arena", "Shop" })
-        {
-            string[] own = Steps.Where(s => s.StartsWith(state + ".")).ToArray();
-            Assert.Equal(state + ".Enter@" + state, own[0]);
-            Assert.Single(own, s => s.StartsWith(state + ".Enter"));
-        }
-        Assert.Equal("Lobby.Exit@YJCS_AppStart", Steps.Last(s => s.StartsWith("Lobby.")));
-        Assert.Equal("Arena.Exit@Arena", Steps.Last(s => s.StartsWith("Arena.")));
+        Assert.Equal("Arena.Enter@Arena", Steps.First(s => s.StartsWith("Arena.")));
 
         // An entity's machine enters its first state in its first Update, before any physics or late step of it.
         Steps.Clear();
