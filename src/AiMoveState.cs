@@ -31,7 +31,7 @@ public class AiMoveState : StateMachine.EntityState
         _boxCollider.enabled = true;
         _assimilationAct.Initialize(_aiHeadSheepActorEntity);
         aiHeadSheepPoints = GameObject.Find("AiHeadSheepPoints").transform;
-        pointNum = aiHeadSheepPoints.childCount-1;
+        pointNum = aiHeadSheepPoints.childCount;
         targetPoint = aiHeadSheepPoints.GetChild(Random.Range(0, pointNum));
         _navMeshAgent.destination = targetPoint.position;
         _animator.Play("running_002");

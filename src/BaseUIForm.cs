@@ -101,12 +101,12 @@ public class BaseUIForm : MonoBehaviour
     /// <param name="delHandle"></param>
     protected void RegisterBtnEvent(string name, EventTriggerListener.VoidDelegate delHandle)
     {
-        GameObject go = UnityHelper.FindTheChildNode(this.gameObject, name).gameObject;
-        if (go == null)
+        Transform node = UnityHelper.FindTheChildNode(this.gameObject, name);
+        if (node == null)
             return;
         // Assigning onClick replaces any handler set earlier on that node, so registering twice
         // keeps only the last one.
-        EventTriggerListener.Get(go).onClick = delHandle;
+        EventTriggerListener.Get(node.gameObject).onClick = delHandle;
     }
     protected GameObject GetUIObj(string name)
     {

@@ -176,7 +176,14 @@ public class Context<TEntity, TObjectData, TContext> : MonoBehaviour, IContext<T
         {
             for (int i = 0; i < _entities.Count; i++)
             {
-                _entities[i].OnUpdate();
+                TEntity entity = _entities[i];
+                entity.OnUpdate();
+                // An entity that destroyed itself in its update has left the list, and the next one
+                // has moved into its index, so that index is run again.
+                if (i < _entities.Count && _entities[i] != entity)
+                {
+                    i--;
+                }
             }
         }
         if (_waitToReleaseEntity.Count != 0)

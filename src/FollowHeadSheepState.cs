@@ -72,6 +72,7 @@ public class FollowHeadSheepState : StateMachine.EntityState
          }        
          
          // 2秒后不再朝向目标点
+        isLookAt = true;
         MonoSingleton<Timers.TimersManager>.Instance.SetTimer(this, 2, ()=>SetValue());
     }
 

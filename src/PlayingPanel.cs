@@ -137,11 +137,12 @@ public class PlayingPanel :BaseUIForm
     /// <param name="message"></param>
     private void ActiveKillRobotInfo(IMessage message)
     {
-        // When a banner has been shown before, it is switched off and another 3-second hide timer
-        // is set before it is switched back on below.
+        // When a banner has been shown before, it is switched off, its pending hide is cancelled and
+        // a new 3-second hide timer is set before it is switched back on below.
         if (timer != null)
         {
             killInfo.SetActive(false);
+            TimersManager.Instance.ClearTimer(HideKillRobotInfo);
             TimersManager.Instance.SetTimer(this, 3, HideKillRobotInfo);
         }
         else

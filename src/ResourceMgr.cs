@@ -84,12 +84,13 @@ public class ResourceMgr : IInitializeable, IUpdateable
         // 查data表得到path：
         string path = GameKernel.GetBinData().GetUiPathById(id).Path;
         // 加载资源
-        GameObject obj = GameObject.Instantiate(Resources.Load<GameObject>(path));
+        GameObject obj = Resources.Load<GameObject>(path);
         if (obj == null)
         {
             UnityEngine.Debug.LogWarning(string.Format("该资源不存在，ID:{0},路径:{1}",id,path));
+            return null;
         }
-        return obj;
+        return GameObject.Instantiate(obj);
     }
 
     public void Update()

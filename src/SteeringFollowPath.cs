@@ -59,7 +59,7 @@ public class SteeringFollowPath : Steering
             {
                 // Inside SlowDownDistance the desired velocity shrinks with the remaining distance
                 // instead of being fixed at max speed.
-                _desiredVelocity = directionVector - _aiSheepActorEntity.Velocity;
+                _desiredVelocity = directionVector;
                 _force = _desiredVelocity - _aiSheepActorEntity.Velocity;
             }
         }

@@ -231,6 +231,7 @@ public class YJCS_MainPanel : BaseUIForm
                 Texture2D texture = targetFile.texture;
                 Sprite sprite = Sprite.Create(targetFile.texture,
                     new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+                targetFile.Dispose();
             
                 Image _img = button.GetComponent<Image>();
                 _img.sprite = sprite;

@@ -48,6 +48,8 @@ public class YJCS_SetPanel : BaseUIForm
         }
         );
         // 音效、音乐
+        sldYinYue.onValueChanged.RemoveAllListeners();
+        sldYinXiao.onValueChanged.RemoveAllListeners();
         sldYinYue.onValueChanged.AddListener((arg0) => ColMusicVolume());
         sldYinXiao.onValueChanged.AddListener((arg0) => ColSfxVolume());
     }

@@ -105,7 +105,7 @@ public class YJCS_SkinPanel : BaseUIForm
         {
             int.TryParse(GameRank.getSelfRankScore(GAME_ID, "all"), out maxScore);
         }
-        if (maxScore > UNLOCK_SCORE)
+        if (maxScore >= UNLOCK_SCORE)
         {
             int unLockNum = (maxScore - GameRank.getSelfGoods(GAME_ID, SCORE_GOODS, 0))
                             / UNLOCK_SCORE;
