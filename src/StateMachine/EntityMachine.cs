@@ -4,7 +4,8 @@
  * is chosen with SetInitialState. Initialize must come after both, since it reads InitialState and
  * initializes every registered state with the owning entity. Update then performs a pending exit,
  * swaps in the next state and runs the deferred Enter before calling the state's per-frame step.
- * FixedUpdate and LateUpdate only forward to the current state.
+ * FixedUpdate and LateUpdate only forward to the current state, once it has been entered and while
+ * no change waits.
  */
 using System;
 using System.Collections.Generic;
