@@ -107,5 +107,6 @@ public class CB_GameCol : MonoBehaviour
         {
             Destroy(item);
         }
+        Cubes.Clear();
     }
 }

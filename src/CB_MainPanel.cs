@@ -190,9 +190,16 @@ public class CB_MainPanel : MonoBehaviour
 
         var targetFile = new WWW(url);
         yield return new WaitUntil(() => targetFile.isDone);
+        if (!string.IsNullOrEmpty(targetFile.error))
+        {
+            targetFile.Dispose();
+            button.gameObject.SetActive(false);
+            yield break;
+        }
 
         Texture2D texture = targetFile.texture;
-        Sprite sprite = Sprite.Create(targetFile.texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        targetFile.Dispose();
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
         var image = button.GetComponent<Image>();
         image.sprite = sprite;

@@ -81,6 +81,7 @@ public class CB_RevivePanel : MonoBehaviour
     void BtnRevive()
     {
         MusicMgr.Instance.PlayEffect (MusicType.CB_Music.button, true, PlayerPrefs.GetFloat ("YinXiaoValue"));
+        StopCoroutine ("JiShi");
         welvabex.OpenAdResultCallback onAdOpenCallback = delegate (bool isSuccess) {
             if (isSuccess)
             {
@@ -89,6 +90,7 @@ public class CB_RevivePanel : MonoBehaviour
             else
             {
                 welvabex.LyGames.showToast("暂无视频广告，请稍后再试");
+                StartCoroutine ("JiShi");
             }
         };
 
@@ -102,6 +104,7 @@ public class CB_RevivePanel : MonoBehaviour
             }
             else {
                 welvabex.LyGames.showToast("需要看完视频才能复活");
+                StartCoroutine ("JiShi");
             }
         };
 

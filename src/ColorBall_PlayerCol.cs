@@ -160,7 +160,7 @@ public class ColorBall_PlayerCol : MonoBehaviour {
         colliders = Physics.OverlapSphere(transform.position, 3f);
         foreach (Collider c in colliders)
         {
-            if (c.tag != "Plane")
+            if (c.tag != "Plane" && c.GetComponent<Rigidbody>() != null)
             {
                 c.GetComponent<Rigidbody>().AddExplosionForce(3000, transform.position+new Vector3(0,-0.5f, 0), 3);
             }

@@ -215,6 +215,8 @@ public class ColorBallTests : ColorBallGameTest
         Assert.Equal("1", TextOf("Canvas/RevivePanel/TxtCurrentLv"));
         Engine.Step(61);
         Assert.Equal("9", TextOf("Canvas/RevivePanel/JiShiTxt"));
+        // A static wall beside the ball takes no push.
+        new GameObject("Wall").AddComponent<BoxCollider>().transform.position = Ball().position + new Vector3(-1, 0, 0);
         Click("Canvas/RevivePanel/ReviveBtn");
         Assert.False(Find("Canvas/RevivePanel").activeSelf);
         Assert.Equal(1f, Time.timeScale);
