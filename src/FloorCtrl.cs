@@ -46,6 +46,8 @@ public class FloorCtrl : YTDD_ItemObject
 
         for (int i = 0; i < currentGroundScripts.Count; i++)
         {
+            if (currentGroundScripts[i] == null)
+                continue;
             // The collision path sets onCollision before calling this method, so only that path
             // gets debris in the ball's material.
             if (YTDD_GlobalManager.Instance.IsPlayerInvincible && onCollision)
@@ -101,6 +103,7 @@ public class FloorCtrl : YTDD_ItemObject
                 Debug.LogWarning("One of the ground from " + this.gameObject.name + " didn't attach Ground.cs");
             }
         }
+        groundScripts = currentGroundScripts;
     }
 
     public override void OnChildCollisionEnter()

@@ -47,7 +47,8 @@ public class Ground : YTDD_ItemObject
         Destroy(vfxHolder);
         for (int i = 0; i < groundSlots.Count; i++)
         {
-            for (int j = 0; j < groundSlots[i].childCount; j++)
+            // From the last item down, because each despawn takes the item out of the slot.
+            for (int j = groundSlots[i].childCount - 1; j >= 0; j--)
             {
                 GameObject items = groundSlots[i].GetChild(j).gameObject;
                 PoolManager.Pools["GroundObjs"].Despawn(items.transform, poolParent);

@@ -511,4 +511,94 @@ public class TowerRunTests : TowerGameTest
         Assert.True(box.gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
+
+    // Slot items, the story's end and emoji, music fades, the user-info message and the tables' text.
+
+    [Fact]
+    public void ABrokenGroundGivesBackEveryItemOfASlotToThePool()
+    {
+        PlayerPrefs.SetInt("HighestLevel", 2);
+        StartRun("classicalBtn");
+        Transform first = Floor(3).GetComponentInChildren<Diamond>().transform;
+        // Two items in one slot: breaking the ground gives both back.
+        Transform second = Floor(4).GetComponentInChildren<Diamond>().transform;
+        second.SetParent(first.parent);
+        PassFloor(3);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.False(second.gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AStoryLevelFinishedInItsLastSecondsPaysItsDiamondsOnceAfterAPause()
+    {
+        StartRun("storyBtn");
+        Engine.Step(8 * Second);
+        // Finished with 3 s left; a pause and a resume during the 3 s before the result leave the countdown stopped.
+        while (Global.PlayerRemainTime > 3f) Engine.Step();
+        Land(Floor(10).GetChild(0));
+        Input.PressKey(KeyCode.Escape);
+        Engine.Step(2);
+        Click("PauseUI/Btns/resumeBtn");
+        Engine.Step(4 * Second);
+        Assert.Equal(50 + 30, Diamonds);
+        Assert.Equal("storyMode_Success", UI<RawImage>("WinUI/endUI_Story/statusImage").texture.name);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheCombinedBallShowsItsAdoredEmojiForItsDurationThenRestsForItsInterval()
+    {
+        StartRun("storyBtn");
+        Engine.Step(8 * Second);
+        MoveBallTo(Platform.GetComponentInChildren<GirlBall>().transform.position);
+        GameObject emoji = GameObject.Find("CameraHolder").transform.Find("PlayerEmoji").gameObject;
+        while (!emoji.activeSelf) Engine.Step();
+        // Shown for 2 s, then hidden for 4 s.
+        Engine.Step(2 * Second + 6);
+        Assert.False(emoji.activeSelf);
+        Engine.Step(Second + Second / 2);
+        Assert.False(emoji.activeSelf);
+        Engine.Step(3 * Second);
+        Assert.True(emoji.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AnEffectPlayedDuringTheMenuMusicFadeLetsTheMusicReachItsVolume()
+    {
+        // The menu music is still fading in when an effect is played through the fading call.
+        Boot();
+        AudioSource music = GameObject.Find("BgMusic").GetComponent<AudioSource>();
+        Assert.True(music.volume < 1f);
+        Global.soundMgr.PlaySfx(YTDD_SoundManager.AudioSourceType.SFX_Effects_1, YTDD_SoundManager.Clips.PropCombine.ToString(), false, false);
+        Engine.Step(2 * Second);
+        Assert.Equal(1f, music.volume);
+        Assert.Equal("BgMusicMenu", music.clip.name);
+    }
+
+    [Fact]
+    public void TheUserInfoMessageReachesTheDataManager()
+    {
+        Boot();
+        YTDD_MsgDispatcher.SendLogicMsg(null, "EVENTNAME_USERINFO", new welvabex.UserInfo { userId = "u1", userName = "Ann", headImgUrl = "1" });
+        Assert.Equal("Ann", welvabex.GameRank.getSelfInfo(Mode).userName);
+    }
+
+    [Fact]
+    public void ATableWithWindowsLineEndingsReadsItsDotDecimalsOnACommaDecimalPhone()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var reader = EvriDor.Tools.CSVReader.Instance;
+            string[] names = null, types = null;
+            var rows = reader.LoadFile("ID,Speed\r\nid,speed\r\nstring,float\r\nball,1.5\r\n", ref names, ref types);
+            Assert.Equal(new[] { "id", "speed" }, names);
+            Assert.Equal(new[] { "string", "float" }, types);
+            Assert.Equal(1.5f, reader.GetFloat(rows, "ball", 1));
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+    }
 }

@@ -387,6 +387,8 @@ namespace EvriDor.Managers
             ReadCsvFiles();
 
             LoadGameData();
+
+            RegisterEvent();
         }
 
         private void RegisterEvent()
@@ -594,8 +596,9 @@ namespace EvriDor.Managers
 
                 return gameData;
             }
-            catch
+            catch (Exception e)
             {
+                Debug.LogException(e);
                 return null;
             }
         }

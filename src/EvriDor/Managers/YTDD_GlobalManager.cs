@@ -286,6 +286,7 @@ namespace EvriDor.Managers
 
                 playerScript.DisableEmoji();
                 isEmojiPlaying = false;
+                currentEmojiCoroutine = null;
             }
         }
 
@@ -310,11 +311,13 @@ namespace EvriDor.Managers
                 StopCoroutine(currentEmojiCoroutine);
                 playerScript.DisableEmoji();
                 isEmojiPlaying = false;
+                currentEmojiCoroutine = null;
             }
             
             while (true)
             {
-                if (IsCombined && IsPlayerInvincible && !isEmojiPlaying)
+                // A new emoji starts only once the last one has ended: a looping one never ends.
+                if (IsCombined && IsPlayerInvincible && currentEmojiCoroutine == null)
                 {
                     currentEmojiCoroutine = StartCoroutine(PlayEmoji(
                     YTDD_PlayerBall.EmojiType.Adored,

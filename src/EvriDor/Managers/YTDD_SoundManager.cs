@@ -85,6 +85,10 @@ namespace EvriDor.Managers
         /// </summary>
         private Dictionary<string, List<AudioClip>> audioDict;
         private Dictionary<string, AudioSource> sourceDict;
+        /// <summary>
+        /// The fade last started on each source, so that a new call stops only that source's fade.
+        /// </summary>
+        private Dictionary<AudioSource, Coroutine> fadeDict = new Dictionary<AudioSource, Coroutine>();
         private string[] sourceTypeStrings;
         private GameObject sourcePrefab;
         private float pitchPerLevel;
@@ -224,15 +228,20 @@ namespace EvriDor.Managers
 
         public void PlaySfx(AudioSourceType sourceType, string clipName, bool isLoop, bool isFade)
         {
-            // Stopping every coroutine cancels any fade still running on any source, which can
-            // leave that source at a part-faded volume until something sets it again.
-            StopAllCoroutines();
             var source = sourceDict[sourceType.ToString()];
             var originVolume = GetDefaultAudioSourceVolume(sourceType);
 
+            // Only a fade on this source is cancelled, and the source is set back to the saved
+            // volume it would have ended at; fades on other sources run on.
+            if (fadeDict.TryGetValue(source, out Coroutine fade))
+            {
+                StopCoroutine(fade);
+                source.volume = originVolume;
+            }
+
             if (isFade)
             {
-                StartCoroutine(PlayFadeSfx(source, originVolume, clipName, isLoop));
+                fadeDict[source] = StartCoroutine(PlayFadeSfx(source, originVolume, clipName, isLoop));
             }
             else
             {

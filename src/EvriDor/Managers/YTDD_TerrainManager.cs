@@ -88,7 +88,7 @@ namespace EvriDor.Managers
 
             for (var i = 0; i < stringArray.Length; i++)
             {
-                if (!float.TryParse(stringArray[i], out floatArray[i]))
+                if (!float.TryParse(stringArray[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out floatArray[i]))
                 {
                     Debug.LogError($"Cannot parse {stringArray[i]} into Int");
                 }

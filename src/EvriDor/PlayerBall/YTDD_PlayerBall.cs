@@ -65,6 +65,7 @@ namespace EvriDor.PlayerBall
         
         private Transform currentLevelPassBgEffect;
         private Transform playerCelebrateAnim;
+        private Coroutine invincibleCoroutine;
 
         [Header("剧情模式资源")]
         public ParticleSystem ballSplash;
@@ -222,6 +223,7 @@ namespace EvriDor.PlayerBall
                         if (!isLevelPass)
                         {
                             isLevelPass = true;
+                            globalMgr.IsCountDown = false; // the countdown must not end the story a second time
                             SetLevelPassEffectActive(true);
 
                             Invoke("StoryModeEnd", 3f); // pass story mode
@@ -336,7 +338,7 @@ namespace EvriDor.PlayerBall
                 isComboVfx = false;
             }
             // Invincible effects
-            if (globalMgr.IsPlayerInvincible || comboBlockCount >= 3)
+            if (globalMgr.IsPlayerInvincible || comboBlockCount >= invincibleCombos)
             {
                 if (!isInvincibleVfx)
                 {
@@ -349,7 +351,7 @@ namespace EvriDor.PlayerBall
                     isInvincibleVfx = true;
                 }
             }
-            else if (!globalMgr.IsPlayerInvincible && comboBlockCount < 2 && isInvincibleVfx)
+            else if (!globalMgr.IsPlayerInvincible && comboBlockCount < invincibleCombos - 1 && isInvincibleVfx)
             {
                 currentNormalTrailEffect.SetActive(true);
                 currentComboTrailEffect.SetActive(false);
@@ -594,7 +596,10 @@ namespace EvriDor.PlayerBall
 
         public void ActivateInvincibleEffect()
         {
-            StartCoroutine(InvincibleEffect(invincibleDuration));
+            // A new invincibility replaces one still running, so the earlier one cannot end it early.
+            if (invincibleCoroutine != null)
+                StopCoroutine(invincibleCoroutine);
+            invincibleCoroutine = StartCoroutine(InvincibleEffect(invincibleDuration));
             if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Story)
             {
                 // Play sfx for story mode

@@ -1,8 +1,8 @@
 /*
  * Parses CSV text into a dictionary keyed by each row's first cell, with every row kept as an
- * array of cells. Lines are split on "\n" and cells on ','. The second and third non-empty lines
- * are also returned through the ref arrays as variable names and types. The getters read one cell
- * by row key and column index.
+ * array of cells. Lines are split on "\r\n" or "\n" and cells on ','. The second and third
+ * non-empty lines are also returned through the ref arrays as variable names and types. The
+ * getters read one cell by row key and column index.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +21,7 @@ namespace EvriDor.Tools
         {
             // A new dictionary is created on every call, so earlier results are not changed.
             csvDictionary = new Dictionary<string, string[]>();
-            string[] rowsStr = new string[] { "\n" };
+            string[] rowsStr = new string[] { "\r\n", "\n" };
             if (csvFile != null && !string.IsNullOrEmpty(csvFile))
             {
                 // Blank lines are removed before indexing, so the name and type rows are the
@@ -81,7 +81,7 @@ namespace EvriDor.Tools
         public float GetFloat(Dictionary<string, string[]> dict, string iD, int column)
         {
             float result;
-            if (float.TryParse(dict[iD][column], out result))
+            if (float.TryParse(dict[iD][column], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
