@@ -1,6 +1,6 @@
 /*
- * Revive offer shown when a level fails. On enable it shows the diamond button, the video button
- * or both, depending on a diamond balance of at least 50 and whether the "level_fail_vedio" ad is
+ * Revive offer shown when a level fails. On enable it shows the diamond button, the video button,
+ * both or neither, depending on a diamond balance of at least 50 and whether the "level_fail_vedio" ad is
  * ready, and then starts a 10-second countdown that hides the panel when it runs out.
  */
 using System.Collections;
@@ -25,8 +25,7 @@ public class YTDD_RevivePanel : MonoBehaviour
 
     private void OnEnable()
     {
-        // If diamonds are below 50 and no video is ready, no branch runs and both buttons keep
-        // their state from the last showing.
+        // If diamonds are below 50 and no video is ready, both buttons are hidden.
         if (GameRank.getSelfGoods(Tools.mode_id, 1001, 0) >= 50 && LyAds.isAdReady("level_fail_vedio"))  // 钻石足够，视频可用
         {
             ConfirmButton.gameObject.SetActive(true);
@@ -41,6 +40,11 @@ public class YTDD_RevivePanel : MonoBehaviour
         {
             ConfirmButton.gameObject.SetActive(false);
             videoResButton.gameObject.SetActive(true);
+        }
+        else // 钻石不足，视频不可用
+        {
+            ConfirmButton.gameObject.SetActive(false);
+            videoResButton.gameObject.SetActive(false);
         }
         StartCoroutine(JiShi());
     }

@@ -76,6 +76,9 @@ public class TowerMenuTests : TowerGameTest
             Assert.False(UI("MainUI/VideoStartUI").activeSelf);
         }
         Assert.False(Global.IsClassical);
+        // Each opening restarts the pulse of the panel's button instead of adding another.
+        Transform sure = UI("MainUI/VideoStartUI/sureBtn").transform;
+        Assert.Single(Kept<System.Collections.IList>(typeof(DG.Tweening.DOTween), "running").Cast<object>(), t => Kept<object>(t, "target") == sure);
         Assert.Empty(Engine.Errors);
     }
 

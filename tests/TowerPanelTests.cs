@@ -1,4 +1,4 @@
-// The tower game's menu panels: settings, skins and skin tips, rank, daily sign-in and the lucky wheel.
+// The tower game's menu panels: settings, skins and skin tips, rank, daily sign-in, the lucky wheel and the run's lucky box.
 using System;
 using System.Linq;
 using EvriDor;
@@ -11,6 +11,12 @@ using Xunit;
 
 public class TowerPanelTests : TowerGameTest
 {
+    public override void Dispose()
+    {
+        LyAds.watchedToEnd = true;
+        base.Dispose();
+    }
+
     static AudioSource Source(string name)
     {
         return Global.soundMgr.GetComponentsInChildren<AudioSource>().Single(s => s.name == name);
@@ -162,6 +168,64 @@ public class TowerPanelTests : TowerGameTest
         Click("MainUI/rankBtn");
         Assert.Equal(6, UI("RankUI/rankList").transform.childCount);
         Assert.Equal("未上榜", UI<EvriDor.Modules.YTDD_RankListItem>("RankUI/userRankWindow").numRank.text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void WithOneTrialSkinLeftTheWheelsSecondSkinSegmentGivesIt()
+    {
+        string last = YTDD_SkinData.skinName.Last();
+        foreach (string skin in YTDD_SkinData.skinName.Skip(1).Where(s => s != last))
+            PlayerPrefs.SetInt("SkinUnlockShow_" + skin, 1);
+        Boot();
+        Click("MainUI/roundBtn");
+        Assert.Equal("choose_skin_" + last, UI<Image>("MainUI/RoundUI/dial/skin2").sprite.name);
+        // A seed that stops the dial on the fourth segment, the second skin's.
+        UnityEngine.Random.InitState(Enumerable.Range(0, 100).First(seed => { UnityEngine.Random.InitState(seed); return UnityEngine.Random.Range(1, 7) == 4; }));
+        Click("MainUI/RoundUI/lotteryBtn");
+        Engine.Step(185);
+        Assert.True(UI("MainUI/RoundUI/lights/light4").activeSelf);
+        Assert.Equal("恭喜获得限时皮肤" + last, UI<Text>("MainUI/RoundUI/hintText").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("SkinUnlockShow_" + last));
+        Assert.Empty(Engine.Errors);
+    }
+
+    // The player closes the ads of the wheel, the skin tips, the sprint start and the lucky box before their rewards.
+    [Fact]
+    public void AnAdClosedBeforeItsRewardGivesTheMusicAndTheRunBack()
+    {
+        PlayerPrefs.SetInt("Year", DateTime.Now.Year);   // today's free spin is used
+        PlayerPrefs.SetInt("Month", DateTime.Now.Month);
+        PlayerPrefs.SetInt("Day", DateTime.Now.Day);
+        Boot();
+        LyAds.watchedToEnd = false;
+        Click("MainUI/roundBtn");
+        Click("MainUI/RoundUI/lotteryBtn");
+        Engine.Step(60);
+        Assert.False(UI("MainUI/RoundUI/hintText").activeSelf);
+        Assert.True(Source("BgMusic").isPlaying);
+        Click("MainUI/RoundUI/closeBtn");
+        Click("MainUI/skinBtn");
+        Engine.Step();
+        Engine.Click(Item(2).gameObject);
+        Engine.Step();
+        Click("SkinUI/TipsMask/limitSkinBtn");
+        Assert.True(UI("SkinUI/TipsMask").activeSelf);
+        Assert.True(Source("BgMusic").isPlaying);
+        Click("SkinUI/Panel/Frame/closeBtn");
+
+        Click("MainUI/classicalBtn");
+        Click("MainUI/VideoStartUI/sureBtn");
+        Assert.True(UI("MainUI/VideoStartUI").activeInHierarchy);
+        Assert.True(Source("BgMusic").isPlaying);
+        Click("MainUI/VideoStartUI/startDirectlyBtn");
+        Engine.Step();
+        Click("LevelUI/LevelItems/diamondBoxBtn");
+        Engine.Step(60);
+        Assert.Equal(50, Diamonds);
+        Assert.Equal(YTDD_GameController.GameState.Playing, Global.gameCtrl.CurGameState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Source("BgMusic").isPlaying);
         Assert.Empty(Engine.Errors);
     }
 }

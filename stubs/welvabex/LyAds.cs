@@ -1,11 +1,14 @@
 // Plain in-process stand-in for the welvabex SDK ads: every placement is ready and every ad opens
-// and closes at once with its reward; no native ads. No network.
+// and closes at once, with its reward unless the player closes it early; no native ads. No network.
 using UnityEngine;
 
 namespace welvabex
 {
     public static class LyAds
     {
+        // Whether the player watches an ad to its end and earns the reward; a test may have it closed early.
+        public static bool watchedToEnd = true;
+
         public static bool isAdReady(string adId)
         {
             return true;
@@ -20,7 +23,7 @@ namespace welvabex
             }
             if (onClose != null)
             {
-                onClose(true);
+                onClose(watchedToEnd);
             }
         }
 

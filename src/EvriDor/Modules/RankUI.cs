@@ -225,7 +225,7 @@ namespace EvriDor.Modules
             // Adjust rankList height
             float itemHeight = listItemPrefab.GetComponent<RectTransform>().rect.height;
             rankList.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical,
-                rankInfos.Count * itemHeight);
+                listItems.Count * itemHeight);
         }
 
         /// <summary>
@@ -284,6 +284,7 @@ namespace EvriDor.Modules
             if (info == null)
             {
                 Debug.Log("Can't find userInfo!");
+                return;
             }
             
             // Load self rank

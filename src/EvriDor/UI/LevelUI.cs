@@ -229,6 +229,7 @@ namespace EvriDor.UI
                 GetPrizeUI.SetActive(true);
                 GetPrizeUI.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = num[randomValue] + "钻石";
 
+                GetPrizeUI.transform.GetChild(0).GetChild(3).GetComponent<Button>().onClick.RemoveAllListeners();
                 GetPrizeUI.transform.GetChild(0).GetChild(3).GetComponent<Button>().onClick.AddListener(() =>
                 {
                         GetPrizeUI.SetActive(false);
@@ -240,8 +241,12 @@ namespace EvriDor.UI
 
                     });
 
-                    YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, bgMusicName, true, true);
                 }
+                else
+                {
+                    YTDD_GameController.Instance.OnPlayGame();
+                }
+                YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, bgMusicName, true, true);
              
             };
             LyAds.openAd("luck_box", openAdResultCallback, onAdCloseCallback);
@@ -594,7 +599,7 @@ namespace EvriDor.UI
         }
         public void VideoResButtonClick()
         {
-            StopAllCoroutines();
+            revivePanel.GetComponent<YTDD_RevivePanel>().StopAllCoroutines();
             OpenAdResultCallback opencallback = (bool isSuccess) => 
                 { 
                     if (isSuccess) 

@@ -90,6 +90,7 @@ namespace EvriDor.UI {
                 }
             }
 
+            roundBtn.transform.DOKill ();
             PlayTweenToBig ();
         }
 
@@ -226,8 +227,14 @@ namespace EvriDor.UI {
         IEnumerator CheckSDKButtonCoroutine (Button button, string url) {
             WWW targetFile = new WWW (url);
             yield return new WaitUntil (() => targetFile.isDone);
+            if (!string.IsNullOrEmpty (targetFile.error)) {
+                button.gameObject.SetActive (false);
+                targetFile.Dispose ();
+                yield break;
+            }
             Texture2D sourceTexture = targetFile.texture;
-            Sprite targetSprite = Sprite.Create (targetFile.texture, new Rect (0, 0, sourceTexture.width, sourceTexture.height), new Vector2 (0.5f, 0.5f));
+            Sprite targetSprite = Sprite.Create (sourceTexture, new Rect (0, 0, sourceTexture.width, sourceTexture.height), new Vector2 (0.5f, 0.5f));
+            targetFile.Dispose ();
 
             Image buttonImage = button.GetComponent<Image> ();
             buttonImage.sprite = targetSprite;

@@ -110,8 +110,8 @@ namespace EvriDor.UI
                     {
                         //免费游戏
                         TurnTurntable();
-                        YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicMenu.ToString(), true, true);
                     }
+                    YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicMenu.ToString(), true, true);
                 };
                 welvabex.LyAds.openAd("rotary_mfzs", callBack, adCloseCallback);
             }
@@ -137,6 +137,7 @@ namespace EvriDor.UI
                     {
                         _isPause = true;
                         _hintText.gameObject.SetActive(true);
+                        _hintText.text = "";
                         switch (rotNum)
                         {
                             case 1:
@@ -160,11 +161,11 @@ namespace EvriDor.UI
                                 break;
                             case 4:
                                 lights[3].SetActive(true);
-                                if (skinIndex.Count > 1)
+                                if (skinIndex.Count >= 1)
                                 {
-                                    _hintText.text = "恭喜获得限时皮肤" + YTDD_SkinData.skinName[skinIndex[1]];
-                                    LocalDataMgr.Instance.SetVideoSkinTime(YTDD_SkinData.skinName[skinIndex[1]]);
-                                    PlayerPrefs.SetInt("SkinUnlockShow_" + YTDD_SkinData.skinName[skinIndex[1]], 1);
+                                    _hintText.text = "恭喜获得限时皮肤" + YTDD_SkinData.skinName[skinIndex[skinIndex.Count - 1]];
+                                    LocalDataMgr.Instance.SetVideoSkinTime(YTDD_SkinData.skinName[skinIndex[skinIndex.Count - 1]]);
+                                    PlayerPrefs.SetInt("SkinUnlockShow_" + YTDD_SkinData.skinName[skinIndex[skinIndex.Count - 1]], 1);
                                 }
                                 break;
                             case 5:

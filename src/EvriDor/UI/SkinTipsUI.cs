@@ -69,6 +69,7 @@ namespace EvriDor.UI
                 if (!isSucces)
                 {
                     welvabex.LyGames.showToast("暂无视频广告，请稍后再试");
+                    return;
                 }
                 YTDD_SoundManager.Instance.StopSfx(YTDD_SoundManager.AudioSourceType.BgMusic);
             };
@@ -81,8 +82,8 @@ namespace EvriDor.UI
                     glbMgr.resMgr.skinUIGO.GetComponent<SkinUI>().items[curIndex].GetComponent<YTDD_SkinItem>().HasGetShow();
                     glbMgr.resMgr.skinUIGO.GetComponent<SkinUI>().items[curIndex].GetComponent<YTDD_SkinItem>().RefreshState();
                     this.gameObject.SetActive(false);
-                    YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicMenu.ToString(),true, true);
                 }
+                YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicMenu.ToString(),true, true);
             };
             welvabex.LyAds.openAd("skin_unlock", callBack, adCloseCallback);
         }

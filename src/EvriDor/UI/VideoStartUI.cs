@@ -21,6 +21,7 @@ namespace EvriDor.UI
         }
         private void OnEnable()
         {
+            sureBtn.transform.DOKill();
             PlayTweenToBig();
         }
 
@@ -49,6 +50,10 @@ namespace EvriDor.UI
                     mainUI.globalManager.gameCtrl.OnRestartGame();
                     mainUI.gameObject.SetActive(false);
                     this.gameObject.SetActive(false);
+                }
+                else
+                {
+                    YTDD_SoundManager.Instance.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicMenu.ToString(), true, true);
                 }
             };
             welvabex.LyAds.openAd("energy_income", callBack, adCloseCallback);
