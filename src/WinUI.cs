@@ -173,7 +173,7 @@ public class WinUI : MonoBehaviour
         // the same frame.
         yield return new WaitUntil(() => targetFile.isDone && targetLogoFile.isDone);
         var texture = targetFile.texture;
-        Sprite sprite = Sprite.Create(targetFile.texture, new UnityEngine.Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        Sprite sprite = Sprite.Create(texture, new UnityEngine.Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         // The ad button's children are expected in this order: 0 icon, 1 title, 2 description, 3
         // logo. The sprites use the full texture with a centred pivot.
         AdsBtn.transform.GetChild(0).GetComponent<Image>().sprite = sprite;//第一个是图标
@@ -181,7 +181,9 @@ public class WinUI : MonoBehaviour
         AdsBtn.transform.GetChild(2).GetComponent<Text>().text = iNativeAdData.getDesc();
 
         var textureLogo = targetLogoFile.texture;
-        Sprite spriteLogo = Sprite.Create(targetLogoFile.texture, new UnityEngine.Rect(0, 0, textureLogo.width, textureLogo.height), new Vector2(0.5f, 0.5f));
+        Sprite spriteLogo = Sprite.Create(textureLogo, new UnityEngine.Rect(0, 0, textureLogo.width, textureLogo.height), new Vector2(0.5f, 0.5f));
+        targetFile.Dispose();
+        targetLogoFile.Dispose();
         AdsBtn.transform.GetChild(3).GetComponent<Image>().sprite = spriteLogo;//广告logo
 
         // Clearing old listeners first stops repeated showings from stacking several click

@@ -116,6 +116,7 @@ namespace EvriDor.Managers
             else
             {
                 toLeft.SetActive(true);
+                toRight.SetActive(index < (isHor ? pageListHori : pageListVert).Count - 1);
             }
         }
 

@@ -107,12 +107,14 @@ namespace EvriDor.UI {
             WWW targetLogoFile  = new WWW(iNativeAdData.getLogoUrl());
             yield return new WaitUntil(()=> targetFile.isDone && targetLogoFile.isDone);
             Texture2D tempTexture = targetFile.texture;
-            Sprite sp = Sprite.Create(targetFile.texture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0.5f, 0.5f));    
+            Sprite sp = Sprite.Create(tempTexture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0.5f, 0.5f));    
             AdsBtn.transform.GetChild(0).GetComponent<Image>().sprite = sp;
             AdsBtn.transform.GetChild(1).GetComponent<Text>().text = iNativeAdData.getTitle();
             AdsBtn.transform.GetChild(2).GetComponent<Text>().text =  iNativeAdData.getDesc();
             Texture2D logoTexture = targetLogoFile.texture;
-            Sprite spLogo = Sprite.Create(targetLogoFile.texture, new Rect(0, 0, logoTexture.width, logoTexture.height), new Vector2(0.5f, 0.5f));    
+            Sprite spLogo = Sprite.Create(logoTexture, new Rect(0, 0, logoTexture.width, logoTexture.height), new Vector2(0.5f, 0.5f));    
+            targetFile.Dispose();
+            targetLogoFile.Dispose();
             AdsBtn.transform.GetChild(3).GetComponent<Image>().sprite = spLogo;
             AdsBtn.GetComponent<Button>().onClick.RemoveAllListeners();
             AdsBtn.GetComponent<Button>().onClick.AddListener(()=>{

@@ -80,13 +80,15 @@ namespace EvriDor.UI {
 
             yield return new WaitUntil (() => targetFile.isDone && targetLogoFile.isDone);
             Texture2D sourceTexture = targetFile.texture;
-            Sprite targetSprite = Sprite.Create (targetFile.texture, new Rect (0, 0, sourceTexture.width, sourceTexture.height), new Vector2 (0.5f, 0.5f));
+            Sprite targetSprite = Sprite.Create (sourceTexture, new Rect (0, 0, sourceTexture.width, sourceTexture.height), new Vector2 (0.5f, 0.5f));
             AdsBtn.transform.GetChild (0).GetComponent<Image> ().sprite = targetSprite;
             AdsBtn.transform.GetChild (1).GetComponent<Text> ().text = iNativeAdData.getTitle ();
             AdsBtn.transform.GetChild (2).GetComponent<Text> ().text = iNativeAdData.getDesc ();
 
             Texture2D sourceLogoTexture = targetLogoFile.texture;
-            Sprite targetLogoSprite = Sprite.Create (targetLogoFile.texture, new Rect (0, 0, sourceLogoTexture.width, sourceLogoTexture.height), new Vector2 (0.5f, 0.5f));
+            Sprite targetLogoSprite = Sprite.Create (sourceLogoTexture, new Rect (0, 0, sourceLogoTexture.width, sourceLogoTexture.height), new Vector2 (0.5f, 0.5f));
+            targetFile.Dispose ();
+            targetLogoFile.Dispose ();
             AdsBtn.transform.GetChild (3).GetComponent<Image> ().sprite = targetLogoSprite;
         }
 

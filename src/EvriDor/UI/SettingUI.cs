@@ -177,10 +177,6 @@ namespace EvriDor.UI
                             PlayerPrefs.SetString("SET_NAME", info.userName);
                         }
                         PlayerPrefs.SetInt("SET_SEX", info.sex);
-                        PlayerPrefs.SetFloat("SET_MUSIC", musicSld.value);
-                        PlayerPrefs.SetFloat("SET_SOUND", soundSld.value);
-                        YTDD_MsgDispatcher.SendLogicMsg(this, "EVENTNAME_SET_BGM", musicSld.value);
-                        YTDD_MsgDispatcher.SendLogicMsg(this, "EVENTNAME_SET_SOUND", soundSld.value);
                         glbMgr.dataMgr.UserInfo = info;
                     }
                 }
@@ -188,6 +184,10 @@ namespace EvriDor.UI
                 {
                     welvabex.LyGames.showToast("更新用户信息失败，请检查网络");
                 }
+                PlayerPrefs.SetFloat("SET_MUSIC", musicSld.value);
+                PlayerPrefs.SetFloat("SET_SOUND", soundSld.value);
+                YTDD_MsgDispatcher.SendLogicMsg(this, "EVENTNAME_SET_BGM", musicSld.value);
+                YTDD_MsgDispatcher.SendLogicMsg(this, "EVENTNAME_SET_SOUND", soundSld.value);
                 this.gameObject.SetActive(false);
             });
         }
