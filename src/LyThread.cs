@@ -115,7 +115,15 @@ public static void runOnAppMainThread(Action action)
 
                 foreach (var action in dispatchCopy)
                 {
-                    action();
+                    // A failing action is logged, so the rest of the copy and the coroutine go on.
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
                 }
             }
         }

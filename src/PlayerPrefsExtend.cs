@@ -1,8 +1,8 @@
 /*
  * Persists an object's public fields through CryptoPrefs and rebuilds a fresh object from them.
- * Save writes each string, int, long or float field under the key name plus "." plus the field
- * name, and GetValue<T> reads those same keys back into a new T. Both must therefore be called
- * with the same name and with a type that has the same public fields.
+ * Save writes each string, int, long, float or bool field under the key name plus "." plus the
+ * field name, and GetValue<T> reads those same keys back into a new T. Both must therefore be
+ * called with the same name and with a type that has the same public fields.
  */
 using System;
 using System.Reflection;
@@ -28,18 +28,24 @@ public static class PlayerPrefsExtend
             switch (myFieldInfo[i].FieldType.Name)
             {
                 case "String":
-                    CryptoPrefs.SetString(key, myFieldInfo[i].GetValue(o).ToString());
+                    // A null string is stored as an empty one.
+                    CryptoPrefs.SetString(key, Convert.ToString(myFieldInfo[i].GetValue(o)));
                     break;
                 case "Int32":
-                case "Int64":
                 case "Int":
                 case "uInt":
-                    // Longs are stored as ints, and Convert.ToInt32 throws OverflowException for a
-                    // value outside the int range.
                     CryptoPrefs.SetInt(key, Convert.ToInt32(myFieldInfo[i].GetValue(o)));
+                    break;
+                case "Int64":
+                    // Longs are stored as text, since a value outside the int range does not fit an
+                    // int.
+                    CryptoPrefs.SetString(key, myFieldInfo[i].GetValue(o).ToString());
                     break;
                 case "Single":
                     CryptoPrefs.SetFloat(key, (float)myFieldInfo[i].GetValue(o));
+                    break;
+                case "Boolean":
+                    CryptoPrefs.SetInt(key, (bool)myFieldInfo[i].GetValue(o) ? 1 : 0);
                     break;
                 default:
                     break;
@@ -71,15 +77,20 @@ public static class PlayerPrefsExtend
                     myFieldInfo[i].SetValue(c, CryptoPrefs.GetString(key));
                     break;
                 case "Int32":
-                case "Int64":
                 case "Int":
                 case "uInt":
-                    // The stored int is converted back to the field's own type, so an Int64 field
-                    // stored as 7 receives 7L and SetValue does not throw.
+                    // The stored int is converted back to the field's own type, so SetValue does
+                    // not throw.
                     myFieldInfo[i].SetValue(c, Convert.ChangeType(CryptoPrefs.GetInt(key), myFieldInfo[i].FieldType));
+                    break;
+                case "Int64":
+                    myFieldInfo[i].SetValue(c, long.Parse(CryptoPrefs.GetString(key)));
                     break;
                 case "Single":
                     myFieldInfo[i].SetValue(c, CryptoPrefs.GetFloat(key));
+                    break;
+                case "Boolean":
+                    myFieldInfo[i].SetValue(c, CryptoPrefs.GetInt(key) == 1);
                     break;
                 default:
                     break;

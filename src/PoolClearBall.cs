@@ -1,5 +1,5 @@
 /*
- * Returns its own object to the shared pool three seconds after its first frame.
+ * Returns its own object to the shared pool three seconds after each time it is enabled.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class PoolClearBall : MonoBehaviour
 {
-    void Start()
+    void OnEnable()
     {
         StartCoroutine(ClearCube());
     }

@@ -1,5 +1,7 @@
 // The shared helpers, each through the call that the game makes.
 using System.Collections.Generic;
+using EvriDor;
+using EvriDor.Pool;
 using EvriDor.Tools;
 using UnityEngine;
 using Xunit;
@@ -94,6 +96,7 @@ public class HelperTests : EngineTest
         public int level;
         public long coins;
         public float volume;
+        public bool sound;
     }
 
     [Fact]
@@ -108,6 +111,47 @@ public class HelperTests : EngineTest
         PlayerPrefs.DeleteKey("profile.volume");
         Assert.Null(PlayerPrefsExtend.GetValue<Profile>("profile"));
         Assert.Null(PlayerPrefsExtend.GetValue<Profile>("nobody"));
+    }
+
+    [Fact]
+    public void AMissingNameACountPastIntAndAFlagAreSavedAndRebuilt()
+    {
+        PlayerPrefsExtend.Save("profile", new Profile { level = 3, coins = 5000000000L, sound = true });
+        Profile back = PlayerPrefsExtend.GetValue<Profile>("profile");
+        Assert.Equal("", back.name);
+        Assert.Equal(3, back.level);
+        Assert.Equal(5000000000L, back.coins);
+        Assert.True(back.sound);
+    }
+
+    [Fact]
+    public void AClearingBallGoesBackToThePoolEachTimeItIsTaken()
+    {
+        YTDD_WObjectPool pool = WSingleton<YTDD_WObjectPool>.Instance;
+        var ball = new GameObject("PlayerBall_01");
+        ball.AddComponent<PoolClearBall>();
+        Engine.Step(190);
+        Assert.False(ball.activeSelf);
+        Assert.Same(ball, pool.GetObj("PlayerBall_01"));
+        Engine.Step(190);
+        Assert.False(ball.activeSelf);
+    }
+
+    [Fact]
+    public void ActionsQueuedFromAWorkerStillRunAfterOneThrows()
+    {
+        var ran = new List<string>();
+        LyThread.init();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            LyThread.runOnAppMainThread(() => throw new System.InvalidOperationException("bad action"));
+            LyThread.runOnAppMainThread(() => ran.Add("next"));
+        }).Wait();
+        Assert.Contains("bad action", Logged(() => Engine.Step(15)));
+        System.Threading.Tasks.Task.Run(() => LyThread.runOnAppMainThread(() => ran.Add("later"))).Wait();
+        Engine.Step(15);
+        LyThread.setRunOnMainThreadFunc(null);
+        Assert.Equal(new[] { "next", "later" }, ran);
     }
 
     [Fact]
