@@ -25,15 +25,17 @@ public class AllSnakeData : MonoBehaviour
     /// </summary>
     public void SetDateTime()
     {
-        // The short time string holds only hours and minutes in the current culture, so seconds
-        // are dropped.
-        time = System.DateTime.Now.ToShortTimeString();
+        // The long time string keeps the seconds, in the current culture.
+        time = System.DateTime.Now.ToLongTimeString();
     }
     /// <summary>
     /// 获取间隔时间
     /// </summary>
     public void GetTimeDifference()
     {
+        // Nothing to measure before the first left click.
+        if (time == "")
+            return;
         System.DateTime time1 = System.DateTime.Now;
         // Parse reads a time-only string as that time on today's date.
         System.DateTime time2 = System.DateTime.Parse(time); 

@@ -114,6 +114,7 @@ public class AudioMgr : IInitializeable
                 eventList[i].release();
                 eventList[i].stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             }
+            eventList.Clear();
         }
 
         public void SetGlobalSfxVolume(float volume)

@@ -1,6 +1,6 @@
 /*
- * Applies the SDK's safe-area insets to this UI rect once, at Start: left and top move offsetMax,
- * and right and bottom move offsetMin the other way.
+ * Applies the SDK's safe-area insets to this UI rect once, at Start: right and top move offsetMax,
+ * and left and bottom move offsetMin the other way.
  */
 using welvabex;
 using UnityEngine;
@@ -22,7 +22,7 @@ public class OutFitSafeArea : MonoBehaviour
         _selfRect = GetComponent<RectTransform>();
         welvabex.Rect safeArea = LyGames.getSafeInsets();
 
-        _selfRect.offsetMax += new Vector2(safeArea.left, safeArea.top);
-        _selfRect.offsetMin -= new Vector2(safeArea.right, safeArea.bottom);
+        _selfRect.offsetMax += new Vector2(safeArea.right, safeArea.top);
+        _selfRect.offsetMin -= new Vector2(safeArea.left, safeArea.bottom);
     }
 }

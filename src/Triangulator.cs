@@ -70,6 +70,7 @@ public static class Triangulator
         {
             if (count-- <= 0)
             {
+                indices.Reverse();
                 return indices.ToArray();
             }
 

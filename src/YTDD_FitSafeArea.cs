@@ -22,9 +22,9 @@ public class YTDD_FitSafeArea : MonoBehaviour
     {
         _selfRect = GetComponent<RectTransform>();
         welvabex.Rect adaptArea = LyGames.getSafeInsets();
-        // offsetMax moves in by (left, top) and offsetMin moves in by (right, bottom), so an inset
+        // offsetMax moves in by (right, top) and offsetMin moves in by (left, bottom), so an inset
         // of 44 pulls the matching edge 44 units inward.
-        _selfRect.offsetMax -= new Vector2(adaptArea.left, adaptArea.top);
-        _selfRect.offsetMin += new Vector2(adaptArea.right, adaptArea.bottom);
+        _selfRect.offsetMax -= new Vector2(adaptArea.right, adaptArea.top);
+        _selfRect.offsetMin += new Vector2(adaptArea.left, adaptArea.bottom);
     }
 }

@@ -24,7 +24,7 @@ public class YTDD_OutFitSafeArea : MonoBehaviour
         welvabex.Rect adaptArea = LyGames.getSafeInsets();
         // The signs are reversed from YTDD_FitSafeArea, so an inset of 44 pushes the matching edge
         // 44 units outward.
-        _selfRect.offsetMax += new Vector2(adaptArea.left, adaptArea.top);
-        _selfRect.offsetMin -= new Vector2(adaptArea.right, adaptArea.bottom);
+        _selfRect.offsetMax += new Vector2(adaptArea.right, adaptArea.top);
+        _selfRect.offsetMin -= new Vector2(adaptArea.left, adaptArea.bottom);
     }
 }
