@@ -229,7 +229,7 @@ public class YJCS_MainPanel : BaseUIForm
                 yield return new WaitUntil(() => targetFile.isDone);
 
                 Texture2D texture = targetFile.texture;
-                Sprite sprite = Sprite.Create(targetFile.texture,
+                Sprite sprite = Sprite.Create(texture,
                     new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 targetFile.Dispose();
             
