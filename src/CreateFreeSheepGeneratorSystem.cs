@@ -14,12 +14,12 @@ public class CreateFreeSheepGeneratorSystem : LogicSystemEntity
     public override void Initialize(IEntity entity = null)
     {
         // 创建生成器预制体
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>("YJCS/Prefabs/GeneratorFreeSheep/GeneratorFreeSheep"),Vector3.zero,Quaternion.identity);
-        this.Generator = go.GetComponent<Generator>();
+        GameObject generatorGo = Object.Instantiate(Resources.Load<GameObject>("YJCS/Prefabs/GeneratorFreeSheep/GeneratorFreeSheep"),Vector3.zero,Quaternion.identity);
+        this.Generator = generatorGo.GetComponent<Generator>();
 
         //创建路径预制体
-        GameObject go2 = Object.Instantiate(Resources.Load<GameObject>("YJCS/Prefabs/PointPath/PointPath"), Vector3.zero, Quaternion.identity);
-        this.PointPath = go2.GetComponent<PointPath>();
+        GameObject pointPathGo = Object.Instantiate(Resources.Load<GameObject>("YJCS/Prefabs/PointPath/PointPath"), Vector3.zero, Quaternion.identity);
+        this.PointPath = pointPathGo.GetComponent<PointPath>();
     }
 
     //启动生成控制器

@@ -9,7 +9,7 @@ public class DestorySelfState : StateMachine.EntityState
     private SheepActorEntity _sheepActorEntity; 
     
     private JALROZO_MusicData _musicData = new JALROZO_MusicData();
-    private AudioSource _audioSkource;
+    private AudioSource _audioSource;
 
     public override void Initialize(IEntity entity)
     {

@@ -17,7 +17,7 @@ public class FindTargetPointAndMoveState : StateMachine.EntityState
     private int  _changeRotationTime;
 
     private Animator _animator;
-    private float startTime;
+    private float elapsedTime;
     public override void Initialize(IEntity entity)
     {
         _sheepActorEntity = (SheepActorEntity) entity;
@@ -48,11 +48,11 @@ public class FindTargetPointAndMoveState : StateMachine.EntityState
 
     public override void OnUpdate()
     {
-        startTime += Time.deltaTime;
-        if (startTime > times)
+        elapsedTime += Time.deltaTime;
+        if (elapsedTime > times)
         {
             times = Random.Range(5, 10);  //此处的数值一定要较大，才能漫游地比较自然
-            times += startTime;
+            times += elapsedTime;
             ChangeMoveRotate();
         }
         _sheepActorEntity.transform.Translate(Vector3.forward * Time.deltaTime * _moveSpeed);    

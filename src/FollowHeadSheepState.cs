@@ -73,10 +73,10 @@ public class FollowHeadSheepState : StateMachine.EntityState
          
          // 2秒后不再朝向目标点
         isLookAt = true;
-        MonoSingleton<Timers.TimersManager>.Instance.SetTimer(this, 2, ()=>SetValue());
+        MonoSingleton<Timers.TimersManager>.Instance.SetTimer(this, 2, ()=>StopLookAt());
     }
 
-    private void SetValue()
+    private void StopLookAt()
     {
         isLookAt = false;
     }

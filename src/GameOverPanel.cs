@@ -194,17 +194,17 @@ public class GameOverPanel : BaseUIForm
     private void BtnPerfectAgainClick()
     {
         // 复活按钮（加载指定视频广告，完成开启复活页面，未完成视频广告吐司提示）
-        OpenAdResultCallback OpenAdResultCallback = (isSucces) =>
+        OpenAdResultCallback callback = (isSucces) =>
         {
             // A failed ad open only shows a toast, and the screen stays as it is.
             if (!isSucces) LyGames.showToast("暂无视频广告，请稍后再试");
         };
-        OnAdCloseCallback OnAdCloseCallback = (isReward) => {
+        OnAdCloseCallback onclose = (isReward) => {
             // Only a rewarded close repeats the plain replay steps. It also sets IsLookAd so later
             // code can tell the replay came from an ad.
-            if (isReward) { CloseUIForm(); LoadingPanel.isStartNewGame = false; OpenUIForm(1012); YJCS_Singleton<RuntimeData>.Instance.IsLookAd = true; }
+            if (isReward) { CloseUIForm(); LoadingPanel.isStartNewGame = false; OpenUIForm((int)UIFormType.Loading); YJCS_Singleton<RuntimeData>.Instance.IsLookAd = true; }
         };
-        LyAds.openAd("finish_people_size", OpenAdResultCallback, OnAdCloseCallback);
+        LyAds.openAd("finish_people_size", callback, onclose);
     }
 
     private void ActiveBackBtn()

@@ -40,8 +40,8 @@ public class GeneratorFreeSheep : MonoBehaviour
 
     public void CreateFreeSheep()
     {
-        var eneity  = People1000Context.Instance.CreateEntity(transform.position, transform.rotation.eulerAngles);
-        eneity.IsEnable = true;
+        var entity  = People1000Context.Instance.CreateEntity(transform.position, transform.rotation.eulerAngles);
+        entity.IsEnable = true;
     }
 
     public void Update()

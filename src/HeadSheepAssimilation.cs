@@ -85,18 +85,18 @@ public class HeadSheepAssimilation : AssimilationAct
                     }
                 }
                 break;
-            case global::SheepType.HeadSheep:
+            case SheepType.HeadSheep:
                 {
-                    var temp = targetSheepActorEntity as HeadSheepActorEntity;
+                    var otherHeadSheepActorEntity = targetSheepActorEntity as HeadSheepActorEntity;
                     // The same rule applies against another head directly, using that head's
                     // FlockNum.
-                    if (temp.FlockNum > _ownerSheepActorEntity.FlockNum && _ownerSheepActorEntity.FlockNum <= 0)
+                    if (otherHeadSheepActorEntity.FlockNum > _ownerSheepActorEntity.FlockNum && _ownerSheepActorEntity.FlockNum <= 0)
                     {
                         _ownerSheepActorEntity.IsRecycling = true;
                         _ownerSheepActorEntity.AssimilationHeadSheepActorEntity = targetSheepActorEntity as HeadSheepActorEntity ;
                         _ownerSheepActorEntity.InternalEntityMachine.ChangeState<DestorySelfState>();
                     }
-                    else if (temp.FlockNum < _ownerSheepActorEntity.FlockNum)
+                    else if (otherHeadSheepActorEntity.FlockNum < _ownerSheepActorEntity.FlockNum)
                     {
                         CanTrigger = false;
                     }

@@ -5,7 +5,7 @@ global using Rect = UnityEngine.Rect;
 
 namespace TorroRio.Data { internal static class NamespaceMarker { } }
 namespace ixletix { internal static class NamespaceMarker { } }
-namespace Scrtipt { internal static class NamespaceMarker { } }
+namespace Script { internal static class NamespaceMarker { } }
 namespace GamePlay.NPC { internal static class NamespaceMarker { } }
 namespace Entitas { internal static class NamespaceMarker { } }
 

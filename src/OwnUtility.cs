@@ -19,7 +19,7 @@ public class OwnUtility
 
         // 使用当前时间作为种子
         System.Random rn = new System.Random();
-        int kk = 0;
+        int drawCount = 0;
         // Keeps drawing until count distinct values are found, so count must not exceed max - min
         // or the loop never ends. Results keep their draw order.
         while (rnHash.Count < count)
@@ -31,7 +31,7 @@ public class OwnUtility
                 rnHash.Add(i, i);
                 _randomInts.Add(i);
             }
-            kk++;
+            drawCount++;
         }
         return _randomInts;
     }

@@ -14,7 +14,7 @@ public class PausePanel : BaseUIForm
         RegisterBtnEvent("imgBg/btnBackMainPage", go => BtnBackMainPageClick());
     }
     
-    private void Inite()
+    private void Init()
     {
         // 打开广告
         LyAds.openAd(AD_PAUSE_ID, (isSuccess) => { }, null);
@@ -22,7 +22,7 @@ public class PausePanel : BaseUIForm
 
     public override void Display()
     {
-        Inite();
+        Init();
         base.Display();
     }
 

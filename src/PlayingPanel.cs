@@ -44,8 +44,8 @@ public class PlayingPanel :BaseUIForm
     /// Margins in canvas units used when clamping icons: x stays within 60..1020 of a 1080-wide
     /// layout, and y stays 30 away from the bottom and the top.
     /// </summary>
-    int offect_wight = 60;
-    int offect_height = 30;
+    int offset_width = 60;
+    int offset_height = 30;
 
     /// <summary>
     /// Kill banner: children 0 and 2 are head images and children 1 and 3 are name texts, filled by
@@ -103,7 +103,7 @@ public class PlayingPanel :BaseUIForm
     {
         MessageDispatcher.AddListener(MessageType.Update_PlayingPanelTimeText.ToString(), UpdateTxtTime, true);
         MessageDispatcher.AddListener(MessageType.Update_PlayingPanelAllPlayerInfo.ToString(), UpdataPlayingRank, true);
-        MessageDispatcher.AddListener(MessageType.Update_LocalPlayerKillNum.ToString(), UptadaMyKillNum, true);
+        MessageDispatcher.AddListener(MessageType.Update_LocalPlayerKillNum.ToString(), UpdateMyKillNum, true);
 
         MessageDispatcher.AddListener(MessageType.Active_KillRobotInfo.ToString(), ActiveKillRobotInfo, true);
 
@@ -115,7 +115,7 @@ public class PlayingPanel :BaseUIForm
     {
         MessageDispatcher.RemoveListener(MessageType.Update_PlayingPanelTimeText.ToString(), UpdateTxtTime);
         MessageDispatcher.RemoveListener(MessageType.Update_PlayingPanelAllPlayerInfo.ToString(), UpdataPlayingRank, true);
-        MessageDispatcher.RemoveListener(MessageType.Update_LocalPlayerKillNum.ToString(), UptadaMyKillNum, true);
+        MessageDispatcher.RemoveListener(MessageType.Update_LocalPlayerKillNum.ToString(), UpdateMyKillNum, true);
         MessageDispatcher.RemoveListener(MessageType.Active_KillRobotInfo.ToString(), ActiveKillRobotInfo, true);
 
         // Cancels any pending hide so a banner timer does not fire after the panel is gone, then
@@ -203,7 +203,7 @@ public class PlayingPanel :BaseUIForm
     /// 更改击破数
     /// </summary>
     /// <param name="message"></param>
-    private void UptadaMyKillNum(IMessage message)
+    private void UpdateMyKillNum(IMessage message)
     {
         txtKillNum.text = message.Data + "";
     }
@@ -330,9 +330,9 @@ public class PlayingPanel :BaseUIForm
 
                     // Keeps the icon inside the layout width: an x of 10 becomes 60, and 1050
                     // becomes 1020.
-                    pos.x = Mathf.Clamp(pos.x, offect_wight, 1080 - offect_wight);
+                    pos.x = Mathf.Clamp(pos.x, offset_width, 1080 - offset_width);
 
-                    pos.y = Mathf.Clamp(pos.y, offect_height, screenHeight - offect_height);
+                    pos.y = Mathf.Clamp(pos.y, offset_height, screenHeight - offset_height);
                     t.transform.GetComponent<RectTransform>().anchoredPosition = pos;
                 }
                 count++;

@@ -17,7 +17,7 @@ public class PointPath : MonoBehaviour
     public List<Transform> PointList = new List<Transform>();
 
     [ContextMenu("SetPointChildName")]
-    public void SetGeneratorChildName()
+    public void SetPointChildName()
     {
         PointList.Clear();
         

@@ -48,7 +48,7 @@ public class RuntimeData : YJCS_Singleton<RuntimeData>
 
     #region 游戏排名相关
 
-    private bool SetSexInfo(int sexCode = 0)
+    private bool GetSexInfo(int sexCode = 0)
     {
         if (sexCode == 1)
         {
@@ -207,7 +207,7 @@ public class RuntimeData : YJCS_Singleton<RuntimeData>
         PlayerInGameRankInfo = new InGameRankInfo
         {
             PlayerName = PlayerHeadSheepActorEntity.SheepName,
-            Sex = SetSexInfo(LocalUserInfo.sex),
+            Sex = GetSexInfo(LocalUserInfo.sex),
             TeamColor_Hex = PlayerHeadSheepActorEntity.ObjectData.IndicatorColor,
             PlayerEntity = PlayerHeadSheepActorEntity,
             IsLocalPlayer = true,
@@ -221,7 +221,7 @@ public class RuntimeData : YJCS_Singleton<RuntimeData>
             _rawRankInfoList.Add(new InGameRankInfo
             {
                 PlayerName = OtherHeadSheepActorEntities[i].SheepName,
-                Sex = SetSexInfo(),
+                Sex = GetSexInfo(),
                 TeamColor_Hex = OtherHeadSheepActorEntities[i].ObjectData.IndicatorColor,
                 PlayerEntity = OtherHeadSheepActorEntities[i],
                 IsLocalPlayer = false,

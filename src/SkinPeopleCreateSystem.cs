@@ -177,7 +177,7 @@ public class SkinPeopleCreateSystem : LogicSystemEntity
 
         YJCS_Singleton<RuntimeData>.Instance.PlayerHeadSheepActorEntity.IsUse = true;
 
-        int count2 = 9;
+        int maxAiHeadCount = 9;
 
         int count = 0;
 
@@ -197,7 +197,7 @@ public class SkinPeopleCreateSystem : LogicSystemEntity
 
                 YJCS_Singleton<RuntimeData>.Instance.OtherHeadSheepActorEntities.Add(keyValuePair.Value);
 
-                if (count2 == count)
+                if (maxAiHeadCount == count)
                 {
                     break;
                 }

@@ -68,12 +68,12 @@ public class SteeringSheepMoveControl : Steering, IExecuteAct
             if (tempMouseDownPos != _mouseDownPos)
             {
                 _mouseDownPos = tempMouseDownPos;
-                Vector3 playerPostion = Camera.main.WorldToScreenPoint(PlayerTr.position);
-                _mouseDownPos.z = playerPostion.z;
-                Vector3 mouseDirctionPostion = Camera.main.ScreenToWorldPoint(_mouseDownPos);
+                Vector3 playerScreenPosition = Camera.main.WorldToScreenPoint(PlayerTr.position);
+                _mouseDownPos.z = playerScreenPosition.z;
+                Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(_mouseDownPos);
                 // The point's height is replaced with the player's own, so the turn stays around
                 // the vertical axis.
-                Vector3 _direction = new Vector3(mouseDirctionPostion.x, PlayerTr.position.y, mouseDirctionPostion.z) - PlayerTr.position;
+                Vector3 _direction = new Vector3(mouseWorldPosition.x, PlayerTr.position.y, mouseWorldPosition.z) - PlayerTr.position;
                 _newRotation = Quaternion.LookRotation(_direction);
                 _canRotate = true;
             }

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using Scrtipt;
+using Script;
 
 public class XrayCamera : MonoBehaviour
 {

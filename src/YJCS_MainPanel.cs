@@ -114,12 +114,12 @@ public class YJCS_MainPanel : BaseUIForm
             {
                 // FindObjectsOfType returns only active objects, so inactive objects tagged
                 // Destroy are not destroyed here.
-                GameObject[] objss = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
+                GameObject[] objs = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
 
             
-                if (objss.Length != 0)
+                if (objs.Length != 0)
                 {
-                    foreach (GameObject go in objss)
+                    foreach (GameObject go in objs)
                     {
                         if (go.tag == "Destroy")
                         {

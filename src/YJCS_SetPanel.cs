@@ -132,9 +132,9 @@ public class YJCS_SetPanel : BaseUIForm
             mInfo.sex = 2;
             mInfo.headImgUrl = "womanHead";
         }
-        GameRank.submitUserInfo(GAME_ID, mInfo, delegate (int retcode0)
+        GameRank.submitUserInfo(GAME_ID, mInfo, delegate (int retcode)
         {
-            if (retcode0 == 0)
+            if (retcode == 0)
             { //提交成功
                 mainPanel.Init();
                 Debug.Log("submit USER INFO SUCCESS");

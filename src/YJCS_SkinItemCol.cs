@@ -33,13 +33,13 @@ public class YJCS_SkinItemCol : MonoBehaviour
 
     private void OnEnable()
     {
-        UpdateSlefInfo();
+        UpdateSelfInfo();
     }
 
     /// <summary>
     /// 更新自身信息
     /// </summary>
-    public void UpdateSlefInfo()
+    public void UpdateSelfInfo()
     {
         IsHadSkin = GameRank.getSelfGoods(GAME_ID, SkinID, 0);
         if (IsHadSkin == 0)

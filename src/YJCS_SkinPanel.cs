@@ -27,9 +27,9 @@ public class YJCS_SkinPanel : BaseUIForm
         btnNow = GetUIObj("imgBg/btnGrids/btnNow");
 
         // 注册按钮事件
-        RegisterBtnEvent("btnClose", (GameObject) => CloseUIForm());
-        RegisterBtnEvent("imgBg/btnGrids/btnFree", (GameObject) => BtnFreeClick());
-        RegisterBtnEvent("imgBg/btnGrids/btnNow", (GameObject) => BtnNowVideoClick());
+        RegisterBtnEvent("btnClose", go => CloseUIForm());
+        RegisterBtnEvent("imgBg/btnGrids/btnFree", go => BtnFreeClick());
+        RegisterBtnEvent("imgBg/btnGrids/btnNow", go => BtnNowVideoClick());
     }
 
     private void BtnFreeClick()
@@ -46,7 +46,7 @@ public class YJCS_SkinPanel : BaseUIForm
 
                 btnFree.SetActive(false);
                 btnNow.SetActive(false);
-                skinItemCol.UpdateSlefInfo();
+                skinItemCol.UpdateSelfInfo();
                 txtCount.text = GameRank.getSelfGoods(GAME_ID, UNLOCK_COUNT_GOODS, 0) + "次";
                 GameKernel.GetDataCenter().SaveCurSelectSkin(currentPanelSkinID);
 
@@ -84,7 +84,7 @@ public class YJCS_SkinPanel : BaseUIForm
 
                 btnFree.SetActive(false);
                 btnNow.SetActive(false);
-                skinItemCol.UpdateSlefInfo();
+                skinItemCol.UpdateSelfInfo();
                 GameKernel.GetDataCenter().SaveCurSelectSkin(currentPanelSkinID);
 
                 // 发送消息 执行皮肤改变

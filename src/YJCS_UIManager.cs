@@ -271,16 +271,16 @@ public class YJCS_UIManager : MonoBehaviour
     /// <param name="uiFormID"></param>
     private void ExitUIForms(int uiFormID)
     {
-        BaseUIForm baseUiFormFormCurrentCache;
+        BaseUIForm baseUiFormFromCurrentCache;
 
-        _dicCurrentShowForms.TryGetValue(uiFormID, out baseUiFormFormCurrentCache);
-        if (baseUiFormFormCurrentCache == null)
+        _dicCurrentShowForms.TryGetValue(uiFormID, out baseUiFormFromCurrentCache);
+        if (baseUiFormFromCurrentCache == null)
         {
             return;//指定窗口不存在
         }
 
         //子类窗体可能添加关闭元素
-        baseUiFormFormCurrentCache.Hiding();
+        baseUiFormFromCurrentCache.Hiding();
         _dicCurrentShowForms.Remove(uiFormID);
     }
 

@@ -6,16 +6,16 @@ namespace HuHaiRaft
     {
         public override Vector3 Force()
         {
-            Vector3 vot = new Vector3(0.0f, 0.0f, 0.0f);
+            Vector3 force = new Vector3(0.0f, 0.0f, 0.0f);
             int count = 0;
-            foreach (var fish in GetComponent<Radar>().Neighbors)
+            foreach (var neighbor in GetComponent<Radar>().Neighbors)
             {
-                if (fish != null)
+                if (neighbor != null)
                 {
                     // 自己不能是自己的邻居咯
-                    if (fish != gameObject)
+                    if (neighbor != gameObject)
                     {
-                        vot += fish.transform.forward;
+                        force += neighbor.transform.forward;
                         count++;
                     }
                 }
@@ -23,11 +23,11 @@ namespace HuHaiRaft
 
             if (count > 0)
             {
-                vot /= count;
-                vot -= transform.forward;
+                force /= count;
+                force -= transform.forward;
             }
 
-            return vot;
+            return force;
         }
     }
 }
