@@ -136,7 +136,7 @@ public class AssimilationAct : BaseCollisionAct, IInitializeAct
                         _ownerSheepActorEntity.IsRecycling = true;
                         //同化引力的最终目标为碰撞绵羊集群的头羊
                         _ownerSheepActorEntity.AssimilationHeadSheepActorEntity
-                            = otherHeadSheepActorEntity as HeadSheepActorEntity;
+                            = otherHeadSheepActorEntity;
                         //设置过后自身状态立刻进入吸取状态
                         _ownerSheepActorEntity.InternalEntityMachine.ChangeState<DestorySelfState>();
                     }

@@ -25,7 +25,7 @@ public class DestorySelfState : StateMachine.EntityState
         if (_sheepActorEntity.AssimilationHeadSheepActorEntity == RuntimeData.Instance.PlayerHeadSheepActorEntity)
         {
             MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.MainScence.assimilation, true,
-                (float)GameKernel.GetDataCenter().MusicData.Sfx_Volume);
+                GameKernel.GetDataCenter().MusicData.Sfx_Volume);
         }
         
         switch (_sheepActorEntity.SheepType)
@@ -50,7 +50,7 @@ public class DestorySelfState : StateMachine.EntityState
                 HeadSheepActorEntity headSheepActorEntity = (HeadSheepActorEntity) _sheepActorEntity;
                 headSheepActorEntity.IsDie = true;
                 MonoSingleton<MusicMgr>.Instance.PlayEffect(MusicType.MainScence.kill, true,
-                    (float)GameKernel.GetDataCenter().MusicData.Sfx_Volume);
+                    GameKernel.GetDataCenter().MusicData.Sfx_Volume);
                 _sheepActorEntity.AssimilationHeadSheepActorEntity
                     .CreateFlockSheepActorEntity(_sheepActorEntity.GetTrInfo());
                 RuntimeData.Instance.RecordFlockDeath(headSheepActorEntity.SheepName,

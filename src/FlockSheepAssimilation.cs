@@ -74,12 +74,12 @@ public class FlockSheepAssimilation : AssimilationAct
             }
             switch (targetSheepActorEntity.SheepType)
             {
-                case global::SheepType.FreeSheep:
+                case SheepType.FreeSheep:
                     {
                         CanTrigger = false;
                     }
                     break;
-                case global::SheepType.FlockSheep:
+                case SheepType.FlockSheep:
                     {
                         // Example: other head FlockNum 8 against own head 5 moves this sheep to
                         // the larger flock. 5 against 8 only closes checks. Equal counts change
@@ -96,7 +96,7 @@ public class FlockSheepAssimilation : AssimilationAct
                         }
                     }
                     break;
-                case global::SheepType.HeadSheep:
+                case SheepType.HeadSheep:
                     {
                         // Against a head sheep, the rule uses that head's own FlockNum and has the
                         // same three outcomes.

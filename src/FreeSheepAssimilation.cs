@@ -56,7 +56,7 @@ public class FreeSheepAssimilation : BaseCollisionAct
         }
         switch (targetSheepActorEntity.SheepType)
         {  
-            case global::SheepType.FlockSheep:
+            case SheepType.FlockSheep:
                 {
                     _ownerSheepActorEntity.IsRecycling = true;
                     // For a flock sheep, the recorded head is that sheep's head and not the sheep
@@ -65,14 +65,14 @@ public class FreeSheepAssimilation : BaseCollisionAct
                     _ownerSheepActorEntity.InternalEntityMachine.ChangeState<DestorySelfState>();
                 }
                 break;
-            case global::SheepType.HeadSheep:
+            case SheepType.HeadSheep:
                 {
                     _ownerSheepActorEntity.IsRecycling = true;
                     _ownerSheepActorEntity.AssimilationHeadSheepActorEntity = targetSheepActorEntity as HeadSheepActorEntity;
                     _ownerSheepActorEntity.InternalEntityMachine.ChangeState<DestorySelfState>();
                 }
                 break;
-            case global::SheepType.FreeSheep:
+            case SheepType.FreeSheep:
                 break;
             default:
                 break;

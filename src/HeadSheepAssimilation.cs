@@ -63,12 +63,12 @@ public class HeadSheepAssimilation : AssimilationAct
         }
         switch (targetSheepActorEntity.SheepType)
         {
-            case global::SheepType.FreeSheep:
+            case SheepType.FreeSheep:
                 {
                     CanTrigger = false;
                 }
                 break;
-            case global::SheepType.FlockSheep:
+            case SheepType.FlockSheep:
                 {
                     // Example: own FlockNum 0 against another flock's 3 makes this head give way.
                     // Own 2 against 5 changes nothing and leaves checks open, because the else

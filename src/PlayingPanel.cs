@@ -217,7 +217,7 @@ public class PlayingPanel :BaseUIForm
         // exactly 10, so a countdown that skips 10 never starts it.
         if ((int)message.Data == 10)
         {
-            DG.Tweening.TweenExtensions.Play(tweener);
+            tweener.Play();
         }
         // For 75 seconds, minute is 1 and second is 15, which the d2 format shows as 01:15.
         int minute = (int)message.Data / 60;

@@ -36,7 +36,7 @@ public class RuntimeData : YJCS_Singleton<RuntimeData>
 
 
 
-    public welvabex.UserInfo LocalUserInfo { get { return welvabex.GameRank.getSelfInfo("yjcc") as welvabex.UserInfo; } }
+    public welvabex.UserInfo LocalUserInfo { get { return welvabex.GameRank.getSelfInfo("yjcc"); } }
 
 
 

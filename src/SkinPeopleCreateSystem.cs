@@ -22,51 +22,51 @@ public class SkinPeopleCreateSystem : LogicSystemEntity
         {
             {
                 Context<SkinPeople2001Entity,YJCS_PlayerCharacterDefine,SkinPeople2001Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2001Entity,YJCS_PlayerCharacterDefine,SkinPeople2001Context>.Instance.CreateEntity(new Vector3(1000,1000,1000), Vector3.zero)
+                Context<SkinPeople2001Entity,YJCS_PlayerCharacterDefine,SkinPeople2001Context>.Instance.CreateEntity(new Vector3(1000,1000,1000), Vector3.zero)
             },
             {
                 Context<SkinPeople2002Entity,YJCS_PlayerCharacterDefine,SkinPeople2002Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2002Entity,YJCS_PlayerCharacterDefine,SkinPeople2002Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2002Entity,YJCS_PlayerCharacterDefine,SkinPeople2002Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2003Entity,YJCS_PlayerCharacterDefine,SkinPeople2003Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2003Entity,YJCS_PlayerCharacterDefine,SkinPeople2003Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2003Entity,YJCS_PlayerCharacterDefine,SkinPeople2003Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2004Entity,YJCS_PlayerCharacterDefine,SkinPeople2004Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2004Entity,YJCS_PlayerCharacterDefine,SkinPeople2004Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2004Entity,YJCS_PlayerCharacterDefine,SkinPeople2004Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2005Entity,YJCS_PlayerCharacterDefine,SkinPeople2005Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2005Entity,YJCS_PlayerCharacterDefine,SkinPeople2005Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2005Entity,YJCS_PlayerCharacterDefine,SkinPeople2005Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2006Entity,YJCS_PlayerCharacterDefine,SkinPeople2006Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2006Entity,YJCS_PlayerCharacterDefine,SkinPeople2006Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2006Entity,YJCS_PlayerCharacterDefine,SkinPeople2006Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2007Entity,YJCS_PlayerCharacterDefine,SkinPeople2007Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2007Entity,YJCS_PlayerCharacterDefine,SkinPeople2007Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2007Entity,YJCS_PlayerCharacterDefine,SkinPeople2007Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2008Entity,YJCS_PlayerCharacterDefine,SkinPeople2008Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2008Entity,YJCS_PlayerCharacterDefine,SkinPeople2008Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2008Entity,YJCS_PlayerCharacterDefine,SkinPeople2008Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2009Entity,YJCS_PlayerCharacterDefine,SkinPeople2009Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2009Entity,YJCS_PlayerCharacterDefine,SkinPeople2009Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
+                Context<SkinPeople2009Entity,YJCS_PlayerCharacterDefine,SkinPeople2009Context>.Instance.CreateEntity(new Vector3(1000,1000,1000),Vector3.zero)
             },
             {
                 Context<SkinPeople2010Entity,YJCS_PlayerCharacterDefine,SkinPeople2010Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2010Entity, YJCS_PlayerCharacterDefine, SkinPeople2010Context>.Instance.CreateEntity(new Vector3(1000, 1000, 1000), Vector3.zero)
+                Context<SkinPeople2010Entity, YJCS_PlayerCharacterDefine, SkinPeople2010Context>.Instance.CreateEntity(new Vector3(1000, 1000, 1000), Vector3.zero)
             },
             {
                 Context<SkinPeople2011Entity,YJCS_PlayerCharacterDefine,SkinPeople2011Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2011Entity, YJCS_PlayerCharacterDefine,SkinPeople2011Context>.Instance.CreateEntity(new Vector3(1000, 1000, 1000), Vector3.zero)
+                Context<SkinPeople2011Entity, YJCS_PlayerCharacterDefine,SkinPeople2011Context>.Instance.CreateEntity(new Vector3(1000, 1000, 1000), Vector3.zero)
             },
             {
                 Context<SkinPeople2012Entity,YJCS_PlayerCharacterDefine,SkinPeople2012Context>.Instance.CharacterId,
-                (HeadSheepActorEntity)Context<SkinPeople2012Entity, YJCS_PlayerCharacterDefine,SkinPeople2012Context>.Instance.CreateEntity(new Vector3(1000, 1000, 1000), Vector3.zero)
+                Context<SkinPeople2012Entity, YJCS_PlayerCharacterDefine,SkinPeople2012Context>.Instance.CreateEntity(new Vector3(1000, 1000, 1000), Vector3.zero)
             }
         };
 

@@ -78,7 +78,7 @@ public class StartLoadingPanel : BaseUIForm
         {
 
             SheepActorEntity sheepActorEntity = Context<People1000Entity, YJCS_PlayerCharacterDefine, People1000Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1000Entity, YJCS_PlayerCharacterDefine, People1000Context>
             .Instance.DestroyAllEntities();
@@ -86,7 +86,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1001Entity, YJCS_PlayerCharacterDefine, People1001Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1001Entity, YJCS_PlayerCharacterDefine, People1001Context>
             .Instance.DestroyAllEntities();
@@ -94,7 +94,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1002Entity, YJCS_PlayerCharacterDefine, People1002Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1002Entity, YJCS_PlayerCharacterDefine, People1002Context>
             .Instance.DestroyAllEntities();
@@ -102,7 +102,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1003Entity, YJCS_PlayerCharacterDefine, People1003Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1003Entity, YJCS_PlayerCharacterDefine, People1003Context>
             .Instance.DestroyAllEntities();
@@ -110,7 +110,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1004Entity, YJCS_PlayerCharacterDefine, People1004Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1004Entity, YJCS_PlayerCharacterDefine, People1004Context>
             .Instance.DestroyAllEntities();
@@ -118,7 +118,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1005Entity, YJCS_PlayerCharacterDefine, People1005Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1005Entity, YJCS_PlayerCharacterDefine, People1005Context>
             .Instance.DestroyAllEntities();
@@ -126,7 +126,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1006Entity, YJCS_PlayerCharacterDefine, People1006Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1006Entity, YJCS_PlayerCharacterDefine, People1006Context>
             .Instance.DestroyAllEntities();
@@ -134,7 +134,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1007Entity, YJCS_PlayerCharacterDefine, People1007Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1007Entity, YJCS_PlayerCharacterDefine, People1007Context>
             .Instance.DestroyAllEntities();
@@ -142,7 +142,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1008Entity, YJCS_PlayerCharacterDefine, People1008Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1008Entity, YJCS_PlayerCharacterDefine, People1008Context>
             .Instance.DestroyAllEntities();
@@ -150,7 +150,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1009Entity, YJCS_PlayerCharacterDefine, People1009Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1009Entity, YJCS_PlayerCharacterDefine, People1009Context>
             .Instance.DestroyAllEntities();
@@ -158,7 +158,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1010Entity, YJCS_PlayerCharacterDefine, People1010Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1010Entity, YJCS_PlayerCharacterDefine, People1010Context>
             .Instance.DestroyAllEntities();
@@ -167,7 +167,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1011Entity, YJCS_PlayerCharacterDefine, People1011Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1011Entity, YJCS_PlayerCharacterDefine, People1011Context>
             .Instance.DestroyAllEntities();
@@ -176,7 +176,7 @@ public class StartLoadingPanel : BaseUIForm
         for (int i = 0; i < 1; i++)
         {
             SheepActorEntity sheepActorEntity = Context<People1012Entity, YJCS_PlayerCharacterDefine, People1012Context>
-                .Instance.CreateEntity(Vector3.zero, Vector3.zero) as SheepActorEntity;
+                .Instance.CreateEntity(Vector3.zero, Vector3.zero);
         }
         Context<People1012Entity, YJCS_PlayerCharacterDefine, People1012Context>
             .Instance.DestroyAllEntities();

@@ -47,8 +47,7 @@ public class UnityHelper
         else
         {
             // Returns null when the child exists but has no T component.
-            T tempCompent = searchTrans.GetComponent<T>();
-            return tempCompent;
+            return searchTrans.GetComponent<T>();
         }
     }
     /// <summary>

@@ -51,7 +51,6 @@ public class YJCS_MainPanel : BaseUIForm
         _imgTitle = GetUIObj("imgTitle").GetComponent<Image>();
 
         RegisterBtnEvent("btnSet", (go) => { OpenUIForm((int)UIFormType.YjSetting); });
-        RegisterBtnEvent("btnSet", (go) => { OpenUIForm((int)UIFormType.YjSetting); });
         RegisterBtnEvent("btnRank", (go) => { OpenUIForm((int)UIFormType.YjRank); });
         RegisterBtnEvent("btnHelp", (go) => { OpenUIForm((int)UIFormType.YjHelp); });
         RegisterBtnEvent("btnSkin", (go) => { OpenUIForm((int)UIFormType.YjSkin); });

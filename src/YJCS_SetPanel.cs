@@ -95,8 +95,8 @@ public class YJCS_SetPanel : BaseUIForm
         nameInputField.text = userInfo.userName;
 
         // 音效 音乐
-        sldYinYue.value = (float)GameKernel.GetDataCenter().MusicData.BG_Volume;
-        sldYinXiao.value = (float)GameKernel.GetDataCenter().MusicData.Sfx_Volume;
+        sldYinYue.value = GameKernel.GetDataCenter().MusicData.BG_Volume;
+        sldYinXiao.value = GameKernel.GetDataCenter().MusicData.Sfx_Volume;
     }
 
     private void BtnManClick()

@@ -61,9 +61,8 @@ namespace StateMachine
 
 
         /// <summary>
-        /// Throws when no initial state was set, and any registered state that is not an
-        /// IInitializeAct makes the cast below throw InvalidCastException; states added after this
-        /// call are never initialized.
+        /// Throws when no initial state was set; states added after this call are never
+        /// initialized.
         /// </summary>
         public virtual void Initialize()
         {
@@ -73,7 +72,7 @@ namespace StateMachine
 
             //Initialize all of our Acts we attached in each added State within this entity machine.
             foreach (KeyValuePair<Type, IEntityState> entityState in States)
-                ((IInitializeAct)entityState.Value).Initialize(Entity);
+                entityState.Value.Initialize(Entity);
 
             // The initial state's Enter is not called here; setting OnEnter defers it to the first
             // Update, so a machine that is initialized but never updated never enters a state.
