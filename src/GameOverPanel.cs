@@ -3,8 +3,8 @@
  * total. Display runs Init, which clamps the bonus, adds it to the saved rank score and submits
  * the sum. Init also sets whether the ad-replay button is visible and rebuilds the result rows
  * from RuntimeData's sorted list. Awake wires the three buttons once. Both replay paths close this
- * form, clear LoadingPanel.isStartNewGame and open form 1012; the ad path does so only after a
- * rewarded view.
+ * form, clear LoadingPanel.isStartNewGame and open the loading form; the ad path does so only
+ * after a rewarded view.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -164,20 +164,20 @@ public class GameOverPanel : BaseUIForm
     public override void Display()
     {
         // Init runs before base.Display, so the rows and the submission are done before the form
-        // becomes visible. Form 1010 is then closed.
+        // becomes visible. The playing form is then closed.
         Init();
-        YJCS_UIManager.Instance.CloseUIForms(1010);
+        YJCS_UIManager.Instance.CloseUIForms((int)UIFormType.Game);
         base.Display();
     }
     private void Awake()
     {
-        // Plain replay: closes this form, marks the next load as not a new game and opens form
-        // 1012.
+        // Plain replay: closes this form, marks the next load as not a new game and opens the
+        // loading form.
         RegisterBtnEvent("imgBg/btnGrid/btnAgain", go =>
         {
             CloseUIForm();
             LoadingPanel.isStartNewGame = false;
-            OpenUIForm(1012);
+            OpenUIForm((int)UIFormType.Loading);
         });
         RegisterBtnEvent("imgBg/btnGrid/btnPerfectAgain", go =>
         {

@@ -3,9 +3,9 @@ using welvabex;
 public class PausePanel : BaseUIForm
 {
     private const string AD_PAUSE_ID = "pause";
-    private const int IN_GAME_PANEL_FORM_ID = 1010;
-    private const int LOADING_PANEL_FORM_ID = 1012;
-    private const int MAIN_PANEL_FORM_ID = 1002;
+    private const int IN_GAME_PANEL_FORM_ID = (int)UIFormType.Game;
+    private const int LOADING_PANEL_FORM_ID = (int)UIFormType.Loading;
+    private const int MAIN_PANEL_FORM_ID = (int)UIFormType.Main;
 
     private void Awake()
     {
