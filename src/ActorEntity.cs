@@ -27,7 +27,7 @@ public abstract class ActorEntity<TObjectData> : MonoBehaviour, IActorEntity<TOb
 
     /// <summary>
     /// 由于继承的状态机管理行为，故步骤相似，此方法即为添加特定的实体行为所进行的操作
-    /// 单继承结构 instead of组合
+    /// 单继承结构而非组合
     /// </summary>
     public virtual void AddActorEntityStates()
     {

@@ -31,7 +31,7 @@ public class DestorySelfState : StateMachine.EntityState
         switch (_sheepActorEntity.SheepType)
         {
             case SheepType.FlockSheep:
-                //created 一只玩家扮演的跟随羊(专属于头羊的跟随羊)
+                //创建一只玩家扮演的跟随羊(专属于头羊的跟随羊)
                 _sheepActorEntity.AssimilationHeadSheepActorEntity
                     .CreateFlockSheepActorEntity(_sheepActorEntity.GetTrInfo());
                 _sheepActorEntity.HeadSheepActorEntity.FlockNum--;

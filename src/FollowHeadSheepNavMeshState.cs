@@ -15,9 +15,9 @@ public class FollowHeadSheepNavMeshState : StateMachine.EntityState
     {
         base.Initialize(entity);
         _sheepActorEntity = (SheepActorEntity)entity;
-        _navMeshAgent = GetAct<NavMeshAgent>(_sheepActorEntity.gameObject);     //拿当前expect的NavMeshAgent组件，赋值给成员变量_navMeshAgent
-        _assimilationAct = GetAct<FlockSheepAssimilation>(_sheepActorEntity.gameObject);    //拿当前expect的过渡效果组建，赋值给成员变量_assimilationAct
-        _boxCollider = GetAct<BoxCollider>(_sheepActorEntity.gameObject);       //拿当前expect的boxCollider组建，赋值给成员变量_boxCollider
+        _navMeshAgent = GetAct<NavMeshAgent>(_sheepActorEntity.gameObject);     //拿当前实体的NavMeshAgent组件，赋值给成员变量_navMeshAgent
+        _assimilationAct = GetAct<FlockSheepAssimilation>(_sheepActorEntity.gameObject);    //拿当前实体的过渡效果组建，赋值给成员变量_assimilationAct
+        _boxCollider = GetAct<BoxCollider>(_sheepActorEntity.gameObject);       //拿当前实体的boxCollider组建，赋值给成员变量_boxCollider
         _navMeshAgent.speed = _sheepActorEntity.ObjectData.Speed;       //给_navMeshAgent组件的速度赋值
         _navMeshAgent.acceleration = _sheepActorEntity.ObjectData.Acceleration;     //给_navMeshAgent组件的加速度赋值
         _animator = _sheepActorEntity.gameObject.GetComponentInChildren<Animator>();

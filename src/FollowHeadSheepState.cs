@@ -42,9 +42,9 @@ public class FollowHeadSheepState : StateMachine.EntityState
     {
         base.Initialize(entity);
         _sheepActorEntity = (SheepActorEntity)entity;
-        _navMeshAgent = GetAct<NavMeshAgent>(_sheepActorEntity.gameObject);     //拿当前expect的NavMeshAgent组件，赋值给成员变量_navMeshAgent
-        _assimilationAct = GetAct<AssimilationAct>(_sheepActorEntity.gameObject);    //拿当前expect的过渡效果组建，赋值给成员变量_assimilationAct
-        _sphereCollider = GetAct<SphereCollider>(_sheepActorEntity.gameObject);       //拿当前expect的sphereCollider组建，赋值给成员变量_sphereCollider
+        _navMeshAgent = GetAct<NavMeshAgent>(_sheepActorEntity.gameObject);     //拿当前实体的NavMeshAgent组件，赋值给成员变量_navMeshAgent
+        _assimilationAct = GetAct<AssimilationAct>(_sheepActorEntity.gameObject);    //拿当前实体的过渡效果组建，赋值给成员变量_assimilationAct
+        _sphereCollider = GetAct<SphereCollider>(_sheepActorEntity.gameObject);       //拿当前实体的sphereCollider组建，赋值给成员变量_sphereCollider
         _animation = _sheepActorEntity.gameObject.GetComponentInChildren<Animation>();
     }
     
