@@ -85,7 +85,7 @@ public class CB_GameCol : MonoBehaviour
                         if (!item.GetComponent<ColorBall_CubeMoveCol>() || item.GetComponent<ColorBall_CubeMoveCol>().moveType != MoveType.changeColor)
                         {
                             print(item.name);
-                            item.GetComponent<MeshRenderer>().material = GameCameraCol.Instance.Cube_MAterials[GameCameraCol.Instance.index];
+                            item.GetComponent<MeshRenderer>().material = GameCameraCol.Instance.Cube_Materials[GameCameraCol.Instance.index];
                         }
                     }
                 }

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class CB_GameLoder : MonoBehaviour
 {
-    private float delaty = 0.3f;
+    private float delay = 0.3f;
     void Awake()
     {
         Screen.orientation = ScreenOrientation.Portrait;
@@ -18,7 +18,7 @@ public class CB_GameLoder : MonoBehaviour
         {
             LyGames.showToast("签名无效");
         }
-        Invoke("LoadNextScence", delaty);
+        Invoke("LoadNextScence", delay);
     }
     void Start()
     {

@@ -128,10 +128,10 @@ public class CB_SetPanel : MonoBehaviour {
 			info.sex = 2;
             info.headImgUrl = "2";
 		}
-        GameRank.submitUserInfo("cb", info, (int retcode0) =>
+        GameRank.submitUserInfo("cb", info, (int retcode) =>
         {
-            Debug.Log(retcode0 + "        retcode0");
-            if (retcode0 == 0)
+            Debug.Log(retcode + "        retcode");
+            if (retcode == 0)
             {
                 Debug.Log("submit USER INFO SUCCESS");
                 LyGames.showToast("设置成功");

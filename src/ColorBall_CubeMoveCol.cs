@@ -12,7 +12,7 @@ public class ColorBall_CubeMoveCol : MonoBehaviour {
     public Vector3 TF_vector3 = new Vector3(2, 0, 0);
     public float RT_rotateSpeed = 0.2f;
     public float TF_moveSpeed = 0.5f;
-    public float Dictance = 3;
+    public float Distance = 3;
     public float TM_afValue = 0.5f;
 
     Tweener tween;
@@ -44,7 +44,7 @@ public class ColorBall_CubeMoveCol : MonoBehaviour {
             tween.Play();
             if (moveType == MoveType.fall)		//Fall 
             {
-                if (transform.position.z - player.position.z <= Dictance && isChange == false)
+                if (transform.position.z - player.position.z <= Distance && isChange == false)
                 {
                     rigid.useGravity = true;
                     isChange = true;
@@ -52,7 +52,7 @@ public class ColorBall_CubeMoveCol : MonoBehaviour {
             }	
             else if(moveType == MoveType.touMing)
             {
-                if (transform.position.z - player.position.z <= Dictance && isChange == false)
+                if (transform.position.z - player.position.z <= Distance && isChange == false)
                 {
                     color.a = TM_afValue;
                     gameObject.GetComponent<MeshRenderer>().material.color = color;
@@ -61,9 +61,9 @@ public class ColorBall_CubeMoveCol : MonoBehaviour {
             }
             else if(moveType == MoveType.changeColor)
             {
-                if (transform.position.z - player.position.z <= Dictance && isChange == false)
+                if (transform.position.z - player.position.z <= Distance && isChange == false)
                 {
-                    gameObject.GetComponent<MeshRenderer>().material = GameCameraCol.Instance.Cube_MAterials[GameCameraCol.Instance.index];
+                    gameObject.GetComponent<MeshRenderer>().material = GameCameraCol.Instance.Cube_Materials[GameCameraCol.Instance.index];
                     isChange = true;
                 }
             }

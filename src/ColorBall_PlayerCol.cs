@@ -8,17 +8,17 @@ public class ColorBall_PlayerCol : MonoBehaviour {
     //角色的刚体
     Rigidbody rigid;
     //物体与相机之间的距离
-    float distence;
+    float distance;
     //当前速度
     float velocity;
-    [TooltipAttribute("是否无敌")]
+    [Tooltip("是否无敌")]
     public bool isInvincible;
     //人物单例
     public static ColorBall_PlayerCol instance;
     public Vector3 playerChu;
     public GameObject MainPanel;
     public GameObject GamePanel;
-    public GameObject ReveivePanel;
+    public GameObject RevivePanel;
     public GameObject CB_PassLVPanel;
     public GameObject CB_FailPanel;
     public GameObject SuiQiu;
@@ -26,7 +26,7 @@ public class ColorBall_PlayerCol : MonoBehaviour {
 
     Vector3 v3Chu;
     Vector3 v3Zhong;
-    Vector3 offect;
+    Vector3 offset;
     float speed;
     public GameObject siTX;
     private void Awake()
@@ -37,7 +37,7 @@ public class ColorBall_PlayerCol : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        distence = 0;
+        distance = 0;
         rigid = GetComponent<Rigidbody>();
     }
 
@@ -90,11 +90,11 @@ public class ColorBall_PlayerCol : MonoBehaviour {
                     if (Input.GetTouch(0).phase == TouchPhase.Moved)
                     {
                         v3Zhong = Input.mousePosition;
-                        offect = v3Zhong - v3Chu;
-                        offect = new Vector3(offect.x, 0, offect.y);
-                        speed = offect.magnitude * jiasudu;
+                        offset = v3Zhong - v3Chu;
+                        offset = new Vector3(offset.x, 0, offset.y);
+                        speed = offset.magnitude * jiasudu;
                         speed = Mathf.Clamp(speed, 0, 120);
-                        rigid.AddForce(offect.normalized * speed, ForceMode.Acceleration);
+                        rigid.AddForce(offset.normalized * speed, ForceMode.Acceleration);
                         rigid.AddForce(Vector3.forward * jiasudu * 1.25f, ForceMode.Acceleration);
                         v3Chu = v3Zhong;
                     }
@@ -146,7 +146,7 @@ public class ColorBall_PlayerCol : MonoBehaviour {
     {
         if (welvabex.LyAds.isAdReady ("game_reborn"))
         {
-            ReveivePanel.SetActive(true);
+            RevivePanel.SetActive(true);
         }
         else
         {

@@ -5,7 +5,7 @@ public class GameCameraCol : MonoBehaviour {
 
     public Material[] BG_Materials;
     public Material[] Plane_Materials;
-    public Material[] Cube_MAterials;
+    public Material[] Cube_Materials;
     public MeshRenderer planeMeshRenderer;
     public int index;
 

@@ -46,7 +46,7 @@ public abstract class ColorBallGameTest : EngineTest
         GameCameraCol cam = root.GetComponentInChildren<GameCameraCol>();
         cam.BG_Materials = Materials("BG");
         cam.Plane_Materials = Materials("Plane");
-        cam.Cube_MAterials = Materials("Cube");
+        cam.Cube_Materials = Materials("Cube");
         Find("Canvas/MainPanel/StartBtn").GetComponent<Button>().onClick.AddListener(CB_MainPanel.instance.PlayBtnClick);
     }
 

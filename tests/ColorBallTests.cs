@@ -73,7 +73,7 @@ public class ColorBallTests : ColorBallGameTest
         foreach (Transform t in chunks.Take(4).SelectMany(c => c.GetComponentsInChildren<Transform>(true)).Where(t => t.CompareTag("Danger")))
         {
             var move = t.GetComponent<ColorBall_CubeMoveCol>();
-            bool themed = t.GetComponent<MeshRenderer>().material == cam.Cube_MAterials[cam.index];
+            bool themed = t.GetComponent<MeshRenderer>().material == cam.Cube_Materials[cam.index];
             Assert.Equal(move == null || move.moveType != MoveType.changeColor, themed);
         }
         string[] names = chunks.Select(c => c.name).ToArray();
@@ -164,7 +164,7 @@ public class ColorBallTests : ColorBallGameTest
         Engine.Step();
         Assert.True(falling.GetComponent<Rigidbody>().useGravity);
         Assert.Equal(0.5f, fading.GetComponent<MeshRenderer>().material.color.a);
-        Assert.Same(GameCameraCol.Instance.Cube_MAterials[GameCameraCol.Instance.index], recolouring.GetComponent<MeshRenderer>().material);
+        Assert.Same(GameCameraCol.Instance.Cube_Materials[GameCameraCol.Instance.index], recolouring.GetComponent<MeshRenderer>().material);
         Assert.Equal("59%", TextOf("Canvas/GamePanel/TxtJinDu"));
         Assert.Empty(Engine.Errors);
     }
