@@ -33,13 +33,13 @@ public class Thorn : YTDD_ItemObject
         inverseRotation = false;
         maxRotationY = 0;
 
-        float groundName = 0;
+        float groundAngle = 0;
         // The grandparent's name must be "ground_" followed by a number, and occupiedAngleDegree
         // is subtracted from that number. "ground_90" gives 60 and rotates. "ground_30" gives 0
         // and stays still, as does a name that fails to parse.
-        if (float.TryParse(groundParentName.Replace("ground_", ""), out groundName))
+        if (float.TryParse(groundParentName.Replace("ground_", ""), out groundAngle))
         {
-            maxRotationY = groundName - occupiedAngleDegree;
+            maxRotationY = groundAngle - occupiedAngleDegree;
         }
         else
         {

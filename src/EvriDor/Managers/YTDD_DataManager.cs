@@ -456,7 +456,7 @@ namespace EvriDor.Managers
         /// There are already high scores recorded?
         /// </summary>
         /// <returns>Return true if a non-zero total score is saved</returns>
-        public bool HasInfinteHighScore()
+        public bool HasInfiniteHighScore()
         {
             return !String.IsNullOrEmpty(UserInfo.score_all) && !UserInfo.score_all.Equals("0");
         }

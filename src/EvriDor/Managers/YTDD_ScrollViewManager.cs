@@ -13,7 +13,7 @@ namespace EvriDor.Managers
         protected ScrollRect rect;
         protected float targethorizontal = 0;
         protected float targetvertical = 0;
-        float smooting = 4;
+        float smoothing = 4;
         protected bool isHor = true;
         bool isDrag = true;
         private GameObject toLeft;
@@ -39,7 +39,7 @@ namespace EvriDor.Managers
 
         }
 
-        public virtual void MoveContentPosWithRigthBtn()
+        public virtual void MoveContentPosWithRightBtn()
         {
 
         }
@@ -51,11 +51,11 @@ namespace EvriDor.Managers
             {
                 if (isHor)
                 {
-                    rect.horizontalNormalizedPosition = Mathf.Lerp(rect.horizontalNormalizedPosition, targethorizontal, Time.deltaTime * smooting);
+                    rect.horizontalNormalizedPosition = Mathf.Lerp(rect.horizontalNormalizedPosition, targethorizontal, Time.deltaTime * smoothing);
                 }
                 else
                 {
-                    rect.verticalNormalizedPosition = Mathf.Lerp(rect.verticalNormalizedPosition, targetvertical, Time.deltaTime * smooting);
+                    rect.verticalNormalizedPosition = Mathf.Lerp(rect.verticalNormalizedPosition, targetvertical, Time.deltaTime * smoothing);
                 }
             }
         }

@@ -260,16 +260,16 @@ namespace EvriDor.Managers
         private IEnumerator PlayFadeSfx(AudioSource targetSource, float originVolume, string clipName, bool isLoop)
         {
             var fadeTime = 1f;
-            var elaspedTime = 0f;
+            var elapsedTime = 0f;
 
             if (targetSource.isPlaying)
             {
-                while (elaspedTime < fadeTime)
+                while (elapsedTime < fadeTime)
                 {
-                    elaspedTime += Time.deltaTime;
-                    // elaspedTime / fadeTime goes past 1 on the last frame; Mathf.Lerp clamps t to
+                    elapsedTime += Time.deltaTime;
+                    // elapsedTime / fadeTime goes past 1 on the last frame; Mathf.Lerp clamps t to
                     // 0–1, so the volume stops at exactly 0.
-                    targetSource.volume = Mathf.Lerp(originVolume, 0f, elaspedTime / fadeTime);
+                    targetSource.volume = Mathf.Lerp(originVolume, 0f, elapsedTime / fadeTime);
                     yield return null;
                 }
             }
@@ -279,11 +279,11 @@ namespace EvriDor.Managers
             targetSource.loop = isLoop;
             targetSource.Play();
 
-            elaspedTime = 0f;
-            while (elaspedTime < fadeTime)
+            elapsedTime = 0f;
+            while (elapsedTime < fadeTime)
             {
-                elaspedTime += Time.deltaTime;
-                targetSource.volume = Mathf.Lerp(0f, originVolume, elaspedTime / fadeTime);
+                elapsedTime += Time.deltaTime;
+                targetSource.volume = Mathf.Lerp(0f, originVolume, elapsedTime / fadeTime);
                 yield return null;
             }
 

@@ -234,22 +234,22 @@ namespace EvriDor.Managers
                 while (levelID <= levelAmount)
                 {
                     var level = WSingleton<YTDD_DataManager>.Instance.GetCurrentData(GameDataType.Level, levelID.ToString()) as Level;
-                    var notUsableFloors = new List<int>();
+                    var usableFloors = new List<int>();
 
                     // Candidate indices run from 0 to FloorAmount - 2, so a level's last floor is
                     // never sampled. Each pick is removed so a session has no repeats. The session
                     // size must not exceed FloorAmount - 1, or a pick from an empty list throws.
                     for (int i = 0; i < level.FloorAmount - 1; i++)
                     {
-                        notUsableFloors.Add(i);
+                        usableFloors.Add(i);
                     }
 
                     var randomSessionFloorID = new int[sessionFloorAmount];
 
                     for (int i = 0; i < randomSessionFloorID.Length; i++)
                     {
-                        randomSessionFloorID[i] = notUsableFloors[UnityEngine.Random.Range(0, notUsableFloors.Count)];
-                        notUsableFloors.Remove(randomSessionFloorID[i]);
+                        randomSessionFloorID[i] = usableFloors[UnityEngine.Random.Range(0, usableFloors.Count)];
+                        usableFloors.Remove(randomSessionFloorID[i]);
                     }
 
                     // The first level of each outer pass always starts its session with that

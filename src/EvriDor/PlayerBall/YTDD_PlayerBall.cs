@@ -32,7 +32,7 @@ namespace EvriDor.PlayerBall
         public GameObject scoreTxtObj;
         private Transform scorePoint;
 
-        private Rigidbody playerRigibody;
+        private Rigidbody playerRigidbody;
         private Collider playerCollider;
         private MeshRenderer playerRenderer;
         private YTDD_GlobalManager globalMgr;
@@ -100,7 +100,7 @@ namespace EvriDor.PlayerBall
 
         private void Awake()
         {
-            playerRigibody = gameObject.GetComponent<Rigidbody>();
+            playerRigidbody = gameObject.GetComponent<Rigidbody>();
             playerRenderer = gameObject.GetComponent<MeshRenderer>();
             playerCollider = gameObject.GetComponent<SphereCollider>();
             normalTrailRenderer = transform.GetChild(0).GetChild(0).GetComponent<TrailRenderer>();
@@ -145,7 +145,7 @@ namespace EvriDor.PlayerBall
                 {
                     comboBlockCount++;
 
-                    CaculateScore();
+                    CalculateScore();
 
                     globalMgr.dataMgr.CurrentBlockCount++;
                     globalMgr.dataMgr.CurrentIniBlockCount++;
@@ -197,7 +197,7 @@ namespace EvriDor.PlayerBall
                         ps.Play();
                     }
                     comboBlockCount = 0;
-                    playerRigibody.velocity = new Vector3(0, playerVelocityY, 0);
+                    playerRigidbody.velocity = new Vector3(0, playerVelocityY, 0);
                 }
                 else if (collision.collider.tag == "Finish")
                 {
@@ -238,7 +238,7 @@ namespace EvriDor.PlayerBall
         // Update is called once per frame
         void Update()
         {
-            playerRigibody.AddForce(new Vector3(0f, -290f, 0f), ForceMode.Acceleration);
+            playerRigidbody.AddForce(new Vector3(0f, -290f, 0f), ForceMode.Acceleration);
             VfxUpdate();
             if (globalMgr.gameCtrl.CurGameState == YTDD_GameController.GameState.Playing)
             {
@@ -364,7 +364,7 @@ namespace EvriDor.PlayerBall
 
         }
 
-        void CaculateScore()
+        void CalculateScore()
         {
             score = 0;
             iniScore = 0;
@@ -448,7 +448,7 @@ namespace EvriDor.PlayerBall
         {
             // Making the ball invincible for certain time
             playerCollider.isTrigger = true;
-            playerRigibody.velocity = Vector3.zero;
+            playerRigidbody.velocity = Vector3.zero;
             globalMgr.IsPlayerInvincible = true;
             yield return new WaitForSeconds(duration);
             
@@ -461,7 +461,7 @@ namespace EvriDor.PlayerBall
             Debug.Log("=============================StartNextLevel Coroutine=========================");
             Debug.Log("HighestLevel = " + PlayerPrefs.GetInt("HighestLevel") +" UserInfo's score = "+dataMgr.UserInfo.score_all);
             //if the user has completed the second level, play AD
-            if (PlayerPrefs.GetInt("HighestLevel") >= 2 || dataMgr.HasInfinteHighScore())
+            if (PlayerPrefs.GetInt("HighestLevel") >= 2 || dataMgr.HasInfiniteHighScore())
             {
                 LyAds.openAd("level_win", (bool isSuccess) =>
                 {
@@ -535,7 +535,7 @@ namespace EvriDor.PlayerBall
         public void InitializePlayer()
         {
             playerCollider.isTrigger = false;
-            playerRigibody.isKinematic = false;
+            playerRigidbody.isKinematic = false;
             SetPlayerVfx();
             YTDD_DataManager.Instance.PlayerBallMat = normalMat;
         }
@@ -585,7 +585,7 @@ namespace EvriDor.PlayerBall
 
         public void SetKinematic(bool isKinematic)
         {
-            playerRigibody.isKinematic = isKinematic;
+            playerRigidbody.isKinematic = isKinematic;
         }
 
         public void ResetComboCount()
@@ -697,9 +697,9 @@ namespace EvriDor.PlayerBall
 
         public void GameOver()
         {
-            playerRigibody.isKinematic = true;
+            playerRigidbody.isKinematic = true;
 
-            if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+            if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 LyAnalytics.failLevel("level_" + globalMgr.dataMgr.CurrentLevelID, "" + globalMgr.PlayerScore);
             }
@@ -729,7 +729,7 @@ namespace EvriDor.PlayerBall
 
         public void StoryModeEnd()
         {
-            playerRigibody.isKinematic = true;
+            playerRigidbody.isKinematic = true;
             currentNormalTrailEffect.SetActive(true);
             ResetComboCount();
             if (IsLevelPass)

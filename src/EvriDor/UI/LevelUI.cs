@@ -45,10 +45,10 @@ namespace EvriDor.UI
 
         public YTDD_CutSceneController cutSceneCtrl;
 
-        private int[] num = {10,20,50,100};//随机数组
+        private int[] luckyBoxPrizes = {10,20,50,100};//随机数组
         public Button diamondBoxBtn;
-        private Timer timer1;
-        private Timer timer2;
+        private Timer luckyBoxLoopTimer;
+        private Timer luckyBoxReturnTimer;
 
         public GameObject GetPrizeUI;
 
@@ -93,13 +93,13 @@ namespace EvriDor.UI
             if (LyAds.isAdReady("luck_box"))
             {
                 
-                timer1 = TimersManager.Instance.SetLoopableTimer(this, 21, () =>
+                luckyBoxLoopTimer = TimersManager.Instance.SetLoopableTimer(this, 21, () =>
                 {
                     CheckBoxOnClick();
                 });
             }
 
-            ShowDiamonBox(false);
+            ShowDiamondBox(false);
         }
 
         void Start()
@@ -177,7 +177,7 @@ namespace EvriDor.UI
             }
         }
      
-        public void ShowDiamonBox(bool isResetPosition)
+        public void ShowDiamondBox(bool isResetPosition)
         {
             if (LyAds.isAdReady("luck_box"))
             {
@@ -197,7 +197,7 @@ namespace EvriDor.UI
             
             if (PlayerPrefs.GetInt("isOpendLuckyBox")==0)
             {
-                ShowDiamonBox(true);
+                ShowDiamondBox(true);
             }
         }
         void GetDiamondByVideo()
@@ -222,12 +222,12 @@ namespace EvriDor.UI
             {
                 if (isReward)
                 {
-                    int randomValue = UnityEngine.Random.Range(0, num.Length);
+                    int randomValue = UnityEngine.Random.Range(0, luckyBoxPrizes.Length);
 
-                GameRank.addSelfGoods(Tools.Tools.mode_id, 1001, num[randomValue], 0);
+                GameRank.addSelfGoods(Tools.Tools.mode_id, 1001, luckyBoxPrizes[randomValue], 0);
                 UpdateDiamondNum();
                 GetPrizeUI.SetActive(true);
-                GetPrizeUI.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = num[randomValue] + "钻石";
+                GetPrizeUI.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = luckyBoxPrizes[randomValue] + "钻石";
 
                 GetPrizeUI.transform.GetChild(0).GetChild(3).GetComponent<Button>().onClick.RemoveAllListeners();
                 GetPrizeUI.transform.GetChild(0).GetChild(3).GetComponent<Button>().onClick.AddListener(() =>
@@ -235,9 +235,9 @@ namespace EvriDor.UI
                         GetPrizeUI.SetActive(false);
                         YTDD_GameController.Instance.OnPlayGame();
                     });
-                    timer2 = TimersManager.Instance.SetTimer(this, 60, () =>
+                    luckyBoxReturnTimer = TimersManager.Instance.SetTimer(this, 60, () =>
                     {
-                        ShowDiamonBox(true);
+                        ShowDiamondBox(true);
 
                     });
 
@@ -692,10 +692,10 @@ if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Story)
         void OnDisable()
         {
             Debug.Log("关闭时执行");
-            if (timer1 != null)
-                TimersManager.Instance.ClearTimer(timer1.Delegate());
-            if (timer2 != null)
-                TimersManager.Instance.ClearTimer(timer2.Delegate());
+            if (luckyBoxLoopTimer != null)
+                TimersManager.Instance.ClearTimer(luckyBoxLoopTimer.Delegate());
+            if (luckyBoxReturnTimer != null)
+                TimersManager.Instance.ClearTimer(luckyBoxReturnTimer.Delegate());
            
             diamondBoxBtn.gameObject.SetActive(false);
             diamondBoxBtn.gameObject.GetComponent<RectTransform>().DOKill();

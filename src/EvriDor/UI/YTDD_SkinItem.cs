@@ -53,10 +53,10 @@ namespace EvriDor.UI
         }
         bool IsSpriteShow(string name)
         {
-            string nameB = gameObject.name + "_" + name;
-            if (PlayerPrefs.HasKey(nameB))
+            string prefKey = gameObject.name + "_" + name;
+            if (PlayerPrefs.HasKey(prefKey))
             {
-                if (PlayerPrefs.GetInt(nameB) == 1)
+                if (PlayerPrefs.GetInt(prefKey) == 1)
                 {
                     return true;
                 }
