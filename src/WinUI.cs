@@ -77,7 +77,7 @@ public class WinUI : MonoBehaviour
         }
 
         // In any other game mode neither view is shown, and the screen stays empty.
-        if (glbMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+        if (glbMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level)
         {
             DisplayUI_Level();
         }

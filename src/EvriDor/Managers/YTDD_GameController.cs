@@ -21,7 +21,6 @@ namespace EvriDor.Managers
             Level,
             Infinite,
             Story,
-            Normal = Level, Classic = Level, Classical = Level,
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace EvriDor.Managers
             //  卸载旧的剩余预设体对象再重建
             YTDD_TerrainManager.Instance.DestroyLevelObjects();
 
-            if (YTDD_GameController.Instance.CurrentGameMode == YTDD_GameController.GameMode.Classical)
+            if (YTDD_GameController.Instance.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 YTDD_TerrainManager.Instance.CreateLevel($"{YTDD_GlobalManager.Instance.dataMgr.CurrentLevelID}");
             }
@@ -97,7 +97,7 @@ namespace EvriDor.Managers
         {
             switch (mode)
             {
-                case YTDD_GameController.GameMode.Classical:
+                case YTDD_GameController.GameMode.Level:
                     return Resources.Load<GameObject>("YTDD/Prefabs/CameraPrefabs/Camera");
                 default:
                     Debug.LogWarning("Can't find existed GamePlayMode. Won't create camera!");

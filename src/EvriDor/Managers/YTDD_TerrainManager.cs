@@ -373,7 +373,7 @@ namespace EvriDor.Managers
 
             // The level ID is recorded only in Normal mode. It is parsed as an integer, so a
             // non-numeric ID throws here.
-            if (WSingleton<YTDD_GameController>.Instance.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+            if (WSingleton<YTDD_GameController>.Instance.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 WSingleton<YTDD_DataManager>.Instance.CurrentLevelID = int.Parse(levelID);
             }

@@ -207,7 +207,7 @@ namespace EvriDor.PlayerBall
                     globalMgr.gameCtrl.OnGameEnd();
                     globalMgr.resMgr.levelItemsGO.SetActive(false);
                     Debug.Log("Level/Mode finished!");
-                    if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+                    if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level)
                     {
                         LyAnalytics.finishLevel("level_" + globalMgr.dataMgr.CurrentLevelID, "" + globalMgr.PlayerScore);
                         globalMgr.resMgr.winUIGO.SetActive(true);
@@ -368,7 +368,7 @@ namespace EvriDor.PlayerBall
         {
             score = 0;
             iniScore = 0;
-            if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+            if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 if (comboBlockCount < 2 && comboBlockCount > 0)
                 {
@@ -421,7 +421,7 @@ namespace EvriDor.PlayerBall
             {
                 GameObject txtObj = Instantiate(scoreTxtObj, scorePoint.transform.position, Quaternion.identity);
 
-                if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+                if (globalMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level)
                 {
                     txtObj.GetComponent<Text>().text = "+" + score;
                 }

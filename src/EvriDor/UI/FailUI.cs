@@ -43,7 +43,7 @@ namespace EvriDor.UI {
             classicEnd.SetActive(false);
             infinEnd.SetActive(false);
             if (glbMgr != null) {
-                if (glbMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Classic) {
+                if (glbMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level) {
                     score.text = glbMgr.PlayerScore.ToString();
                     highScoreTxt.text = string.Format("历史最高分 {0}", glbMgr.PlayerHighestScore);
                     classicEnd.SetActive(true);
@@ -60,7 +60,7 @@ namespace EvriDor.UI {
                 }
                 glbMgr.gameCtrl.OnGameEnd();
                 glbMgr.soundMgr.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.GameFailNormal.ToString(), false);
-                if (glbMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Classic) {
+                if (glbMgr.gameCtrl.CurrentGameMode == YTDD_GameController.GameMode.Level) {
                     if(LyAds.isAdReady("level_fail")){
                         LyAds.openAd("level_fail",(bool isSuccess)=>{
                             if (isSuccess){

@@ -118,7 +118,7 @@ namespace EvriDor.UI
                 YTDD_RevivePanel.time = 10;
             }
 
-            if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+            if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 sumScore.text = globalManager.PlayerScore + "";
                 indicator.value = globalManager.dataMgr.CurrentBlockCount;
@@ -258,7 +258,7 @@ namespace EvriDor.UI
 
         void InitLevelInfo()
         {
-            if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+            if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 sumScore.gameObject.SetActive(true);
 
@@ -365,7 +365,7 @@ namespace EvriDor.UI
         {
             string txtContent = string.Empty;
 
-            if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+            if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Level)
             {
                 txtContent = string.Format("第{0}关", levelNum);
             }
@@ -426,7 +426,7 @@ namespace EvriDor.UI
                 switch (conditionTypeStr)
                 {
                     case "Level":
-                        if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Normal)
+                        if (gameController.CurrentGameMode == YTDD_GameController.GameMode.Level)
                         {
                             if (PlayerPrefs.HasKey("HighestLevel"))
                             {
