@@ -104,7 +104,7 @@ public class WinUI : MonoBehaviour
     void DisplayUI_Level()
     {
         SetRandomWinSprite();
-        glbMgr.soundMgr.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.GameWinNormal.ToString());
+        glbMgr.soundMgr.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.GameWinNormal.ToString(), false);
         IsCommentTipClosed = false;
     }
 

@@ -388,7 +388,7 @@ namespace EvriDor.Managers
             Debug.Log("Trying to strop Anxious emoji & play Adored.");
             
             //  Combination Music
-            soundMgr.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicStoryAfterCombine.ToString(), loop: true, isBG: true);
+            soundMgr.PlaySfx(YTDD_SoundManager.AudioSourceType.BgMusic, YTDD_SoundManager.Clips.BgMusicStoryAfterCombine.ToString(), true, true);
         }
 
         public void CallEvent(string eventID)

@@ -423,16 +423,4 @@ namespace EvriDor.Managers
         }
         #endregion
     }
-
-    /// <summary>
-    /// The call forms used elsewhere: two arguments plays once; loop/isBG plays looped background music with a fade.
-    /// </summary>
-    public static class YTDD_SoundManagerCalls
-    {
-        public static void PlaySfx(this YTDD_SoundManager soundMgr, YTDD_SoundManager.AudioSourceType sourceType, string clipName, bool loop = false, bool isBG = false)
-        {
-            if (isBG) soundMgr.PlaySfx(sourceType, clipName, loop, true);
-            else soundMgr.PlaySfx(sourceType, clipName, loop);
-        }
-    }
 }
