@@ -556,7 +556,7 @@ namespace EvriDor.Managers
         public YTDD_GameData GetCurrentData(GameDataType type, string ID)
         {
             string fileName = Enum.GetName(typeof(GameDataType), type);
-            string[] row = csvFileDicts[fileName][ID.ToString()];
+            string[] row = csvFileDicts[fileName][ID];
             try
             {
                 Type info = Type.GetType(fileName, true);
@@ -575,17 +575,17 @@ namespace EvriDor.Managers
                     {
                         case "System.String":
                             var str = WSingleton<CSVReader>.Instance.GetString(csvFileDicts[fileName], 
-                                ID.ToString(), i);
+                                ID, i);
                             properties[k].SetValue(gameData, str, null);
                             break;
                         case "System.Int32":
                             var num_int = WSingleton<CSVReader>.Instance.GetInt(csvFileDicts[fileName], 
-                                ID.ToString(), i);
+                                ID, i);
                             properties[k].SetValue(gameData, num_int, null);
                             break;
                         case "System.Single":
                             var num_float = WSingleton<CSVReader>.Instance.GetFloat(csvFileDicts[fileName],
-                                  ID.ToString(), i);
+                                  ID, i);
                             properties[k].SetValue(gameData, num_float, null);
                             break;
                     }

@@ -371,9 +371,8 @@ namespace EvriDor.Modules
                     {
                         if (retCode == 0)
                         {
-                            var dia = globalManager.dataMgr.Diamond_SignInRewards[continuousSignTimes] * 2;
                             GameRank.addSelfGoods(Tools.Tools.mode_id, 1001, 
-                                dia, 0);
+                                globalManager.dataMgr.Diamond_SignInRewards[continuousSignTimes] * 2, 0);
                             signInButton.interactable = false;
                             signInDoubleBtn.interactable = false;
                             StartCoroutine(PlaySignInVfx());

@@ -63,8 +63,7 @@ namespace EvriDor.Tools
         public string GetString(Dictionary<string, string[]> dict, string iD, int column)
         {
             // A missing key or a column outside the row throws.
-            string result = dict[iD][column];
-            return result;
+            return dict[iD][column];
         }
 
         public int GetInt(Dictionary<string, string[]> dict, string iD, int column)

@@ -65,7 +65,7 @@ namespace EvriDor.UI
             }
 
             int row = itemNum / 4;
-            ((RectTransform)dragBg).GetComponent<RectTransform>().offsetMin = new Vector2(((RectTransform)dragBg).GetComponent<RectTransform>().offsetMin.x, -(40 * (row - 3) + 80 * row));
+            dragBg.GetComponent<RectTransform>().offsetMin = new Vector2(dragBg.GetComponent<RectTransform>().offsetMin.x, -(40 * (row - 3) + 80 * row));
             StartSetShow();
         }
 
