@@ -36,11 +36,11 @@ public class AllSnakeData : MonoBehaviour
         // Nothing to measure before the first left click.
         if (time == "")
             return;
-        System.DateTime time1 = System.DateTime.Now;
+        System.DateTime now = System.DateTime.Now;
         // Parse reads a time-only string as that time on today's date.
-        System.DateTime time2 = System.DateTime.Parse(time); 
+        System.DateTime clickTime = System.DateTime.Parse(time); 
 
-        System.TimeSpan ts = time1 - time2;
+        System.TimeSpan ts = now - clickTime;
 
     }
 }

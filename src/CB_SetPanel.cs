@@ -59,7 +59,7 @@ public class CB_SetPanel : MonoBehaviour {
     void SaveAudioData()
     {
         MusicMgr.Instance.BgVolume = sldYinYue.value;
-        MusicMgr.Instance.EffectVolmue = sldYinXiao.value;
+        MusicMgr.Instance.EffectVolume = sldYinXiao.value;
         PlayerPrefs.SetFloat ("YinYueValue", sldYinYue.value);
         PlayerPrefs.SetFloat ("YinXiaoValue", sldYinXiao.value);
     }

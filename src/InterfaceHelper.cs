@@ -27,7 +27,7 @@ public static class InterfaceHelper
 
     public static T[] GetComponents<T>()
     {
-        var interfaceCompnents = new List<T>();
+        var interfaceComponents = new List<T>();
         // FindObjectsOfType returns only active loaded objects, so components on inactive objects
         // are missed.
         var components = GameObject.FindObjectsOfType(typeof(MonoBehaviour));
@@ -38,15 +38,15 @@ public static class InterfaceHelper
                 // The detour through object is needed because an unconstrained T cannot be cast
                 // directly from a Unity Object.
                 var component = (T)(object)components[i];
-                interfaceCompnents.Add(component);
+                interfaceComponents.Add(component);
             }
         }
-        return interfaceCompnents.ToArray();
+        return interfaceComponents.ToArray();
     }
 
     public static T[] GetComponents<T>(GameObject rGameObject)
     {
-        var interfaceCompnents = new List<T>();
+        var interfaceComponents = new List<T>();
 
         var components = rGameObject.GetComponents(typeof(MonoBehaviour));
         for (int i = 0; i < components.Length; i++)
@@ -54,10 +54,10 @@ public static class InterfaceHelper
             if (components[i] is T)
             {
                 var component = (T)(object)components[i];
-                interfaceCompnents.Add(component);
+                interfaceComponents.Add(component);
             }
         }
-        return interfaceCompnents.ToArray();
+        return interfaceComponents.ToArray();
     }
 
     public static T GetComponent<T>(GameObject rGameObject)
@@ -100,19 +100,19 @@ public static class InterfaceHelper
             // implements it, so callers must check for null.
             return null;
         }
-        var interfaceCompnents = new List<T>();
+        var interfaceComponents = new List<T>();
         for (int i = 0; i < types.Length; i++)
         {
             var type = types[i];
             if (type.IsSubclassOf(typeof(Component)))
             {
-                interfaceCompnents.AddRange(GameObject.FindObjectsOfType(type).Cast<T>());
+                interfaceComponents.AddRange(GameObject.FindObjectsOfType(type).Cast<T>());
             }
         }
         // Distinct removes repeats when both a base class and its subclass implement T. For
         // example, an object of subclass B is returned once by the query for B and again by the
         // query for its base A.
-        return interfaceCompnents.Distinct().ToArray();
+        return interfaceComponents.Distinct().ToArray();
     }
 
 

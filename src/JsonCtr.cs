@@ -10,7 +10,7 @@ public class JsonCtr : Singleton<JsonCtr>
 {
     private const string PlayerInfoFile = "PlayerInfo.json";
 
-    public void CreatePlayerInfoJosn(string userName, int skinId, int coin, int level, int skinCount, bool music, bool isFirstLode)
+    public void CreatePlayerInfoJson(string userName, int skinId, int coin, int level, int skinCount, bool music, bool isFirstLode)
     {
         JsonData data = new JsonData();
         data["userName"] = userName;

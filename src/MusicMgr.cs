@@ -15,7 +15,7 @@ public class MusicMgr : MonoSingleton<MusicMgr>
         set { BgSource.volume = value; }
     }
 
-    public float EffectVolmue
+    public float EffectVolume
     {
         set { EffectSource.volume = value; }
     }

@@ -17,7 +17,7 @@ public class TCS_Scence : MonoBehaviour
             // always false.
             GameStart.isFirstLode = false;
             GameStatusMachine.Instance.ChangeState<PlayerLeaderStatus>();
-            Singleton<JsonCtr>.Instance.CreatePlayerInfoJosn(welvabex.GameRank.getSelfInfo("snake").userName, Singleton<ActorManager>.Instance.SkinId, 0,1,1,true,GameStart.isFirstLode);
+            Singleton<JsonCtr>.Instance.CreatePlayerInfoJson(welvabex.GameRank.getSelfInfo("snake").userName, Singleton<ActorManager>.Instance.SkinId, 0,1,1,true,GameStart.isFirstLode);
         }
         else
         {

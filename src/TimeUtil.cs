@@ -92,9 +92,9 @@ public static class TimeUtil
     /// <summary>
     /// 毫秒转秒转 时:分:秒  等格式
     /// </summary>
-    /// <returns>The millisecondt to second string.</returns>
+    /// <returns>The millisecond to second string.</returns>
     /// <param name="l">L.</param>
-    public static string FormatMillisecondtToSecondStr(long l)
+    public static string FormatMillisecondToSecondStr(long l)
     {
         int hour = 0;
         int minutes = 0;

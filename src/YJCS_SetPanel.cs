@@ -61,7 +61,7 @@ public class YJCS_SetPanel : BaseUIForm
 
     private void ColSfxVolume()
     {
-        MonoSingleton<MusicMgr>.Instance.EffectVolmue = sldYinXiao.value;
+        MonoSingleton<MusicMgr>.Instance.EffectVolume = sldYinXiao.value;
     }
 
     public override void Display()

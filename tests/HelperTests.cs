@@ -36,7 +36,7 @@ public class HelperTests : EngineTest
         Assert.Equal("01:05", TimeUtil.FormatMillisecondToMinuteSecondStr(65000));
         Assert.Equal("00:00", TimeUtil.FormatMillisecondToMinuteSecondStr(0));
         Assert.Equal("12:30", TimeUtil.FormatMillisecondToMinuteSecondStr(750000));
-        Assert.Equal("1:2:5:", TimeUtil.FormatMillisecondtToSecondStr(3725000));
+        Assert.Equal("1:2:5:", TimeUtil.FormatMillisecondToSecondStr(3725000));
         var old = new System.DateTime(2026, 1, 1, 10, 0, 0);
         Assert.Equal(65000, TimeUtil.TimeDiff(old.AddSeconds(65), old));
         long stamp = TimeUtil.GetTimeStamp();
