@@ -9,7 +9,7 @@ public class ActorBase : MonoBehaviour
     public ActorData ActorData;
     
     // 角色配置表ID, 在场景中放置角色时可能会用到
-    [TooltipAttribute("直接挂脚本的话，此处输入配置表ID")]
+    [Tooltip("直接挂脚本的话，此处输入配置表ID")]
     public int ActorConfigId;
 
     protected bool _isAlive;

@@ -105,13 +105,13 @@ public static class TimeUtil
 
         if (seconds >= 60)
         {
-            minutes = (int) (seconds / 60);
+            minutes = seconds / 60;
             seconds = seconds % 60;
         }
 
         if (minutes >= 60)
         {
-            hour = (int) (minutes / 60);
+            hour = minutes / 60;
             minutes = minutes % 60;
         }
 
@@ -133,7 +133,7 @@ public static class TimeUtil
 
         if (seconds >= 60)
         {
-            minutes = (int) (seconds / 60);
+            minutes = seconds / 60;
             seconds %= 60;
         }
 

@@ -1,8 +1,8 @@
 namespace TorroRio.Game
 {
     /// <summary>
-    /// The launch parameter that the game collection's launcher sets; "0" means there is no launcher
-    /// to return to. The launcher is not part of this code, so it defaults to "0".
+    /// The launch parameter that the game collection's launcher sets; "0", the value it starts with,
+    /// means there is no launcher to return to.
     /// </summary>
     public static class GameManager
     {
