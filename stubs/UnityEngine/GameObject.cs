@@ -27,12 +27,6 @@ namespace UnityEngine
                 if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
 
-        internal void SetTransform(Transform t)
-        {
-            components[0] = t;
-            tr = t;
-        }
-
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";

@@ -15,8 +15,7 @@ namespace UnityEngine
         {
             lock (gate)
             {
-                uint s = (uint)seed;
-                s0 = s;
+                s0 = (uint)seed;
                 s1 = s0 * 1812433253u + 1u;
                 s2 = s1 * 1812433253u + 1u;
                 s3 = s2 * 1812433253u + 1u;
