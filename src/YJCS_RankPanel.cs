@@ -24,24 +24,24 @@ public class YJCS_RankPanel : BaseUIForm
     public Image imgHead;
 
 
-    private List<RankItem> weekRankItemList;
+    private List<RankItem> rankItemList;
     private InfinityGridLayoutGroupRank infinityGridLayoutGroupRank;
 
     void Inits()
     {
-        weekRankItemList = GameRank.getRankInfo("yjcc", "all");
-        if (weekRankItemList != null)
+        rankItemList = GameRank.getRankInfo("yjcc", "all");
+        if (rankItemList != null)
         {
         
             // The first three entries go to the podium, so the grid gets the rest. For example, 10
             // entries give an amount of 7, while three or fewer entries, or a null list, give 0.
-            if (weekRankItemList.Count <= 3)
+            if (rankItemList.Count <= 3)
             {
                 amount = 0;
             }
             else
             {
-                amount = weekRankItemList.Count-3;
+                amount = rankItemList.Count-3;
             }
         }
         else
@@ -99,11 +99,11 @@ public class YJCS_RankPanel : BaseUIForm
         
         // Grid index 0 is the fourth list entry, so each row reads index+3. The bound index <
         // Count-3 keeps that read inside the list.
-        if (weekRankItemList!=null&&index<weekRankItemList.Count-3)
+        if (rankItemList!=null&&index<rankItemList.Count-3)
         {
-            item.GetChild(1).GetComponent<Text>().text = "" + weekRankItemList[index+3].rankId;
-            item.GetChild(2).GetComponent<Text>().text = weekRankItemList[index+3].userName;
-            item.GetChild(3).GetComponent<Text>().text=weekRankItemList[index+3].score;
+            item.GetChild(1).GetComponent<Text>().text = "" + rankItemList[index+3].rankId;
+            item.GetChild(2).GetComponent<Text>().text = rankItemList[index+3].userName;
+            item.GetChild(3).GetComponent<Text>().text=rankItemList[index+3].score;
         }
     }
 
@@ -115,17 +115,17 @@ public class YJCS_RankPanel : BaseUIForm
     void UpdataQianSanRank()
     {
         int testScore = 13;
-        if (weekRankItemList!=null)
+        if (rankItemList!=null)
         {
             for (int i = 0; i < 3; i++)
             {
-                if (weekRankItemList.Count>i)
+                if (rankItemList.Count>i)
                 {
                     transform.GetChild(0).GetChild(2 - i).GetChild(1).GetComponent<Image>().overrideSprite =
-                        GetHeadSprite("YJCS/Prefabs/UI/Icon/" + weekRankItemList[i].headImgUrl);
+                        GetHeadSprite("YJCS/Prefabs/UI/Icon/" + rankItemList[i].headImgUrl);
                     transform.GetChild(0).GetChild(2 - i).GetChild(4).GetComponent<Text>().text =
-                        weekRankItemList[i].userName;
-                    transform.GetChild(0).GetChild(2 - i).GetChild(5).GetComponent<Text>().text = weekRankItemList[i].score;
+                        rankItemList[i].userName;
+                    transform.GetChild(0).GetChild(2 - i).GetChild(5).GetComponent<Text>().text = rankItemList[i].score;
                 }
                 else
                 {
