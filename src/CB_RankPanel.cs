@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class CB_RankPanel : MonoBehaviour
 {
     public Transform grids;
-    private List<RankItem> weekRankItemList;
+    private List<RankItem> rankItemList;
     public Text txtMyName;
     public Text txtMyRank;
     public Text txtMyScore;
@@ -18,17 +18,17 @@ public class CB_RankPanel : MonoBehaviour
 
     void OnEnable()
     {
-        weekRankItemList = GameRank.getRankInfo("cb", "all");
-        print(weekRankItemList);
-        if (weekRankItemList != null)
+        rankItemList = GameRank.getRankInfo("cb", "all");
+        print(rankItemList);
+        if (rankItemList != null)
         {
-            if (weekRankItemList.Count >= 99)
+            if (rankItemList.Count >= 99)
             {
                 amount = 99;
             }
             else
             {
-                amount = weekRankItemList.Count;
+                amount = rankItemList.Count;
             }
         }
         else
@@ -77,13 +77,13 @@ public class CB_RankPanel : MonoBehaviour
 
     private void UpdateChildrenCallback(int index, Transform item)
     {
-        if (weekRankItemList != null)
+        if (rankItemList != null)
         {
-            if (index < weekRankItemList.Count)
+            if (index < rankItemList.Count)
             {
-                item.GetChild(2).GetComponent<Image>().overrideSprite = GetHeadSprite(weekRankItemList[index].headImgUrl);
-                item.GetChild(3).GetComponent<Text>().text = weekRankItemList[index].userName;
-                item.GetChild(4).GetComponent<Text>().text = weekRankItemList[index].score + "";
+                item.GetChild(2).GetComponent<Image>().overrideSprite = GetHeadSprite(rankItemList[index].headImgUrl);
+                item.GetChild(3).GetComponent<Text>().text = rankItemList[index].userName;
+                item.GetChild(4).GetComponent<Text>().text = rankItemList[index].score + "";
                 if (index == 0)
                 {
                     item.GetChild(0).gameObject.SetActive(true);
@@ -106,7 +106,7 @@ public class CB_RankPanel : MonoBehaviour
                 {
                     item.GetChild(0).gameObject.SetActive(false);
                     item.GetChild(1).gameObject.SetActive(true);
-                    item.GetChild(1).GetChild(1).GetComponent<Text>().text = weekRankItemList[index].rankId + "";
+                    item.GetChild(1).GetChild(1).GetComponent<Text>().text = rankItemList[index].rankId + "";
                 }
             }
         }
