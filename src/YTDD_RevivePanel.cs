@@ -1,7 +1,8 @@
 /*
  * Revive offer shown when a level fails. On enable it shows the diamond button, the video button,
- * both or neither, depending on a diamond balance of at least 50 and whether the "level_fail_vedio" ad is
- * ready, and then starts a 10-second countdown that hides the panel when it runs out.
+ * both or neither, depending on a diamond balance of at least 50 and whether the
+ * "level_fail_vedio" ad is ready, and then starts a 10-second countdown that hides the panel when
+ * it runs out.
  */
 using System.Collections;
 using System.Collections.Generic;
